@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class DontDestroyObj : MonoBehaviour
+{
+    public static DontDestroyObj I { get; private set; }
+
+    void Awake()
+    {
+        if (I != null){
+            Destroy(this);
+            return;
+        }
+
+        I = this;
+        DontDestroyOnLoad(this);
+    }
+}

@@ -405,7 +405,7 @@ public class MainManager : MonoBehaviour
 		UpdateBombText();
 		string	log	= CommonDefine.GetRandomSupportLog();
 		SetSupportText( log );
-		GameArchive.I.SetRandomSupport( RANDOM_SUPPORT.None );
+		GameArchive.I.SetRandomSupport( (int)RANDOM_SUPPORT.None );
 
 
 		SetWeaponSetter();

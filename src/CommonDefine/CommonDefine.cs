@@ -127,7 +127,7 @@ public static class CommonDefine {
     public static float GOAL_DISTANCE_TERRA {
         get
         {
-            if (GameArchive.I.CurrentTerraDistance == TERRA_DISTANCE.Shorten) return 1000;
+            if (GameArchive.I.CurrentTerraDistance == TERRA_DISTANCE.Short) return 1000;
             return 1500;
         }
     }
@@ -136,7 +136,7 @@ public static class CommonDefine {
     /// </summary>
     public static int SPAWN_TERRA_BONUS_CASH_NUM {
         get {
-            if (GameArchive.I.CurrentTerraDistance == TERRA_DISTANCE.Shorten) return 5;
+            if (GameArchive.I.CurrentTerraDistance == TERRA_DISTANCE.Short) return 5;
             return 7;
         }
     }
@@ -145,7 +145,7 @@ public static class CommonDefine {
     /// </summary>
     public static int TERRA_BONUS_CASH_SUM {
         get {
-            if (GameArchive.I.CurrentTerraDistance == TERRA_DISTANCE.Shorten) return 1500;
+            if (GameArchive.I.CurrentTerraDistance == TERRA_DISTANCE.Short) return 1500;
             return 2100;
         }
     }
@@ -179,7 +179,7 @@ public static class CommonDefine {
     /// </summary>
     public static float INTERVAL_TERRA_ENEMY {
         get {
-            if (GameArchive.I.CurrentTerraDistance == TERRA_DISTANCE.Shorten) return 0.45f;
+            if (GameArchive.I.CurrentTerraDistance == TERRA_DISTANCE.Short) return 0.45f;
 
             return 0.35f;
         }
@@ -219,7 +219,7 @@ public static class CommonDefine {
             switch(GameArchive.I.CurrentDifficulty)
             {
                 default:
-                case DIFFICULTY.FirstDeeper:
+                case DIFFICULTY.StarFighter:
                     return 1.25f;
                 case DIFFICULTY.SpaceTrucker:
                     return 1.5f;
@@ -321,6 +321,16 @@ public static class CommonDefine {
         get
         {
             return 1;
+        }
+    }
+    /// <summary>
+    /// ボム使用時のタイムスケール
+    /// </summary>
+    public static float PLAYER_BOMB_TIMESCALE
+    {
+        get
+        {
+            return 0.3f;
         }
     }
 

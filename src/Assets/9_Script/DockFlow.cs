@@ -40,7 +40,7 @@ public class DockFlow : StateObjectBase<DockFlow, DockFlow.State>
     
     private void Start()
     {
-        TaknTime.SetTimeScale(1f);
+        SelnobexTime.SetTimeScale(1f);
 
         // ステートリスト作成
         this.stateList.Add(new StateDockNone(this));
@@ -60,7 +60,7 @@ public class DockFlow : StateObjectBase<DockFlow, DockFlow.State>
         m_DockBaseSpriteR.color = GameArchive.I.m_PaletteArray[LocalDataMgr.I.m_GameData.m_CurrentPaletteNo].m_GroundColor;
         m_HighscoreText.text    = LocalDataMgr.I.m_RankingData.NewHighscore.ToString();
 
-        if (GameArchive.I.CurrentShipType != SHIP_TYPE.Scout04) {
+        if (GameArchive.I.CurrentShipType != SHIP_TYPE.None) {
             this.UpdateShipName();
             m_RentalGarage.DeleteGarage();
             for (int i = 0; i < m_SelectRentalGarage.Length; i++) {
@@ -106,7 +106,7 @@ public class DockFlow : StateObjectBase<DockFlow, DockFlow.State>
     public void UpdateRandomShip()
     {
         this.UpdateShipName();
-        if (GameArchive.I.CurrentShipType != SHIP_TYPE.Scout04) {
+        if (GameArchive.I.CurrentShipType != SHIP_TYPE.None) {
             m_RentalGarage.DeleteGarage();
             for (int i = 0; i < m_SelectRentalGarage.Length; i++) {
                 m_SelectRentalGarage[i].DeleteGarage();
@@ -161,7 +161,7 @@ public class DockFlow : StateObjectBase<DockFlow, DockFlow.State>
 
     public void UpdateShipName()
     {
-        if (GameArchive.I.CurrentShipType != SHIP_TYPE.Scout04) {
+        if (GameArchive.I.CurrentShipType != SHIP_TYPE.None) {
             int remain = LocalDataMgr.I.m_GameData.m_RentalShipRemain;
             if (remain > 1) {
                 m_ShipNameTextMesh.text = CommonDefine.GetShipTypeName(GameArchive.I.CurrentShipType) + " x" + remain;
@@ -197,7 +197,7 @@ public class DockFlow : StateObjectBase<DockFlow, DockFlow.State>
             return;
         }
 
-        if (GameArchive.I.CurrentSupport == SUPPORT_TYPE.None) {
+        if (GameArchive.I.CurrentSupport == RANDOM_SUPPORT.None) {
             this.ChangeState(State.RandomSupport);
             UiRandomSupport.I.OpenPanel();
         } else {

@@ -79,7 +79,7 @@ public class StageItem : MonoBehaviour
 
     void Update()
     {
-        Vector3 _v = m_MoveVect * m_MoveSpeed * TaknTime.GetWorldSpeed();
+        Vector3 _v = m_MoveVect * m_MoveSpeed * SelnobexTime.GetWorldSpeed();
         m_Transf.Translate( _v );
 
         if( m_MoveVect.x > 0.0f )

@@ -50,11 +50,11 @@ public class GameArchive : MonoBehaviour
 
     private QUALITY m_CurrentQuality;
 
-    private RANDOM_SUPPORT m_CurrentSuppport = RANDOM_SUPPORT.NONE;
+    private RANDOM_SUPPORT m_CurrentSuppport = RANDOM_SUPPORT.None;
 
     private DIFFICULTY m_CurrentDifficulty = DIFFICULTY.StarFighter;
 
-	private SHIP_TYPE  m_CurrentShipType   = SHIP_TYPE.BASIC;
+	private SHIP_TYPE  m_CurrentShipType   = SHIP_TYPE.None;
 
     private float m_CurrentGameSpeed = 1.0f;
 
@@ -191,8 +191,8 @@ public class GameArchive : MonoBehaviour
 
 		m_ReviewPanelState = (REVIEW_STATE)PlayerPrefs.GetInt( REVIEW_STATE_KEY, (int)REVIEW_STATE.First );
 
-        m_CurrentSuppport = (RANDOM_SUPPORT)PlayerPrefs.GetInt(RANDOM_SUPPORT_KEY, (int)RANDOM_SUPPORT.NONE);
-		m_CurrentShipType = (SHIP_TYPE)PlayerPrefs.GetInt( SHIP_TYPE_KEY, (int)SHIP_TYPE.BASIC );
+        m_CurrentSuppport = (RANDOM_SUPPORT)PlayerPrefs.GetInt(RANDOM_SUPPORT_KEY, (int)RANDOM_SUPPORT.None);
+		m_CurrentShipType = (SHIP_TYPE)PlayerPrefs.GetInt( SHIP_TYPE_KEY, (int)SHIP_TYPE.None );
 		m_VisibleEffect = true;
         m_CurrentGameSpeed = PlayerPrefs.GetFloat(GAME_SPEED_KEY, 1.0f);
 

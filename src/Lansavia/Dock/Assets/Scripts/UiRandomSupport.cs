@@ -72,7 +72,7 @@ public class UiRandomSupport : StateObjectBase<UiRandomSupport, UiRandomSupport.
     {
         if (!IsCurrentState(State.None)) { return; }
 
-        if (GameArchive.I.CurrentSupport != RANDOM_SUPPORT.NONE)
+        if (GameArchive.I.CurrentSupport != RANDOM_SUPPORT.None)
         {
             SoundMgr.I.PlaySe(SeType.Button_NoAct, 1f, 1f);
             DockFlow.I.ChangeState(DockFlow.State.Wait);

@@ -1,0 +1,843 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+/// <summary>
+/// Scene_Main: the objects, prefabs and inspector data of the Main scene, built in code
+/// </summary>
+public static class SceneMain
+{
+    // The project's collision layers: money is picked up only by the money sensors,
+    // the player's own shots pass the player's own ship and weapons.
+    const int LayerMoney = 9, LayerMoneySensor = 10, LayerPlayerAttack = 11, LayerPlayer = 12;
+
+    public static void Build()
+    {
+        SetCollisionMatrix();
+
+        // ---- managers
+        GameObject managers = Obj("Managers");
+        MainFlow flow = managers.AddComponent<MainFlow>();
+        MainManager main = managers.AddComponent<MainManager>();
+        MainBinder binder = managers.AddComponent<MainBinder>();
+        StageMgr stage = managers.AddComponent<StageMgr>();
+        EnemyMgr enemyMgr = managers.AddComponent<EnemyMgr>();
+        EffectMgr effectMgr = managers.AddComponent<EffectMgr>();
+
+        // ---- player: the root moves (Rigidbody2D), "Body" turns and carries the sprite, the weapons and their slots
+        GameObject player = Obj("Player");
+        player.tag = "Player";
+        player.layer = LayerPlayer;
+        player.AddComponent<Rigidbody2D>();
+        Circle(player, 0.5f, false);
+        PlayerControler playerCtrl = player.AddComponent<PlayerControler>();
+        Transform body = Obj("Body", player.transform).transform;
+        GameObject shipSprite = Obj("ShipSprite", body);
+        shipSprite.AddComponent<SpriteRenderer>();
+        GameObject weak = Obj("PlayerWeak", body);
+        weak.layer = LayerPlayer;
+        Circle(weak, 0.3f);
+        weak.AddComponent<PlayerWeak>();
+        MoneySensor(body, 1.0f);
+        Transform weaponParent = Obj("Weapons", body).transform;
+        Transform setterParent = Obj("WeaponSetters", body).transform;
+        GameObject shield = Obj("Shield", body);
+        shield.AddComponent<SpriteRenderer>();
+        shield.SetActive(false);
+        Set(playerCtrl, "m_PlayerMoveTransf", player.transform);
+        Set(playerCtrl, "m_PlayerRotateTransf", body);
+
+        // ---- input: left stick moves, right stick turns
+        GameObject touch = Obj("MultiTouch");
+        MultiTouchReciever reciever = touch.AddComponent<MultiTouchReciever>();
+        Set(reciever, "m_LeftCont", Stick(touch.transform, "LeftStick", SIDE.LEFT));
+        Set(reciever, "m_RightCont", Stick(touch.transform, "RightStick", SIDE.RIGHT));
+
+        // ---- camera rig: follows the player, the perspective camera leans toward it
+        GameObject rig = Obj("CameraRig");
+        FollowPos cameraFollow = Follow(rig, player.transform, 0.1f);
+        GameObject cam = Obj("Main Camera", rig.transform);
+        cam.tag = "MainCamera";
+        cam.transform.localPosition = new Vector3(0f, 0f, -10f);
+        Camera camera = cam.AddComponent<Camera>();
+        camera.orthographic = false;
+        camera.fieldOfView = 60f;
+        MainCameraAct cameraAct = cam.AddComponent<MainCameraAct>();
+        Set(cameraAct, "m_CameraTransf", cam.transform);
+        Set(cameraAct, "m_TargetTransf", player.transform);
+        Set(cameraAct, "m_Rate", 0.5f);
+
+        // ---- stage: bounds, walls, ground, parents
+        Transform minMax = Obj("StageMinMax").transform;
+        Transform minPos = Obj("MinPos", minMax, -20f, -30f).transform;
+        Transform maxPos = Obj("MaxPos", minMax, 20f, 30f).transform;
+        Transform walls = Obj("Walls").transform;
+        Wall(walls, 0f, 31f, 42f, 2f);
+        Wall(walls, 0f, -31f, 42f, 2f);
+        Wall(walls, -21f, 0f, 2f, 64f);
+        Wall(walls, 21f, 0f, 2f, 64f);
+        SpriteRenderer ground = Obj("Ground").AddComponent<SpriteRenderer>();
+        Transform stageWeapons = Obj("StageWeapons").transform;
+        Transform stageObjParent = Obj("StageObjects").transform;
+        Transform spikes = Obj("Spikes").transform;
+        Transform enemies = Obj("Enemies").transform;
+        Transform bullets = Obj("Bullets").transform;
+        Transform moneys = Obj("Money").transform;
+        Transform effectsFree = Obj("Effects").transform;
+        GameObject mainStars = Obj("MainStarEffect");
+        mainStars.AddComponent<RythmReciever>();
+        mainStars.SetActive(false);
+        ParticleSystem warp = Obj("WarpEffect").AddComponent<ParticleSystem>();
+        GameObject warpMask = Obj("WarpGroundMask");
+        warpMask.AddComponent<SpriteRenderer>();
+        warpMask.SetActive(false);
+
+        // ---- background rhythm particles, following the player
+        GameObject bg = Obj("BackGroundEffect");
+        RythmParticle rythm = bg.AddComponent<RythmParticle>();
+        FollowPos bgFollow = Follow(bg, player.transform, 1f);
+        GameObject rythmPrefab = Prefab("RythmSprite");
+        rythmPrefab.AddComponent<SpriteRenderer>();
+        Set(rythm, "m_Parent", Obj("BackGroundParticles").transform);
+        Set(rythm, "m_Prefab", rythmPrefab);
+        Set(rythm, "m_SpriteArray", new Sprite[] { Sprite("Texture/Rythm/Circle"), Sprite("Texture/Rythm/Square") });
+        rythm.m_MultiColor = new Color[] { Color.cyan, Color.magenta, Color.yellow };
+        Set(rythm, "m_ReachTime", 3f);
+        Set(rythm, "m_ReachSize", 30f);
+
+        // ---- HUD (faded by MainBinder.m_MainUiFade)
+        GameObject hud = Obj("MainUi");
+        hud.AddComponent<CanvasGroup>();
+        Fade hudFade = hud.AddComponent<Fade>();
+        GameObject scoreObj = Obj("StageScore", hud.transform);
+        Text stageScoreText = Txt(scoreObj.transform, "StageScoreText", "0");
+        Text stageRateText = Txt(scoreObj.transform, "StageRateText", "1");
+        Text scoreText = Txt(hud.transform, "ScoreText", "0");
+        GameObject directScore = Obj("DirectScore", hud.transform);
+        CanvasGroup directScoreCanvas = directScore.AddComponent<CanvasGroup>();
+        Text directScoreText = Txt(directScore.transform, "DirectScoreText", "0");
+        RainbowText rainbow = directScoreText.gameObject.AddComponent<RainbowText>();
+        rainbow.enabled = false;
+        directScore.SetActive(false);
+        Text cashText = Txt(hud.transform, "CashText", "0");
+        Text bombText = Txt(hud.transform, "BombNumText", "0");
+        Text hpText = Txt(hud.transform, "PlayerHpText", "0");
+        Text supportText = Txt(hud.transform, "SupportText", "");
+        Text zoneText = Txt(hud.transform, "ZoneText", "");
+        GameObject timeBar = Obj("TimeBar", hud.transform);
+        Image timerBar = timeBar.AddComponent<Image>();
+        Text stageTimerText = Txt(hud.transform, "StageTimerText", "");
+        stageTimerText.gameObject.SetActive(false);
+        GameObject weaponStatsObj = Obj("WeaponStats", hud.transform);
+        UiWeaponStats weaponStats = weaponStatsObj.AddComponent<UiWeaponStats>();
+        GameObject slotImage = Prefab("SlotImage");
+        slotImage.AddComponent<Image>();
+        Set(weaponStats, "m_SetImage", slotImage);
+        Set(weaponStats, "m_ImageParent", weaponStatsObj.transform);
+        Transform droneButtons = Obj("DroneButtons", hud.transform).transform;
+        GameObject logObj = Obj("PlayerLog", hud.transform);
+        UiMainPlayerLog playerLog = logObj.AddComponent<UiMainPlayerLog>();
+        Text logText = Txt(logObj.transform, "LogText", "");
+        logText.gameObject.SetActive(false);
+        Set(playerLog, "m_LogText", logText);
+        Set(playerLog, "m_TextRectTransf", logText.rectTransform);
+
+        // ---- panels
+        GameObject pauseObj = Obj("UiPause");
+        UiPause pause = pauseObj.AddComponent<UiPause>();
+        Transform pausePanel = Obj("PausePanel", pauseObj.transform).transform;
+        pausePanel.localScale = Vector3.zero;
+        Set(pause, "m_MainPanel", pausePanel);
+        Set(pause, "m_DockButtonCanvas", Obj("DockButton", pausePanel).AddComponent<CanvasGroup>());
+
+        GameObject resObj = Obj("UiResurrection");
+        UiResurrection resurrection = resObj.AddComponent<UiResurrection>();
+        Transform resPanel = Obj("ResurrectionPanel", resObj.transform).transform;
+        resPanel.localScale = Vector3.zero;
+        Set(resurrection, "m_MainPanel", resPanel);
+
+        GameObject tutoObj = Obj("UiMainTutorial");
+        UiMainTutorial tutorial = tutoObj.AddComponent<UiMainTutorial>();
+        Set(tutorial, "m_TutoMainObj", Page(tutoObj.transform, "TutoMain", "TUTORIAL 1/3: This is your ship. Fly with the left stick, turn with the right."));
+        Set(tutorial, "m_TutoControlObj", Page(tutoObj.transform, "TutoControl", "TUTORIAL 2/3: Weapons fire by themselves. Fly into a weapon to fit it to a free slot."));
+        Set(tutorial, "m_TutoStageObj", Page(tutoObj.transform, "TutoStageObj", "TUTORIAL 3/3: Shoot enemies, pick up cash, survive each planet."));
+
+        GameObject debugObj = Obj("UiMainDebug");
+        UiMainDebug debug = debugObj.AddComponent<UiMainDebug>();
+        GameObject debugPanel = Page(debugObj.transform, "DebugPanel", "DEBUG");
+        Set(debug, "m_MainPanel", debugPanel);
+        Set(debug, "m_DebugButtonCanves", Obj("DebugButton", debugObj.transform).AddComponent<CanvasGroup>());
+        Set(debug, "m_PlayerWeak", weak);
+
+        UiResult result = BuildResult(cameraFollow);
+
+        // ---- prefabs: weapon slot, weapons, bullets, money, stage object, enemies, effects
+        GameObject setter = Prefab("WeaponSetter");
+        setter.layer = LayerPlayer;
+        Set(setter.AddComponent<WeaponSetter>(), "m_Coll", Circle(setter, 0.45f));
+
+        Array weaponTypes = Enum.GetValues(typeof(WEAPON_TYPE));
+        GameObject[] weaponPrefabs = new GameObject[weaponTypes.Length];
+        BulletData[] bulletData = new BulletData[weaponTypes.Length];
+        foreach (WEAPON_TYPE t in weaponTypes)
+        {
+            bulletData[(int)t] = new BulletData { m_BulletType = (PLAYER_BULLET)(int)t };
+            if (t != WEAPON_TYPE.None) weaponPrefabs[(int)t] = Weapon(t);
+        }
+        // bullets share the weapon's number (PLAYER_BULLET.SingleShot == WEAPON_TYPE.SingleShot)
+        SetBullet(bulletData, WEAPON_TYPE.SingleShot, Bullet(WEAPON_TYPE.SingleShot), 40);
+        SetBullet(bulletData, WEAPON_TYPE.DubbleShot, Bullet(WEAPON_TYPE.DubbleShot), 40);
+        SetBullet(bulletData, WEAPON_TYPE.Penetrate, Bullet(WEAPON_TYPE.Penetrate), 20);
+        SetBullet(bulletData, WEAPON_TYPE.Way3, Bullet(WEAPON_TYPE.Way3), 40);
+        SetBullet(bulletData, WEAPON_TYPE.BouncyShot, Bullet(WEAPON_TYPE.BouncyShot), 20);
+        SetBullet(bulletData, WEAPON_TYPE.Mine, Mine(), 10);
+        SetBullet(bulletData, WEAPON_TYPE.Missile, Missile(), 10);
+
+        GameObject money = Prefab("Cash");
+        money.layer = LayerMoney;
+        money.AddComponent<SpriteRenderer>();
+        Circle(money, 0.5f);
+
+        GameObject stageObj = Prefab("StageObj");
+        stageObj.transform.localPosition = new Vector3(10f, 15f, 0f);
+        stageObj.tag = "StageObj";
+        stageObj.layer = LayerMask.NameToLayer("StageWall");
+        stageObj.AddComponent<SpriteRenderer>();
+        stageObj.AddComponent<BoxCollider2D>().size = new Vector2(4f, 4f);
+        stageObj.AddComponent<StageObj>();
+        stageObj.AddComponent<StageObjHishiOneCorner>();
+
+        Array enemyNos = Enum.GetValues(typeof(EnemyNo));
+        EnemyData[] enemyData = new EnemyData[enemyNos.Length];
+        foreach (EnemyNo no in enemyNos)
+        {
+            GameObject prefab = Enemy(no);
+            int pool = prefab == null ? 0 : CommonDefine.IsBoss(no) ? 2 : 15;
+            enemyData[(int)no] = new EnemyData { m_EnemyNo = no, m_EnemyPrefab = prefab, m_CanPoolNum = pool, m_PoolObjs = new List<GameObject>() };
+        }
+
+        Array effectTypes = Enum.GetValues(typeof(MAIN_EFFECT));
+        EffectData[] effects = new EffectData[effectTypes.Length];
+        foreach (MAIN_EFFECT e in effectTypes)
+        {
+            GameObject prefab = Prefab("Effect" + e);
+            prefab.AddComponent<ParticleSystem>();
+            effects[(int)e] = new EffectData(e, EffectMgr.EffectParent.Free, prefab, SeType.None,
+                e == MAIN_EFFECT.EnemyDeathCommon || e == MAIN_EFFECT.EnemyDeathBoss, 8);
+        }
+        GameObject deathCircle = Prefab("DeathCircle");
+        deathCircle.AddComponent<SpriteRenderer>();
+
+        // placeholders until the drone and stage-item jobs: no DroneButton / StageItem on them, so the code drops them
+        GameObject droneButton = Prefab("DroneButton");
+        GameObject stageItem = Prefab("StageItem");
+
+        // ---- bombs: the player's and the stage's
+        StageBomb playerBomb = Bomb("PlayerBomb", true);
+        StageBomb stageBomb = Bomb("StageBomb", false);
+
+        // ---- MainBinder
+        binder.m_PlayerTransf = player.transform;
+        binder.m_PlayerSpriteObj = shipSprite;
+        binder.m_PlayerHp = hpText;
+        binder.m_SpikeParentTranf = spikes;
+        binder.m_MainCameraTransf = cam.transform;
+        binder.m_WallObj = walls;
+        binder.m_WarpEffect = warp;
+        binder.m_ZoneText = zoneText;
+        binder.m_BackGroundEffect = rythm;
+        binder.m_WeaponStats = weaponStats;
+        binder.m_BackGroundEffectFollow = bgFollow;
+        binder.m_WarpGroundMaskTransf = warpMask.transform;
+        binder.m_MainStarEffect = mainStars;
+        binder.m_StageMinMaxTransf = minMax;
+        binder.m_StageScoreObj = scoreObj;
+        binder.m_TimeBarObj = timeBar;
+        binder.m_MainUiFade = hudFade;
+
+        // ---- MainManager
+        Set(main, "m_BulletDataArray", bulletData);
+        Set(main, "m_BulletParent", bullets);
+        Set(main, "m_BombTransf", playerBomb.transform);
+        Set(main, "m_WeaponParent", weaponParent);
+        Set(main, "m_WeaponSetterPrefab", setter);
+        Set(main, "m_WeaponSetterParent", setterParent);
+        Set(main, "m_SieldTranf", shield.transform);
+        Set(main, "m_StageTimerText", stageTimerText);
+        Set(main, "m_MoneyPrefab", money);
+        Set(main, "m_MoneyParent", moneys);
+        Set(main, "m_ScoreText", scoreText);
+        Set(main, "m_DirectScoreText", directScoreText);
+        Set(main, "m_DirectScoreTransf", directScore.transform);
+        Set(main, "m_DirectScoreRainbow", rainbow);
+        Set(main, "m_DirectScoreCanvasG", directScoreCanvas);
+        Set(main, "m_StageScoreText", stageScoreText);
+        Set(main, "m_StageRateText", stageRateText);
+        Set(main, "m_CashText", cashText);
+        Set(main, "m_BombNumText", bombText);
+        Set(main, "m_TimerBarImage", timerBar);
+        Set(main, "m_SupportText", supportText);
+        Set(main, "m_DroneButtonPrefab", droneButton);
+        Set(main, "m_DroneButtonParent", droneButtons);
+
+        // ---- StageMgr
+        Set(stage, "m_StageObjArray", new GameObject[] { stageObj });
+        Set(stage, "m_StageDataArray", StageDataArray());
+        stage.m_EndlessEnemyGroupArray = EndlessGroups();
+        Set(stage, "m_MinPos", minPos);
+        Set(stage, "m_MaxPos", maxPos);
+        Set(stage, "m_WeaponPrefab", weaponPrefabs);
+        stage.m_WeaponParent = stageWeapons;
+        Set(stage, "m_StageObjParent", stageObjParent);
+        Set(stage, "m_StageBomb", stageBomb);
+        Set(stage, "m_StageItemPrefab", stageItem);
+        foreach (string m in new string[] { "m_WeaponMaterial", "m_CashMaterial", "m_BulletMaterial", "m_EnemyMaterialMain",
+            "m_EnemyMaterialSub", "m_WarmBodyMaterial", "m_WarmCollMaterial" })
+        {
+            Set(stage, m, Resources.Load<Material>("Material/" + m.Substring(2)));
+        }
+        Set(stage, "m_GoundSprite", ground);
+        Set(stage, "m_ChangeColorSpriteArray", new SpriteRenderer[] { shipSprite.GetComponent<SpriteRenderer>() });
+        Set(stage, "m_ChangeColorTextArray", new Text[] { scoreText, cashText });
+        Set(stage, "m_ChangeColorImageArray", new Image[0]);
+        Set(stage, "m_ChangeColorParticleArray", new ParticleSystem[] { warp });
+        Set(stage, "m_TimeBarImage", timerBar);
+
+        // ---- EnemyMgr, EffectMgr
+        Set(enemyMgr, "m_EnemyData", enemyData);
+        Set(enemyMgr, "m_EnemyParent", enemies);
+        Set(enemyMgr, "m_RandomEnemyArray", new EnemyNo[] { EnemyNo.Zako, EnemyNo.ZakoMove, EnemyNo.ZakoFreeMove, EnemyNo.LineMove, EnemyNo.ComeEscape });
+        Set(enemyMgr, "m_VoyageEnemyArray", new EnemyNo[] { EnemyNo.ZakoMove, EnemyNo.ZakoMoveFast, EnemyNo.ZakoFreeMove, EnemyNo.Rocket, EnemyNo.CoverKiller });
+        Set(effectMgr, "m_EffectDataArray", effects);
+        Set(effectMgr, "m_EffectParents", new Transform[] { effectsFree, body });
+        Set(effectMgr, "m_EnemyDeathColorArray", new EnemyEffectColor[0]);
+        Set(effectMgr, "m_EnemyDeathColor2Array", new EnemyEffectColor[0]);
+        Set(effectMgr, "m_Prefab", deathCircle);
+    }
+
+    //---------------------------------------------------------------- data
+
+    /// <summary>Planets 1-3 (3 is a boss stage); from 4 on StageMgr generates endless stages. Index 0 is unused.</summary>
+    static StageData[] StageDataArray()
+    {
+        return new StageData[]
+        {
+            Stage(20f, false),
+            Stage(20f, false,
+                Group(EnemyNo.Zako, 6, 1f, ENEMY_SPAWN_AREA.Free, 2f),
+                Group(EnemyNo.ZakoMove, 4, 0.5f, ENEMY_SPAWN_AREA.RandomCorner, 8f),
+                Group(EnemyNo.ZakoFreeMove, 4, 0.5f, ENEMY_SPAWN_AREA.RandomLine, 14f)),
+            Stage(20f, false,
+                Group(EnemyNo.LineMove, 6, 0.3f, ENEMY_SPAWN_AREA.LoopLine, 2f),
+                Group(EnemyNo.Rocket, 4, 0.5f, ENEMY_SPAWN_AREA.RandomCorner, 8f),
+                Group(EnemyNo.ComeEscape, 4, 0.5f, ENEMY_SPAWN_AREA.PlayerAround, 14f)),
+            Stage(10f, true,
+                Group(EnemyNo.BossCircle, 1, 0f, ENEMY_SPAWN_AREA.RandomCorner, 0f)),
+        };
+    }
+
+    static EnemyGroupData[] EndlessGroups()
+    {
+        return new EnemyGroupData[]
+        {
+            Group(EnemyNo.Zako, 8, 0.5f, ENEMY_SPAWN_AREA.Free, 0f),
+            Group(EnemyNo.ZakoMove, 6, 0.5f, ENEMY_SPAWN_AREA.RandomCorner, 0f),
+            Group(EnemyNo.ZakoMoveFast, 6, 0.5f, ENEMY_SPAWN_AREA.RandomLine, 0f),
+            Group(EnemyNo.ZakoMoveHard, 4, 0.5f, ENEMY_SPAWN_AREA.RandomCorner, 0f),
+            Group(EnemyNo.ZakoMoveAndStop, 6, 0.5f, ENEMY_SPAWN_AREA.LoopBox4, 0f),
+            Group(EnemyNo.ZakoFreeMove, 5, 0.3f, ENEMY_SPAWN_AREA.Center, 0f),
+            Group(EnemyNo.BounceSpeeder, 4, 0.5f, ENEMY_SPAWN_AREA.RandomCorner, 0f),
+            Group(EnemyNo.ZakoAround, 4, 0.5f, ENEMY_SPAWN_AREA.LoopBox4, 0f),
+            Group(EnemyNo.LineMove, 8, 0.3f, ENEMY_SPAWN_AREA.LoopLine, 0f),
+            Group(EnemyNo.Rocket, 4, 0.5f, ENEMY_SPAWN_AREA.RandomLine, 0f),
+            Group(EnemyNo.RocketTargetCenter, 4, 0.5f, ENEMY_SPAWN_AREA.RandomCorner, 0f),
+            Group(EnemyNo.Warm, 2, 1f, ENEMY_SPAWN_AREA.RandomCorner, 0f),
+            Group(EnemyNo.ComeEscape, 4, 0.5f, ENEMY_SPAWN_AREA.PlayerAround, 0f),
+            Group(EnemyNo.CoverKiller, 3, 1f, ENEMY_SPAWN_AREA.RandomCorner, 0f),
+            Group(EnemyNo.MiniRotater, 2, 1f, ENEMY_SPAWN_AREA.Free, 0f),
+            Group(EnemyNo.Rotater, 1, 0f, ENEMY_SPAWN_AREA.Center, 0f),
+            Group(EnemyNo.RandomEnemy, 6, 0.5f, ENEMY_SPAWN_AREA.PlayerAround, 0f),
+        };
+    }
+
+    static StageData Stage(float timer, bool boss, params EnemyGroupData[] groups)
+    {
+        return new StageData
+        {
+            Timer = timer, IsBossStage = boss, m_EnemyGroups = groups, m_EnemyHpRate = 1f, m_PaletteNo = 0,
+            m_PlayerColor = Color.cyan, m_GroundColor = new Color(0.1f, 0.1f, 0.3f), m_EnemyColor = Color.red,
+        };
+    }
+
+    static EnemyGroupData Group(EnemyNo no, int num, float interval, ENEMY_SPAWN_AREA area, float startTime)
+    {
+        return new EnemyGroupData { m_EnemyNo = no, m_EnemyNum = num, m_Interval = interval, m_SpawnArea = area, m_StartTime = startTime };
+    }
+
+    static void SetBullet(BulletData[] data, WEAPON_TYPE t, GameObject prefab, int pool)
+    {
+        data[(int)t].m_Prefab = prefab;
+        data[(int)t].m_PoolNum = pool;
+    }
+
+    //---------------------------------------------------------------- UI
+
+    static UiResult BuildResult(FollowPos cameraFollow)
+    {
+        GameObject root = Obj("UiResult");
+        UiResult result = root.AddComponent<UiResult>();
+        GameObject panel = Obj("ResultPanel", root.transform);
+        Transform title = Obj("Title", panel.transform).transform;
+        Transform score = Obj("Score", panel.transform).transform;
+        Transform cash = Obj("Cash", panel.transform).transform;
+        GameObject buttons = Obj("Buttons", panel.transform);
+        Txt(buttons.transform, "Retry", "RETRY");
+        Txt(buttons.transform, "Quit", "DOCK");
+        Txt(buttons.transform, "Ranking", "RANKING");
+        GameObject adBonus = Obj("AdBonusButton", panel.transform);
+        GameObject expBar = Obj("ExpBar", panel.transform);
+        Transform unlock = Obj("UnlockNewShipPanel", panel.transform).transform;
+        Txt(unlock, "UnlockTitle", "NEW SHIP UNLOCKED!");
+        unlock.gameObject.SetActive(false);
+        Set(result, "m_MainPanel", panel);
+        Set(result, "m_Filter", root.AddComponent<Image>());
+        Set(result, "m_TitleTranf", title);
+        Set(result, "m_ScoreTranf", score);
+        Set(result, "m_CashTranf", cash);
+        Set(result, "m_TitleText", Txt(title, "TitleText", ""));
+        Set(result, "m_ScoreResultText", Txt(score, "ScoreResultText", ""));
+        Set(result, "m_MoneyResultText", Txt(cash, "MoneyResultText", ""));
+        Set(result, "m_ButtonCanvasGroup", buttons.AddComponent<CanvasGroup>());
+        Set(result, "m_HighScoreTextTransf", Txt(panel.transform, "HighScore", "HIGH SCORE!").transform);
+        Set(result, "m_AdBonusButtonObj", adBonus);
+        Set(result, "m_AdBonusText", Txt(adBonus.transform, "AdBonusText", ""));
+        Set(result, "m_LetsUpgradeImageObj", Page(panel.transform, "LetsUpgrade", "LET'S UPGRADE YOUR SHIP AT THE DOCK!"));
+        Set(result, "m_CameraFollow", cameraFollow);
+        Set(result, "m_UnlockNewShipPanel", unlock);
+        Set(result, "m_ExpBarImage", expBar.AddComponent<Image>());
+        Set(result, "m_ExpBarCanvasG", expBar.AddComponent<CanvasGroup>());
+        Set(result, "m_ShipsBody", Sprite("Texture/Ship/Body"));
+        for (int row = 0; row < 3; row++)
+        {
+            Image[] images = new Image[3];
+            for (int col = 0; col < 3; col++) images[col] = Obj("Ship" + row + col, unlock).AddComponent<Image>();
+            Set(result, "m_NewShipImageArray0" + row, images);
+        }
+        Set(result, "m_NewShipsNameText", Txt(unlock, "NewShipName", ""));
+        return result;
+    }
+
+    /// <summary>An inactive panel page with one line of text.</summary>
+    static GameObject Page(Transform parent, string name, string text)
+    {
+        GameObject page = Obj(name, parent);
+        Txt(page.transform, name + "Text", text);
+        page.SetActive(false);
+        return page;
+    }
+
+    static TouchController Stick(Transform parent, string name, SIDE side)
+    {
+        TouchController stick = Obj(name, parent).AddComponent<TouchController>();
+        Set(stick, "m_TouchSide", side);
+        Set(stick, "IsDockScene", false);
+        return stick;
+    }
+
+    //---------------------------------------------------------------- prefabs
+
+    /// <summary>A weapon lying on the stage: WeaponData, a trigger, a money sensor (on when fitted) and its kind's behaviour.</summary>
+    static GameObject Weapon(WEAPON_TYPE t)
+    {
+        GameObject go = Prefab("Weapon" + t);
+        go.layer = LayerPlayer;
+        go.AddComponent<SpriteRenderer>();
+        Circle(go, 0.45f);
+        WeaponData data = go.AddComponent<WeaponData>();
+        data.m_WeaponType = t;
+        data.m_MoneySensor = MoneySensor(go.transform, 0.5f);
+        data.m_MoneySensor.enabled = false;
+        switch (t)
+        {
+            case WEAPON_TYPE.SingleShot:
+            case WEAPON_TYPE.DubbleShot:
+            case WEAPON_TYPE.Penetrate:
+            case WEAPON_TYPE.BouncyShot:
+                Shot(go, t, 0.3f);
+                break;
+            case WEAPON_TYPE.Mine:
+                Shot(go, t, 2f);
+                break;
+            case WEAPON_TYPE.Missile:
+                Shot(go, t, 1.5f);
+                break;
+            case WEAPON_TYPE.Way3:
+                WeaponWay3 way3 = go.AddComponent<WeaponWay3>();
+                Set(way3, "m_BulletSpawnPoint", new Transform[] {
+                    Obj("Muzzle0", go.transform, -0.3f, 0.3f).transform,
+                    Obj("Muzzle1", go.transform, 0.3f, 0.3f).transform,
+                    Obj("Muzzle2", go.transform, 0f, -0.3f).transform });
+                Set(way3, "m_BulletType", (PLAYER_BULLET)(int)WEAPON_TYPE.Way3);
+                break;
+            case WEAPON_TYPE.Laser:
+                GameObject laser = Attack(go.transform, "Laser", t);
+                laser.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 1f);
+                laser.transform.localScale = new Vector3(1f, 0f, 1f);
+                Set(go.AddComponent<WeaponLaser>(), "m_LaserTransf", laser.transform);
+                break;
+            case WEAPON_TYPE.ShotGun:
+                WeaponShotGun gun = go.AddComponent<WeaponShotGun>();
+                GameObject blast = Attack(go.transform, "Blast", t);
+                blast.transform.localPosition = new Vector3(0f, 2f, 0f);
+                Collider2D blastColl = Circle(blast, 2f);
+                blastColl.enabled = false;
+                Set(gun, "m_Effect", blast.AddComponent<ParticleSystem>());
+                Set(gun, "m_Coll", blastColl);
+                break;
+            case WEAPON_TYPE.Spike:
+                WeaponSpike spike = go.AddComponent<WeaponSpike>();
+                GameObject ball = Attack(go.transform, "SpikeBall", t);
+                ball.AddComponent<SpriteRenderer>();
+                Circle(ball, 0.6f);
+                Rigidbody2D ballRigid = ball.AddComponent<Rigidbody2D>();
+                SpikeBaseRigid follow = ball.AddComponent<SpikeBaseRigid>();
+                Set(follow, "m_Rigid", ballRigid);
+                Set(follow, "m_FollowTrans", go.transform);
+                Set(spike, "m_SpikeChild", ball);
+                Set(spike, "m_SpikeRigid", ballRigid);
+                break;
+            case WEAPON_TYPE.Armor:
+                Circle(Attack(go.transform, "ArmorAttack", t), 0.55f);
+                break;
+        }
+        return go;
+    }
+
+    static void Shot(GameObject go, WEAPON_TYPE t, float interval)
+    {
+        ShotBullet shot = go.AddComponent<ShotBullet>();
+        Set(shot, "m_WeaponType", t);
+        Set(shot, "m_Interval", interval);
+        Set(shot, "m_BulletType", (PLAYER_BULLET)(int)t);
+    }
+
+    /// <summary>A child that damages what it touches (PlayerAttackColl), on the player's attack layer.</summary>
+    static GameObject Attack(Transform parent, string name, WEAPON_TYPE t)
+    {
+        GameObject go = Obj(name, parent);
+        go.layer = LayerPlayerAttack;
+        Set(go.AddComponent<PlayerAttackColl>(), "m_Type", t);
+        return go;
+    }
+
+    static GameObject Bullet(WEAPON_TYPE t)
+    {
+        GameObject go = Prefab("Bullet" + t);
+        go.layer = LayerPlayerAttack;
+        go.AddComponent<SpriteRenderer>();
+        Circle(go, 0.2f);
+        Bullet bullet = go.AddComponent<Bullet>();
+        Set(bullet, "m_Type", t);
+        Set(bullet, "m_Transf", go.transform);
+        Set(go.AddComponent<PlayerAttackColl>(), "m_Type", t);
+        return go;
+    }
+
+    static GameObject Mine()
+    {
+        GameObject go = Prefab("BulletMine");
+        go.layer = LayerPlayerAttack;
+        BulletMine mine = go.AddComponent<BulletMine>();
+        GameObject sprite = Obj("Sprite", go.transform);
+        sprite.AddComponent<SpriteRenderer>();
+        GameObject blast = Attack(go.transform, "Blast", WEAPON_TYPE.Mine);
+        Collider2D blastColl = Circle(blast, 3f);
+        blastColl.enabled = false;
+        Set(mine, "m_AttackColl", blastColl);
+        Set(mine, "m_PrepareEffect", Obj("Prepare", go.transform).AddComponent<ParticleSystem>());
+        Set(mine, "m_BombEffect", blast.AddComponent<ParticleSystem>());
+        Set(mine, "m_SpriteObj", sprite);
+        return go;
+    }
+
+    static GameObject Missile()
+    {
+        GameObject go = Prefab("BulletMissile");
+        go.layer = LayerPlayerAttack;
+        go.AddComponent<Rigidbody2D>();
+        BulletMissile missile = go.AddComponent<BulletMissile>();
+        GameObject sensor = Obj("Sensor", go.transform);
+        sensor.layer = LayerPlayerAttack;
+        Collider2D sensorColl = Circle(sensor, 1f);
+        Set(sensor.AddComponent<MissileSensor>(), "m_Owner", missile);
+        GameObject sprite = Obj("Sprite", go.transform);
+        sprite.AddComponent<SpriteRenderer>();
+        GameObject blast = Attack(go.transform, "Blast", WEAPON_TYPE.Missile);
+        Collider2D blastColl = Circle(blast, 2f);
+        blastColl.enabled = false;
+        Set(missile, "m_TargetSensorColl", sensorColl);
+        Set(missile, "m_TargetSensorTransf", sensor.transform);
+        Set(missile, "m_SpriteObj", sprite);
+        Set(missile, "m_TriggerColl", Circle(go, 0.3f));
+        Set(missile, "m_BombEffect", blast.AddComponent<ParticleSystem>());
+        Set(missile, "m_AttackColl", blastColl);
+        Set(missile, "m_Trail", go.AddComponent<TrailRenderer>());
+        return go;
+    }
+
+    /// <summary>One enemy of each kind: EnemyCommonParam, its Ai class, a weak body (EnemyWeak) and a harmful core (EnemyWeapon).</summary>
+    static GameObject Enemy(EnemyNo no)
+    {
+        if (no == EnemyNo.None || no == EnemyNo.RandomEnemy || no == EnemyNo.Pirate) return null;
+        bool boss = CommonDefine.IsBoss(no);
+        float radius = boss ? 3f : no == EnemyNo.Rotater ? 2f : 0.6f;
+        GameObject go = Prefab("Enemy" + no);
+        go.tag = "EnemyWeak";
+        Collider2D weakColl = Circle(go, radius);
+        GameObject sprite = Obj("Sprite", go.transform);
+        sprite.AddComponent<SpriteRenderer>();
+        GameObject core = Obj("Core", go.transform);
+        core.tag = "EnemyWeapon";
+        List<Collider2D> colls = new List<Collider2D> { weakColl, Circle(core, radius * 0.7f) };
+
+        EnemyCommonParam param = go.AddComponent<EnemyCommonParam>();
+        int hp = boss ? 3000 : no == EnemyNo.Rotater ? 400 : no == EnemyNo.ZakoMoveHard || no == EnemyNo.CoverKiller ? 60 : 20;
+        param.MyEnmeyNo = no;
+        param.m_Hp = hp;
+        param.m_MaxHp = hp;
+        param.m_Hankei = radius;
+        param.m_ThisTransf = go.transform;
+        UnityEvent startAct = new UnityEvent();
+
+        switch (no)
+        {
+            case EnemyNo.Zako:
+                AiZako zako = go.AddComponent<AiZako>();
+                Set(zako, "m_MyTransf", go.transform);
+                Set(zako, "m_RythmTransf", sprite.transform);
+                Set(zako, "m_MoveSpeed", 90f);
+                break;
+            case EnemyNo.ZakoMove:
+            case EnemyNo.ZakoMoveFast:
+            case EnemyNo.ZakoMoveHard:
+                AiZakoMove move = go.AddComponent<AiZakoMove>();
+                Set(move, "m_MyTransf", go.transform);
+                Set(move, "m_MoveSpeed", no == EnemyNo.ZakoMoveFast ? 8f : 5f);
+                break;
+            case EnemyNo.ZakoMoveAndStop:
+                Set(go.AddComponent<AiZakoMoveAndStop>(), "m_MyTransf", go.transform);
+                break;
+            case EnemyNo.ZakoFreeMove:
+            case EnemyNo.BounceSpeeder:
+                AiZakoFreeMove free = go.AddComponent<AiZakoFreeMove>();
+                Set(free, "m_MyTransf", go.transform);
+                Set(free, "m_BounceSpeedUp", no == EnemyNo.BounceSpeeder);
+                break;
+            case EnemyNo.ZakoAround:
+                AiZakoAround around = go.AddComponent<AiZakoAround>();
+                Set(around, "m_MyTransf", go.transform);
+                Set(around, "m_SpriteTransf", sprite.transform);
+                Set(around, "m_MoveSpeed", 90f);
+                break;
+            case EnemyNo.LineMove:
+                go.AddComponent<AiLineMove>();
+                break;
+            case EnemyNo.Rotater:
+            case EnemyNo.MiniRotater:
+                Set(go.AddComponent<AiRotater>(), "m_RythmTransf", sprite.transform);
+                break;
+            case EnemyNo.Rocket:
+            case EnemyNo.RocketTargetCenter:
+                AiRocketMove rocket = go.AddComponent<AiRocketMove>();
+                Set(rocket, "m_MyTransf", go.transform);
+                Set(rocket, "m_TargetCenter", no == EnemyNo.RocketTargetCenter);
+                Set(rocket, "m_MoveSpeed", 10f);
+                break;
+            case EnemyNo.Warm:
+                AiWarm warm = go.AddComponent<AiWarm>();
+                GameObject warmBody = Obj("WarmBody", go.transform);
+                warmBody.AddComponent<WarmBody>();
+                Set(warm, "m_MyTransf", go.transform);
+                Set(warm, "m_BodyTrans", warmBody.transform);
+                Set(warm, "m_Effect", warmBody.AddComponent<ParticleSystem>());
+                Set(warm, "m_MoveSpeed", 3f);
+                startAct.AddListener(warm.StartAct);
+                break;
+            case EnemyNo.ComeEscape:
+                AiComeEscape come = go.AddComponent<AiComeEscape>();
+                Set(come, "m_MyTransf", go.transform);
+                Set(come, "m_SpriteTransf", sprite.transform);
+                break;
+            case EnemyNo.CoverKiller:
+                AiCoverKiller cover = go.AddComponent<AiCoverKiller>();
+                Set(cover, "m_MyTransf", go.transform);
+                Set(cover, "m_RythmTransf", sprite.transform);
+                Set(cover, "m_MoveSpeed", 3f);
+                break;
+            case EnemyNo.BossCircle:
+                AiBossCircle circle = go.AddComponent<AiBossCircle>();
+                Transform spawners = Obj("Spawners", go.transform).transform;
+                for (int i = 0; i < 4; i++) Obj("Spawner" + i, spawners);
+                Transform lasers = Obj("Lasers", go.transform).transform;
+                lasers.localScale = Vector3.zero;
+                for (int i = 0; i < 2; i++)
+                {
+                    GameObject beam = Obj("Laser" + i, lasers);
+                    beam.tag = "EnemyWeapon";
+                    beam.transform.localRotation = Quaternion.Euler(0f, 0f, 90f * i);
+                    BoxCollider2D beamColl = beam.AddComponent<BoxCollider2D>();
+                    beamColl.isTrigger = true;
+                    beamColl.size = new Vector2(1f, 40f);
+                    colls.Add(beamColl);
+                }
+                Set(circle, "m_Transf", go.transform);
+                Set(circle, "m_SpawnerParent", spawners);
+                Set(circle, "m_Radius", 5f);
+                Set(circle, "m_MoveSpeed", 10f);
+                Set(circle, "m_SpawnInterval", 5f);
+                Set(circle, "m_BulletParticle", core.AddComponent<ParticleSystem>());
+                Set(circle, "m_LaserParentTransf", lasers);
+                Set(circle, "m_ChildEnemyArray", new EnemyNo[] { EnemyNo.Zako, EnemyNo.ZakoMove });
+                Set(circle, "m_BulletEffect", sprite.AddComponent<ParticleSystem>());
+                startAct.AddListener(circle.Init);
+                break;
+            case EnemyNo.BossSquare:
+                AiBossSquare square = go.AddComponent<AiBossSquare>();
+                Transform[] wallChild = new Transform[4], laserChild = new Transform[4];
+                FollowPos[] wallFollow = new FollowPos[4], laserFollow = new FollowPos[4];
+                Vector3[] wallPos = new Vector3[4], laserPos = new Vector3[4];
+                for (int i = 0; i < 4; i++)
+                {
+                    Vector3 dir = Quaternion.Euler(0f, 0f, 90f * i) * Vector3.up;
+                    wallPos[i] = dir * 4f;
+                    laserPos[i] = dir * 8f;
+                    GameObject wall = Obj("Wall" + i, go.transform);
+                    wall.tag = "EnemyWeak";
+                    colls.Add(Circle(wall, 1.5f));
+                    wallChild[i] = wall.transform;
+                    wallFollow[i] = Follow(wall, go.transform, 1f);
+                    GameObject beam = Obj("Laser" + i, go.transform);
+                    beam.tag = "EnemyWeapon";
+                    colls.Add(Circle(beam, 1f));
+                    laserChild[i] = beam.transform;
+                    laserFollow[i] = Follow(beam, go.transform, 1f);
+                }
+                Set(square, "m_Transf", go.transform);
+                Set(square, "m_MoveSpeed", 10f);
+                Set(square, "m_SpawnInterval", 5f);
+                Set(square, "m_BulletParticle", core.AddComponent<ParticleSystem>());
+                Set(square, "m_WallChild", wallChild);
+                Set(square, "m_WallChildFollow", wallFollow);
+                Set(square, "m_LaserChild", laserChild);
+                Set(square, "m_LaserChildFollow", laserFollow);
+                Set(square, "m_WallPos", wallPos);
+                Set(square, "m_LazerPos", laserPos);
+                Set(square, "m_ChildEnemyArray", new EnemyNo[] { EnemyNo.Zako, EnemyNo.ZakoMoveAndStop });
+                startAct.AddListener(square.Init);
+                break;
+        }
+        Set(param, "m_Colls", colls.ToArray());
+        Set(param, "m_StartAct", startAct);
+        return go;
+    }
+
+    /// <summary>A bomb: the moving root (m_Transf), its switch, its blast and its size sprite.</summary>
+    static StageBomb Bomb(string name, bool isPlayer)
+    {
+        GameObject go = Obj(name);
+        StageBomb bomb = go.AddComponent<StageBomb>();
+        GameObject sw = Obj("Switch", go.transform);
+        sw.AddComponent<SpriteRenderer>();
+        GameObject blast = Obj("Blast", go.transform);
+        blast.AddComponent<SpriteRenderer>();
+        GameObject size = Obj("SizeSprite", go.transform);
+        size.AddComponent<SpriteRenderer>();
+        Set(bomb, "m_SwitchColl", Circle(sw, 0.5f));
+        Set(bomb, "m_SwitchTransf", sw.transform);
+        Set(bomb, "m_BombTransf", blast.transform);
+        Set(bomb, "m_BombSizeSpriteTransf", size.transform);
+        Set(bomb, "m_Transf", go.transform);
+        Set(bomb, "m_IsPlayerBomb", isPlayer);
+        return bomb;
+    }
+
+    //---------------------------------------------------------------- helpers
+
+    static void SetCollisionMatrix()
+    {
+        for (int layer = 0; layer < 32; layer++)
+        {
+            Physics2D.IgnoreLayerCollision(LayerMoney, layer, layer != LayerMoneySensor);
+            Physics2D.IgnoreLayerCollision(LayerMoneySensor, layer, layer != LayerMoney);
+        }
+        Physics2D.IgnoreLayerCollision(LayerPlayerAttack, LayerPlayer, true);
+        Physics2D.IgnoreLayerCollision(LayerPlayerAttack, LayerPlayerAttack, true);
+    }
+
+    static GameObject Obj(string name, Transform parent = null, float x = 0f, float y = 0f)
+    {
+        GameObject go = Host.Obj(name, parent);
+        if (x != 0f || y != 0f) go.transform.localPosition = new Vector3(x, y, 0f);
+        return go;
+    }
+
+    static GameObject Prefab(string name)
+    {
+        return Host.Obj(name, Host.Prefabs());
+    }
+
+    static T Set<T>(T target, string field, object value)
+    {
+        return Host.Set(target, field, value);
+    }
+
+    static Collider2D Circle(GameObject go, float radius, bool trigger = true)
+    {
+        CircleCollider2D coll = go.AddComponent<CircleCollider2D>();
+        coll.radius = radius;
+        coll.isTrigger = trigger;
+        return coll;
+    }
+
+    static Collider2D MoneySensor(Transform parent, float radius)
+    {
+        GameObject go = Obj("MoneySensor", parent);
+        go.layer = LayerMoneySensor;
+        go.AddComponent<MoneySensor>();
+        return Circle(go, radius);
+    }
+
+    static void Wall(Transform parent, float x, float y, float w, float h)
+    {
+        GameObject go = Obj("Wall", parent, x, y);
+        go.tag = "Wall";
+        go.layer = LayerMask.NameToLayer("StageWall");
+        go.AddComponent<BoxCollider2D>().size = new Vector2(w, h);
+    }
+
+    static FollowPos Follow(GameObject go, Transform target, float delayRate)
+    {
+        FollowPos follow = go.AddComponent<FollowPos>();
+        follow.m_TargetTransf = target;
+        follow.m_DelayFollowRate = delayRate;
+        Set(follow, "m_FollowX", true);
+        Set(follow, "m_FollowY", true);
+        return follow;
+    }
+
+    static Text Txt(Transform parent, string name, string text)
+    {
+        GameObject go = Obj(name, parent);
+        go.AddComponent<RectTransform>();
+        Text t = go.AddComponent<Text>();
+        t.text = text;
+        return t;
+    }
+
+    static Sprite Sprite(string path)
+    {
+        return Resources.Load<Sprite>(path);
+    }
+}

@@ -1,0 +1,34 @@
+// Stand-in for the Unity engine: LayerMask and the project's layer names.
+namespace UnityEngine
+{
+	public struct LayerMask
+	{
+		// Unity's built-in layers plus the project's own ("StageWall" holds the stage walls).
+		static readonly string[] s_Names = {
+			"Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "",
+			"StageWall"
+		};
+
+		int m_Mask;
+
+		public int value { get { return m_Mask; } set { m_Mask = value; } }
+
+		public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
+		public static implicit operator LayerMask(int intVal) { LayerMask m; m.m_Mask = intVal; return m; }
+
+		public static int NameToLayer(string layerName)
+		{
+			if (string.IsNullOrEmpty(layerName)) return -1;
+			for (int i = 0; i < s_Names.Length; i++)
+			{
+				if (s_Names[i] == layerName) return i;
+			}
+			return -1;
+		}
+
+		public static string LayerToName(int layer)
+		{
+			return layer >= 0 && layer < s_Names.Length ? s_Names[layer] : "";
+		}
+	}
+}

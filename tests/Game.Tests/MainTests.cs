@@ -1,0 +1,382 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Scene_Main (issue 11): a Main-mode run played through the game's own code, from the boot scene on.
+public class MainTests
+{
+    //---------------------------------------------------------------- jobs
+
+    [Fact]
+    public void FirstFlight_TutorialPagesSaveTutoMain_LaterRunGoesStraightToGaming()
+    {
+        string dir = BootToMain();
+        Assert.True(UiMainTutorial.I.IsCurrentState(UiMainTutorial.State.Main));
+        Assert.Contains("TUTORIAL 1/3", Host.Show());
+
+        Tap("UiMainTutorial.PushOk");
+        Assert.True(UiMainTutorial.I.IsCurrentState(UiMainTutorial.State.Control));
+        Tap("UiMainTutorial.PushOk");
+        Tap("UiMainTutorial.PushOk");
+        Host.Command("wait 0.1");
+        Assert.True(LocalDataMgr.I.m_TutorialData.m_TutoMain);
+        Assert.True(MainFlow.I.IsCurrentState(MainFlow.State.Gaming));
+        Assert.Equal(GameArchive.I.CurrentGameSpeedSetting, Time.timeScale);
+
+        // the next run (same saved data) skips the tutorial
+        Boot(dir);
+        WaitUntil(() => OnMain() && MainFlow.I.IsGaming, 20f);
+        Assert.True(UiMainTutorial.I.IsCurrentState(UiMainTutorial.State.None));
+    }
+
+    [Fact]
+    public void PlayStage_TimerWarpsToNextPlanet_BossStageWaitsForBoss_EasyEndsWithResult()
+    {
+        StartGaming();
+        Host.Command("tap UiMainDebug.PushMuteki");
+        Assert.Contains("Planet 1", Host.Show());
+        float timer = MainManager.I.StageTimer;
+        Host.Command("wait 5");
+        Assert.True(MainManager.I.StageTimer < timer - 4f);
+        Assert.NotEmpty(LiveEnemies());      // the stage's first group spawned on its interval
+
+        WaitUntil(() => MainManager.I.CurrentStageNo == 2 && MainFlow.I.IsGaming, 25f);
+        Assert.Contains("Planet 2", Host.Show());
+
+        // planet 3 is a boss stage: its timer runs out but the stage waits for the boss
+        WaitUntil(() => MainManager.I.CurrentStageNo == 3 && MainFlow.I.IsGaming, 25f);
+        Host.Command("wait 12");
+        Assert.Equal(3, MainManager.I.CurrentStageNo);
+        EnemyCommonParam boss = LiveEnemies().Single(e => e.MyEnmeyNo == EnemyNo.BossCircle);
+        WaitUntil(() => boss.m_CanMove, 5f);
+        boss.Damage(boss.m_Hp);
+        WaitUntil(() => MainManager.I.CurrentStageNo == 4 && MainFlow.I.IsGaming, 5f);
+
+        // Easy (Space Trucker) ends after planet 15
+        Host.Set(MainManager.I, "m_CurrentStageNo", CommonDefine.EASY_END_STAGE);
+        Host.Set(MainManager.I, "m_StageTimer", 0.05f);
+        WaitUntil(() => MainFlow.I.IsCurrentState(MainFlow.State.Result), 5f);
+        Host.Command("wait 6");
+        Assert.Contains("SPACE TRUCKER'S RUSULT", Host.Show());
+        Assert.Equal(CommonDefine.EASY_END_STAGE, LocalDataMgr.I.m_RankingData.NewSurvivePlanet);
+    }
+
+    [Fact]
+    public void Weapons_FlyingIntoSlotEquips_NewSlotsOpen_EnemyHitsBreakIt()
+    {
+        StartGaming();
+        Host.Command("tap UiMainDebug.PushMuteki");
+        Host.Command("tap UiMainDebug.PushNoDeathEnemy");
+        int openBefore = OpenSlots();
+        WeaponData weapon = StageMgr.I.m_WeaponParent.GetComponentsInChildren<WeaponData>().First();
+
+        FitWeapon(weapon);
+        Assert.True(weapon.m_IsSet);
+        Assert.Equal(1, MainManager.I.EquipedWeaponNum);
+        Assert.True(OpenSlots() > openBefore);  // the slots beside the new weapon opened
+        UnityEngine.UI.Image[] slots = MainBinder.I.m_WeaponStats.GetComponentsInChildren<UnityEngine.UI.Image>();
+        Assert.Equal(MainManager.I.EquipWeaponMax - 1, slots.Count(i => i.color == StageMgr.I.PlayerColor));
+
+        // an enemy sitting on the weapon wears it down (3 hits) and breaks it
+        GameObject enemy = EnemyMgr.I.InstanceEnemy(EnemyNo.ZakoMoveAndStop, weapon.transform.position);
+        Host.Set(enemy.GetComponent<AiZakoMoveAndStop>(), "m_MoveSpeed", 0f);
+        WaitUntil(() => weapon == null, 10f);
+        Assert.Equal(0, MainManager.I.EquipedWeaponNum);
+        Assert.Equal(openBefore, OpenSlots());
+    }
+
+    [Fact]
+    public void ShootingAndKills_BulletKillsEnemy_ScoreTimesRate_CashDropCollected()
+    {
+        StartGaming();
+        Host.Command("tap UiMainDebug.PushMuteki");
+        WeaponData weapon = FitWeapon(WEAPON_TYPE.SingleShot);
+        Host.Set(MainManager.I, "m_RateDropCash", 1000f);     // every kill drops cash
+
+        Vector3 ahead = weapon.transform.position + weapon.transform.rotation * Vector3.up * 6f;
+        GameObject enemy = EnemyMgr.I.InstanceEnemy(EnemyNo.Rotater, ahead);
+        EnemyCommonParam param = enemy.GetComponent<EnemyCommonParam>();
+        int hp = param.m_Hp;
+        WaitUntil(() => param.m_Hp < hp, 5f);                 // bullets fired on their own and hit it
+        WaitUntil(() => !enemy.activeSelf, 30f);
+        int value = CommonDefine.GetEnemyValue(EnemyNo.Rotater);
+        Assert.Equal(value.ToString(), StageScoreText());
+
+        // the drop: fly over it
+        Transform cash = ActiveMoney().Single();
+        int cashValue = (int)(cash.localScale.x * 10);
+        PlacePlayer(cash.position);
+        Host.Command("wait 0.1");
+        Assert.False(cash.gameObject.activeSelf);
+        Assert.Equal((int)(cashValue * 0.7f), MainManager.I.Cash);   // Space Trucker pays 70%
+
+        // the stage score goes to the score at the next warp, times the stage rate (1 on planet 1)
+        Host.Set(MainManager.I, "m_StageTimer", 0.05f);
+        WaitUntil(() => MainManager.I.CurrentStageNo == 2 && MainFlow.I.IsGaming, 10f);
+        Assert.Equal(value, MainManager.I.Score);
+    }
+
+    [Fact]
+    public void Enemies_MoveAsTheirAi_BossStartsItsAct_TouchingCostsALife()
+    {
+        StartGaming();
+        Vector3 start = new Vector3(15f, 20f, 0f);
+        GameObject chaser = EnemyMgr.I.InstanceEnemy(EnemyNo.ZakoMove, start);
+        Host.Command("wait 2");
+        Assert.True(Vector2.Distance(chaser.transform.position, Vector2.zero) < Vector2.Distance(start, Vector2.zero) - 3f);
+
+        GameObject boss = EnemyMgr.I.InstanceEnemy(EnemyNo.BossSquare, new Vector3(-10f, -10f, 0f));
+        Host.Command("wait 3");
+        Assert.NotEqual(new Vector3(-10f, -10f, 0f), boss.transform.position);   // its Init (m_StartAct) runs its moves
+        Assert.Contains(MainManager.I.m_BossParams, p => p.gameObject == boss);
+        boss.SetActive(false);
+
+        int lives = int.Parse(MainBinder.I.m_PlayerHp.text);
+        chaser.transform.position = PlayerControler.I.GetPlayerTransf.position + new Vector3(0f, 0.5f, 0f);
+        WaitUntil(() => MainFlow.I.IsCurrentState(MainFlow.State.Miss), 2f);
+        Assert.Equal((lives - 1).ToString(), MainBinder.I.m_PlayerHp.text);
+        WaitUntil(() => MainFlow.I.IsGaming, 5f);              // the ship comes back
+    }
+
+    [Fact]
+    public void PauseResumeRetryQuit()
+    {
+        StartGaming();
+        Tap("MainFlow.PushPause");
+        Assert.True(MainFlow.I.IsCurrentState(MainFlow.State.Pause));
+        Assert.Equal(0f, Time.timeScale);
+        float timer = MainManager.I.StageTimer;
+        Host.Command("wait 1");
+        Assert.Equal(timer, MainManager.I.StageTimer);
+        Assert.True(UiPause.I.IsCurrentState(UiPause.State.Wait));
+
+        Tap("UiPause.PushResume");
+        Host.Command("wait 1");
+        Assert.True(MainFlow.I.IsGaming);
+        Assert.True(MainManager.I.StageTimer < timer);
+
+        MainManager first = MainManager.I;
+        Tap("MainFlow.PushPause");
+        Host.Command("wait 1");
+        Tap("UiPause.PushReplay");
+        WaitUntil(() => OnMain() && MainManager.I != first && MainFlow.I.IsGaming, 20f);
+        Assert.Equal(2, GameArchive.I.m_InterAdCount);
+
+        // quitting with the interstitial due: the ad first, then the Dock
+        GameArchive.I.m_InterAdCount = CommonDefine.TriggerCountShowAd;
+        Tap("MainFlow.PushPause");
+        Host.Command("wait 1");
+        Tap("UiPause.PushQuit");
+        WaitUntil(() => SceneManager.GetActiveScene().name == "Scene_Dock", 20f);
+        Assert.Equal(0, GameArchive.I.m_InterAdCount);
+    }
+
+    [Fact]
+    public void Result_LastLifeLost_HighScoreCashExpSaved_NewShipUnlocked_ButtonsWork()
+    {
+        string dir = StartGaming();
+        Host.Command("tap UiMainDebug.SendDebugScorex100");
+        Kill(EnemyNo.Zako);
+        Kill(EnemyNo.Zako);
+        Host.Set(MainManager.I, "m_StageTimer", 0.05f);
+        WaitUntil(() => MainManager.I.CurrentStageNo == 2 && MainFlow.I.IsGaming, 10f);
+        int score = MainManager.I.Score;
+        Assert.Equal(2 * 100 * CommonDefine.GetEnemyValue(EnemyNo.Zako), score);
+        MainManager.I.GetMoney(500);
+        int runCash = MainManager.I.Cash;
+        int savedCash = LocalDataMgr.I.m_GameData.m_Cash;
+        LocalDataMgr.I.m_GameData.m_Exp = 90;               // 10 short of the next ship
+
+        Host.Set(MainManager.I, "m_PlayerRemain", 0);         // the last life
+        EnemyMgr.I.InstanceEnemy(EnemyNo.Zako, PlayerControler.I.GetPlayerTransf.position);
+        WaitUntil(() => MainFlow.I.IsCurrentState(MainFlow.State.Result), 3f);
+        WaitUntil(() => UiResult.I.IsCurrentState(UiResult.State.UnlockShip), 15f);
+        Host.Command("wait 3");
+        string screen = Host.Show();
+        Assert.Contains("HIGH SCORE!", screen);
+        Assert.Contains("NEW SHIP UNLOCKED!", screen);
+        Assert.Contains(CommonDefine.GetShipTypeName((SHIP_TYPE)2), screen);
+
+        Tap("UiResult.CloseUnlockPanel");
+        WaitUntil(() => UiResult.I.IsCurrentState(UiResult.State.Wait), 3f);
+        Tap("UiResult.PushedRanking");
+        Assert.True(UiResult.I.IsCurrentState(UiResult.State.Wait));
+
+        // what was saved
+        Boot(dir);
+        Assert.Equal(score, LocalDataMgr.I.m_RankingData.NewHighscore);
+        Assert.Equal(1, LocalDataMgr.I.m_RankingData.NewSurvivePlanet);
+        Assert.Equal(savedCash + runCash, LocalDataMgr.I.m_GameData.m_Cash);
+        Assert.Equal(100, LocalDataMgr.I.m_GameData.m_Exp);
+        Assert.Equal(2, LocalDataMgr.I.m_GameData.m_ShipUnlockLv);
+
+        // retry from the result
+        WaitUntil(() => OnMain() && UiMainTutorial.I.IsCurrentState(UiMainTutorial.State.Main), 20f);
+        Host.Set(MainManager.I, "m_PlayerRemain", 0);
+        LoseLastLife();
+        WaitUntil(() => UiResult.I.IsCurrentState(UiResult.State.Wait), 20f);
+        MainManager before = MainManager.I;
+        Tap("UiResult.PushedRetry");
+        WaitUntil(() => OnMain() && MainManager.I != before && MainFlow.I.IsCurrentState(MainFlow.State.Tutorial), 20f);
+    }
+
+    [Fact]
+    public void DebugPanel_AddsLivesWeaponsScoreAndMoneyTimes100()
+    {
+        StartGaming();
+        int lives = int.Parse(MainBinder.I.m_PlayerHp.text);
+        Tap("UiMainDebug.SwitchDebugPanel");
+        Assert.Contains("DEBUG", Host.Show());
+        Assert.Equal(0f, Time.timeScale);
+        Tap("UiMainDebug.SendDebugAddRemain");
+        Tap("UiMainDebug.SendDebugManyWeapon");
+        Tap("UiMainDebug.SendDebugScorex100");
+        Tap("UiMainDebug.SendDebugMoneyx100");
+        Tap("UiMainDebug.SwitchDebugPanel");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal((lives + 1).ToString(), MainBinder.I.m_PlayerHp.text);
+        Assert.True(MainManager.I.m_DebugManyWeapon);
+
+        Kill(EnemyNo.Zako);
+        Assert.Equal((100 * CommonDefine.GetEnemyValue(EnemyNo.Zako)).ToString(), StageScoreText());
+        MainManager.I.GetMoney(10);
+        Assert.Equal((int)(10 * 100 * 0.7f), MainManager.I.Cash);
+    }
+
+    //---------------------------------------------------------------- rules the jobs rest on
+
+    [Fact]
+    public void EndlessStages_FollowTheLastStageData_EveryFifthIsABossStage()
+    {
+        StartGaming();
+        Host.Command("tap UiMainDebug.PushMuteki");
+        Host.Set(MainManager.I, "m_CurrentStageNo", 4);
+        Host.Set(MainManager.I, "m_StageTimer", 0.05f);
+        WaitUntil(() => MainManager.I.CurrentStageNo == 5 && MainFlow.I.IsGaming, 10f);
+        Assert.True(StageMgr.I.GetCurrentStageData.IsBossStage);
+        Assert.Contains(LiveEnemies(), e => CommonDefine.IsBoss(e.MyEnmeyNo));
+    }
+
+    //---------------------------------------------------------------- helpers
+
+    static string NewDataDir()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "main-tests-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        return dir;
+    }
+
+    static void Boot(string dir)
+    {
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
+        Host.Boot();
+    }
+
+    static bool OnMain()
+    {
+        return SceneManager.GetActiveScene().name == "Scene_Main" && MainFlow.I != null;
+    }
+
+    /// <summary>A first run: boots and waits for the Main tutorial's first page.</summary>
+    static string BootToMain()
+    {
+        string dir = NewDataDir();
+        Boot(dir);
+        WaitUntil(() => OnMain() && UiMainTutorial.I.IsCurrentState(UiMainTutorial.State.Main), 20f);
+        return dir;
+    }
+
+    /// <summary>A first run past the tutorial, playing planet 1.</summary>
+    static string StartGaming()
+    {
+        string dir = BootToMain();
+        for (int i = 0; i < 3; i++) Tap("UiMainTutorial.PushOk");
+        WaitUntil(() => MainFlow.I.IsGaming, 2f);
+        return dir;
+    }
+
+    static void Tap(string call)
+    {
+        Assert.True(Host.Command("tap " + call));
+        Engine.Step();
+    }
+
+    static void WaitUntil(Func<bool> done, float seconds)
+    {
+        for (int i = 0; i < seconds * 60; i++)
+        {
+            if (done()) return;
+            Engine.Step();
+        }
+        Assert.True(done(), "not reached within " + seconds + " s; screen: " + Host.Show());
+    }
+
+    static void PlacePlayer(Vector3 pos)
+    {
+        PlayerControler.I.GetPlayerTransf.position = new Vector3(pos.x, pos.y, 0f);
+    }
+
+    /// <summary>Flies the ship so that its right-hand slot lies on the weapon, until the weapon is fitted.</summary>
+    static WeaponData FitWeapon(WeaponData weapon)
+    {
+        PlacePlayer(weapon.transform.position - Vector3.right);   // the slot right of the ship's centre
+        WaitUntil(() => weapon.m_IsSet, 1f);
+        return weapon;
+    }
+
+    /// <summary>Drops a weapon of that kind on the stage beside the ship and fits it.</summary>
+    static WeaponData FitWeapon(WEAPON_TYPE type)
+    {
+        Vector3 pos = PlayerControler.I.GetPlayerTransf.position + new Vector3(3f, 0f, 0f);
+        GameObject go = UnityEngine.Object.Instantiate(StageMgr.I.GetWeaponPrefab(type), pos, Quaternion.identity, StageMgr.I.m_WeaponParent);
+        return FitWeapon(go.GetComponent<WeaponData>());
+    }
+
+    static EnemyCommonParam[] LiveEnemies()
+    {
+        return Get<Transform>(EnemyMgr.I, "m_EnemyParent").GetComponentsInChildren<EnemyCommonParam>();
+    }
+
+    static void Kill(EnemyNo no)
+    {
+        GameObject enemy = EnemyMgr.I.InstanceEnemy(no, new Vector3(10f, 10f, 0f));
+        enemy.GetComponent<EnemyCommonParam>().Damage(99999);
+    }
+
+    static void LoseLastLife()
+    {
+        for (int i = 0; i < 4; i++) Tap("UiMainTutorial.PushOk");
+        WaitUntil(() => MainFlow.I.IsGaming, 2f);
+        EnemyMgr.I.InstanceEnemy(EnemyNo.Zako, PlayerControler.I.GetPlayerTransf.position);
+        WaitUntil(() => MainFlow.I.IsCurrentState(MainFlow.State.Result), 3f);
+    }
+
+    static int OpenSlots()
+    {
+        return PlayerControler.I.GetComponentsInChildren<WeaponSetter>().Count(s => s.GetComponent<Collider2D>().enabled);
+    }
+
+    static Transform[] ActiveMoney()
+    {
+        return Get<Transform>(MainManager.I, "m_MoneyParent").GetComponentsInChildren<SpriteRenderer>().Select(s => s.transform).ToArray();
+    }
+
+    static string StageScoreText()
+    {
+        return Get<UnityEngine.UI.Text>(MainManager.I, "m_StageScoreText").text;
+    }
+
+    /// <summary>Reads a (private) field, as the inspector would show it.</summary>
+    static T Get<T>(object target, string field)
+    {
+        for (Type t = target.GetType(); t != null; t = t.BaseType)
+        {
+            var f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+            if (f != null) return (T)f.GetValue(target);
+        }
+        throw new ArgumentException(field);
+    }
+}

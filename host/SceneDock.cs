@@ -46,14 +46,14 @@ public static class SceneDock
         }
 
         // garages, exits, support, gift
-        DockGarage rental = Garage(world, -17.5f, body);
-        DockGarage[] select = { Garage(world, -14f, body), Garage(world, -10.5f, body), Garage(world, -7f, body) };
+        DockGarage rental = Garage(world, "RandomGarage", -17.5f, body);
+        DockGarage[] select = { Garage(world, "Garage1", -14f, body), Garage(world, "Garage2", -10.5f, body), Garage(world, "Garage3", -7f, body) };
         WarpHole(world, -3.5f, DIFFICULTY.SpaceTrucker);
         Lockable<DockObjTerra>(world, 0f, "Towards Terra", 3f);
         WarpHole(world, 3.5f, DIFFICULTY.StarFighter);
         GameObject ace = WarpHole(world, 7f, DIFFICULTY.GaracticAce);
         UnlockWarp unlock = ace.AddComponent<UnlockWarp>();
-        Host.Set(unlock, "m_LockText", Mesh("LockText", ace.transform, ""));
+        Host.Set(unlock, "m_LockText", Mesh("GaracticAce locked", ace.transform, ""));
         Host.Set(unlock, "m_WarpHoleSpriteR", ace.AddComponent<SpriteRenderer>());
         Host.Set(unlock, "m_TriggerColl", ace.GetComponent<Collider2D>());
         Lockable<DockObjVoyage>(world, 10.5f, "Voyage", 1f);
@@ -115,10 +115,10 @@ public static class SceneDock
 
         UiTutoDock tuto = Host.Obj("UiTutoDock", s_Ui).AddComponent<UiTutoDock>();
         GameObject tutoObj = Panel("TutoDock", false);
-        Txt("Text", tutoObj.transform, "Welcome to the Dock: fly into the objects to upgrade, rent ships and warp out.");
+        Txt("TutoDock", tutoObj.transform, "Welcome to the Dock: fly into the objects to upgrade, rent ships and warp out.");
         Host.Set(tuto, "m_TutoDockObj", tutoObj);
         GameObject recommend = Panel("FirstRecommend", false);
-        Txt("Text", recommend.transform, "Let's upgrade!");
+        Txt("Recommend", recommend.transform, "Let's upgrade!");
         Host.Set(tuto, "m_FirstRecommendObj", recommend);
 
         UiDockDebug debug = Host.Obj("UiDockDebug", s_Ui).AddComponent<UiDockDebug>();
@@ -127,6 +127,7 @@ public static class SceneDock
 
         UiMainPlayerLog log = Host.Obj("UiMainPlayerLog", s_Ui).AddComponent<UiMainPlayerLog>();
         Text logText = Txt("Log", log.transform, "");
+        logText.gameObject.AddComponent<RectTransform>();
         logText.gameObject.SetActive(false);
         Host.Set(log, "m_LogText", logText);
         Host.Set(log, "m_TextRectTransf", logText.rectTransform);
@@ -172,14 +173,17 @@ public static class SceneDock
 
     static UpgradeWeaponUiData SetterData(Transform parent, UPGRADE upgrade, WEAPON_TYPE weapon)
     {
-        GameObject obj = Host.Obj(upgrade == UPGRADE.Weapon ? weapon.ToString() : upgrade.ToString(), parent);
+        string name = upgrade == UPGRADE.Weapon ? weapon.ToString() : upgrade.ToString();
+        GameObject obj = Host.Obj(name, parent);
         Text[] costs = new Text[3];
         GameObject[] lvs = new GameObject[3];
         for (int i = 0; i < 3; i++)
         {
             Transform row = Host.Obj("Row" + i, obj.transform).transform;
-            costs[i] = Txt("Cost", row, "");
-            lvs[i] = Host.Obj("Lv", row);
+            string element = upgrade == UPGRADE.Ship ? ((UPGRADE_SHIP)(i + 1)).ToString() : upgrade == UPGRADE.Bomb ? ((UPGRADE_BOMB)(i + 1)).ToString() : i.ToString();
+            costs[i] = Txt(name + " " + element + " cost", row, "");
+            // the level pips stay active when their setter is hidden: SetLevelObj counts only active Images
+            lvs[i] = Host.Obj("Lv", Host.Obj(name + "Lv" + i, parent).transform);
             Img("Lv1", lvs[i].transform);
             UpgradeButton button = Host.Obj("UpgradeButton", row).AddComponent<UpgradeButton>();
             Host.Set(button, "m_UpgradeType", upgrade);
@@ -193,7 +197,7 @@ public static class SceneDock
         Host.Set(setter, "m_WeaponType", weapon);
         Host.Set(setter, "m_CostText", costs);
         Host.Set(setter, "m_LvObjs", lvs);
-        Host.Set(setter, "m_DamageText", upgrade == UPGRADE.Weapon ? Txt("Damage", obj.transform, "") : null);
+        Host.Set(setter, "m_DamageText", upgrade == UPGRADE.Weapon ? Txt(name + " damage", obj.transform, "") : null);
         obj.SetActive(false);
         UpgradeWeaponUiData data = new UpgradeWeaponUiData();
         data.m_type = weapon;
@@ -250,9 +254,9 @@ public static class SceneDock
         Host.Set(sensor, "m_WeaponType", weapon);
     }
 
-    static DockGarage Garage(Transform world, float x, Transform playerBody)
+    static DockGarage Garage(Transform world, string name, float x, Transform playerBody)
     {
-        GameObject obj = Trigger(world, "Garage", x, -10f);
+        GameObject obj = Trigger(world, name, x, -10f);
         Collider2D coll = obj.GetComponent<Collider2D>();
         coll.enabled = false;
         GameObject ships = Host.Obj("Ships", obj.transform);
@@ -263,7 +267,7 @@ public static class SceneDock
         Host.Set(garage, "m_ShipsParent", ships.transform);
         Host.Set(garage, "m_TextObj", text);
         Host.Set(garage, "m_Coll", coll);
-        Host.Set(garage, "m_ValueText", Mesh("Value", text.transform, ""));
+        Host.Set(garage, "m_ValueText", Mesh(name + "Price", text.transform, ""));
         Host.Set(garage, "m_PlayerWeaponParent", playerBody);
         return garage;
     }
@@ -279,8 +283,8 @@ public static class SceneDock
     {
         GameObject obj = Trigger(world, name, x, -10f, width);
         T exit = obj.AddComponent<T>();
-        Host.Set(exit, "m_LockTextObj", Mesh("Lock", obj.transform, ""));
-        Host.Set(exit, "m_UnlockTextObj", Mesh("Unlock", obj.transform, name));
+        Host.Set(exit, "m_LockTextObj", Mesh(name + " locked", obj.transform, ""));
+        Host.Set(exit, "m_UnlockTextObj", Mesh(name, obj.transform, "open"));
         Host.Set(exit, "m_TriggerColl", obj.GetComponent<Collider2D>());
     }
 

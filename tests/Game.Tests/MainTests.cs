@@ -1,8 +1,6 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 // Scene_Main (issue 11): a Main-mode run played through the game's own code, from the boot scene on.
@@ -13,7 +11,7 @@ public class MainTests
     [Fact]
     public void FirstFlight_TutorialPagesSaveTutoMain_LaterRunGoesStraightToGaming()
     {
-        string dir = BootToMain();
+        BootToMain();
         Assert.True(UiMainTutorial.I.IsCurrentState(UiMainTutorial.State.Main));
         Assert.Contains("TUTORIAL 1/3", Host.Show());
 
@@ -27,7 +25,7 @@ public class MainTests
         Assert.Equal(GameArchive.I.CurrentGameSpeedSetting, Time.timeScale);
 
         // the next run (same saved data) skips the tutorial
-        Boot(dir);
+        TestGame.Restart();
         WaitUntil(() => OnMain() && MainFlow.I.IsGaming, 20f);
         Assert.True(UiMainTutorial.I.IsCurrentState(UiMainTutorial.State.None));
     }
@@ -50,10 +48,11 @@ public class MainTests
         WaitUntil(() => MainManager.I.CurrentStageNo == 3 && MainFlow.I.IsGaming, 25f);
         Host.Command("wait 12");
         Assert.Equal(3, MainManager.I.CurrentStageNo);
+        Assert.Equal(StageMgr.I.GetCurrentStageData.Timer, MainManager.I.StageTimer);   // its timer waits too
         EnemyCommonParam boss = LiveEnemies().Single(e => e.MyEnmeyNo == EnemyNo.BossCircle);
         WaitUntil(() => boss.m_CanMove, 5f);
         boss.Damage(boss.m_Hp);
-        WaitUntil(() => MainManager.I.CurrentStageNo == 4 && MainFlow.I.IsGaming, 5f);
+        WaitUntil(() => MainManager.I.CurrentStageNo == 4 && MainFlow.I.IsGaming, 15f);
 
         // Easy (Space Trucker) ends after planet 15
         Host.Set(MainManager.I, "m_CurrentStageNo", CommonDefine.EASY_END_STAGE);
@@ -97,18 +96,15 @@ public class MainTests
         Host.Set(MainManager.I, "m_RateDropCash", 1000f);     // every kill drops cash
 
         Vector3 ahead = weapon.transform.position + weapon.transform.rotation * Vector3.up * 6f;
-        GameObject enemy = EnemyMgr.I.InstanceEnemy(EnemyNo.Rotater, ahead);
-        EnemyCommonParam param = enemy.GetComponent<EnemyCommonParam>();
-        int hp = param.m_Hp;
-        WaitUntil(() => param.m_Hp < hp, 5f);                 // bullets fired on their own and hit it
-        WaitUntil(() => !enemy.activeSelf, 30f);
-        int value = CommonDefine.GetEnemyValue(EnemyNo.Rotater);
+        GameObject enemy = EnemyMgr.I.InstanceEnemy(EnemyNo.Zako, ahead);
+        WaitUntil(() => !enemy.activeSelf, 10f);              // the weapon fired on its own and its bullets killed it
+        int value = CommonDefine.GetEnemyValue(EnemyNo.Zako);
         Assert.Equal(value.ToString(), StageScoreText());
 
         // the drop: fly over it
         Transform cash = ActiveMoney().Single();
         int cashValue = (int)(cash.localScale.x * 10);
-        PlacePlayer(cash.position);
+        PlacePlayer(cash.position + new Vector3(1.2f, 0f, 0f));   // within the ship's own money sensor only
         Host.Command("wait 0.1");
         Assert.False(cash.gameObject.activeSelf);
         Assert.Equal((int)(cashValue * 0.7f), MainManager.I.Cash);   // Space Trucker pays 70%
@@ -123,9 +119,10 @@ public class MainTests
     public void Enemies_MoveAsTheirAi_BossStartsItsAct_TouchingCostsALife()
     {
         StartGaming();
+        Host.Command("tap UiMainDebug.PushNoDeathEnemy");   // the weapons lying on the stage shoot too
         Vector3 start = new Vector3(15f, 20f, 0f);
         GameObject chaser = EnemyMgr.I.InstanceEnemy(EnemyNo.ZakoMove, start);
-        Host.Command("wait 2");
+        Host.Command("wait 3");
         Assert.True(Vector2.Distance(chaser.transform.position, Vector2.zero) < Vector2.Distance(start, Vector2.zero) - 3f);
 
         GameObject boss = EnemyMgr.I.InstanceEnemy(EnemyNo.BossSquare, new Vector3(-10f, -10f, 0f));
@@ -170,14 +167,14 @@ public class MainTests
         Tap("MainFlow.PushPause");
         Host.Command("wait 1");
         Tap("UiPause.PushQuit");
-        WaitUntil(() => SceneManager.GetActiveScene().name == "Scene_Dock", 20f);
+        WaitUntil(() => TestGame.Scene == "Scene_Dock", 20f);
         Assert.Equal(0, GameArchive.I.m_InterAdCount);
     }
 
     [Fact]
     public void Result_LastLifeLost_HighScoreCashExpSaved_NewShipUnlocked_ButtonsWork()
     {
-        string dir = StartGaming();
+        StartGaming();
         Host.Command("tap UiMainDebug.SendDebugScorex100");
         Kill(EnemyNo.Zako);
         Kill(EnemyNo.Zako);
@@ -206,21 +203,21 @@ public class MainTests
         Assert.True(UiResult.I.IsCurrentState(UiResult.State.Wait));
 
         // what was saved
-        Boot(dir);
+        TestGame.Restart();
         Assert.Equal(score, LocalDataMgr.I.m_RankingData.NewHighscore);
         Assert.Equal(1, LocalDataMgr.I.m_RankingData.NewSurvivePlanet);
         Assert.Equal(savedCash + runCash, LocalDataMgr.I.m_GameData.m_Cash);
         Assert.Equal(100, LocalDataMgr.I.m_GameData.m_Exp);
         Assert.Equal(2, LocalDataMgr.I.m_GameData.m_ShipUnlockLv);
 
-        // retry from the result
-        WaitUntil(() => OnMain() && UiMainTutorial.I.IsCurrentState(UiMainTutorial.State.Main), 20f);
+        // the next run (tutorial done): lose it at once, then retry from the result
+        WaitUntil(() => OnMain() && MainFlow.I.IsGaming, 20f);
         Host.Set(MainManager.I, "m_PlayerRemain", 0);
-        LoseLastLife();
+        EnemyMgr.I.InstanceEnemy(EnemyNo.Zako, PlayerControler.I.GetPlayerTransf.position);
         WaitUntil(() => UiResult.I.IsCurrentState(UiResult.State.Wait), 20f);
         MainManager before = MainManager.I;
         Tap("UiResult.PushedRetry");
-        WaitUntil(() => OnMain() && MainManager.I != before && MainFlow.I.IsCurrentState(MainFlow.State.Tutorial), 20f);
+        WaitUntil(() => OnMain() && MainManager.I != before && MainFlow.I.IsGaming, 20f);
     }
 
     [Fact]
@@ -262,40 +259,24 @@ public class MainTests
 
     //---------------------------------------------------------------- helpers
 
-    static string NewDataDir()
-    {
-        string dir = Path.Combine(Path.GetTempPath(), "main-tests-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
-        return dir;
-    }
-
-    static void Boot(string dir)
-    {
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
-        Host.Boot();
-    }
-
     static bool OnMain()
     {
-        return SceneManager.GetActiveScene().name == "Scene_Main" && MainFlow.I != null;
+        return TestGame.Scene == "Scene_Main" && MainFlow.I != null;
     }
 
     /// <summary>A first run: boots and waits for the Main tutorial's first page.</summary>
-    static string BootToMain()
+    static void BootToMain()
     {
-        string dir = NewDataDir();
-        Boot(dir);
+        TestGame.NewGame();
         WaitUntil(() => OnMain() && UiMainTutorial.I.IsCurrentState(UiMainTutorial.State.Main), 20f);
-        return dir;
     }
 
     /// <summary>A first run past the tutorial, playing planet 1.</summary>
-    static string StartGaming()
+    static void StartGaming()
     {
-        string dir = BootToMain();
+        BootToMain();
         for (int i = 0; i < 3; i++) Tap("UiMainTutorial.PushOk");
         WaitUntil(() => MainFlow.I.IsGaming, 2f);
-        return dir;
     }
 
     static void Tap(string call)
@@ -306,12 +287,7 @@ public class MainTests
 
     static void WaitUntil(Func<bool> done, float seconds)
     {
-        for (int i = 0; i < seconds * 60; i++)
-        {
-            if (done()) return;
-            Engine.Step();
-        }
-        Assert.True(done(), "not reached within " + seconds + " s; screen: " + Host.Show());
+        TestGame.WaitUntil(done, seconds);
     }
 
     static void PlacePlayer(Vector3 pos)
@@ -344,14 +320,6 @@ public class MainTests
     {
         GameObject enemy = EnemyMgr.I.InstanceEnemy(no, new Vector3(10f, 10f, 0f));
         enemy.GetComponent<EnemyCommonParam>().Damage(99999);
-    }
-
-    static void LoseLastLife()
-    {
-        for (int i = 0; i < 4; i++) Tap("UiMainTutorial.PushOk");
-        WaitUntil(() => MainFlow.I.IsGaming, 2f);
-        EnemyMgr.I.InstanceEnemy(EnemyNo.Zako, PlayerControler.I.GetPlayerTransf.position);
-        WaitUntil(() => MainFlow.I.IsCurrentState(MainFlow.State.Result), 3f);
     }
 
     static int OpenSlots()

@@ -158,7 +158,7 @@ public static class LocalSaveData
                     using ( CryptoStream cryptoStream = new CryptoStream( src, transform, CryptoStreamMode.Read ) )
                     {
                         //複合化
-                        cryptoStream.Read( _dst, 0, _dst.Length );
+                        cryptoStream.ReadAtLeast( _dst, _dst.Length, false );
                     }
                 }
             }

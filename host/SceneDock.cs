@@ -7,6 +7,8 @@ using UnityEngine.UI;
 ///   y = +10: upgrade sensors Ship, Bomb, Drone, then the 12 weapons SingleShot..Armor, x = -17.5 .. 17.5 every 2.5
 ///   y = -10: random garage, 3 select garages, warp holes SpaceTrucker, Terra (x = 0, 3 wide), StarFighter,
 ///            GaracticAce (locked), Voyage, random support, gift, x = -17.5 .. 17.5 every 3.5
+/// To fly: `touch 180 640`, then `move` the finger by (dx, dy) pixels: the ship flies that way, at 5 units/s when
+/// the finger is 100 px away (e.g. `move 261.4 581.9` heads for the random support at 14,-10, reached in 3.5 s).
 /// </summary>
 public static class SceneDock
 {

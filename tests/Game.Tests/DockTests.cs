@@ -1,0 +1,438 @@
+using System;
+using System.IO;
+using System.Reflection;
+using GoogleMobileAds.Api;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// Scene_Dock's jobs (issue 10), played through the host: the ship flies into the Dock's objects (placed as in
+/// host/SceneDock.cs), buttons are taps, and the checks read what the game computed and saved.
+/// </summary>
+public class DockTests
+{
+    // Where host/SceneDock.cs puts things
+    static readonly Vector2 ShipSensor = new Vector2(-17.5f, 10f);
+    static readonly Vector2 DubbleShotSensor = new Vector2(-7.5f, 10f);
+    static readonly Vector2 RandomGarage = new Vector2(-17.5f, -10f);
+    static readonly Vector2 Garage1 = new Vector2(-14f, -10f);
+    static readonly Vector2 SpaceTruckerWarp = new Vector2(-3.5f, -10f);
+    static readonly Vector2 Terra = new Vector2(0f, -10f);
+    static readonly Vector2 AceWarp = new Vector2(7f, -10f);
+    static readonly Vector2 Voyage = new Vector2(10.5f, -10f);
+    static readonly Vector2 Support = new Vector2(14f, -10f);
+    static readonly Vector2 Gift = new Vector2(17.5f, -10f);
+
+    // The rewarded ad's plugin object and AdMobReward's "handlers set" flag are statics, fresh in a new process but kept
+    // by Host.Boot within this test process: without this, a later start's AdMobReward never hears its ads end.
+    static void NewProcess()
+    {
+        typeof(AdMobReward).GetField("rewardBasedEventHandlersSet", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+        foreach (FieldInfo f in typeof(RewardBasedVideoAd).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+        {
+            if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(RewardBasedVideoAd.Instance, null);
+        }
+    }
+
+    static void NewGame() { NewProcess(); TestGame.NewGame(); }
+
+    static void Restart() { NewProcess(); TestGame.Restart(); }
+
+    // A player who has done both tutorials, with what earlier runs saved, starts the game and waits in the Dock
+    static void StartInDock(Action<LocalDataMgr> earlierRuns = null)
+    {
+        NewGame();
+        LocalDataMgr data = LocalDataMgr.I;
+        data.m_TutorialData.m_TutoMain = true;
+        data.m_TutorialData.m_TutoDock = true;
+        data.Save(LOCAL_DATA.TutorialData);
+        if (earlierRuns != null)
+        {
+            earlierRuns(data);
+            data.Save(LOCAL_DATA.GameData);
+            data.Save(LOCAL_DATA.RankingData);
+        }
+        Restart();
+        WaitInDock();
+    }
+
+    static void WaitInDock()
+    {
+        TestGame.WaitUntil(() => TestGame.Scene == "Scene_Dock" && DockFlow.I != null && DockFlow.I.IsCurrentState(DockFlow.State.Wait), 10f);
+    }
+
+    // The ship flies into whatever lies at pos (the engine's trigger fires), or back to the middle of the Dock
+    static void Fly(Vector2 pos)
+    {
+        PlayerControlerDock.I.GetPlayerTransf.position = new Vector3(pos.x, pos.y, 0f);
+        Engine.Step();
+    }
+
+    static void Home() { Fly(Vector2.zero); }
+
+    static void Tap(string method) { Host.Command("tap " + method); }
+
+    static void Wait(float seconds) { Engine.Run(seconds); }
+
+    static T Saved<T>(string file) { return LocalSaveData.LoadLocalData<T>(true, file); }
+
+    static int Cash { get { return LocalDataMgr.I.m_GameData.m_Cash; } }
+
+    // Job 1
+    [Fact]
+    public void FirstVisitShowsTheDockTutorialAndOkSavesIt()
+    {
+        NewGame();
+        TestGame.WaitUntil(() => TestGame.Scene == "Scene_Main", 10f);   // the first run is the tutorial flight
+        SceneSelecter.I.ChangeScene(SCENE.Dock);                          // as quitting that run does
+        TestGame.WaitUntil(() => UiTutoDock.I != null && UiTutoDock.I.IsCurrentState(UiTutoDock.State.Dock), 10f);
+        Assert.True(DockFlow.I.IsCurrentState(DockFlow.State.Tutorial));
+        Assert.Contains("TutoDock: Welcome to the Dock", Host.Show());
+
+        Tap("UiTutoDock.PushOk");
+        Assert.True(DockFlow.I.IsCurrentState(DockFlow.State.Wait));
+        Assert.True(Saved<TutorialData>("TUTORIAL_DATA").m_TutoDock);
+        Assert.Contains("Recommend: Let's upgrade!", Host.Show());
+
+        Restart();                                               // the next start goes straight to the Dock's Wait
+        WaitInDock();
+        Assert.True(UiTutoDock.I.IsCurrentState(UiTutoDock.State.None));
+    }
+
+    // Job 2
+    [Fact]
+    public void TheShipFliesWithTheLeftStickAndStaysInsideTheDock()
+    {
+        StartInDock();
+        Transform ship = PlayerControlerDock.I.GetPlayerTransf;
+        Host.Command("touch 180 640");
+        Host.Command("move 180 740");                                     // stick full up: 5 units a second
+        Wait(1f);
+        Host.Command("release");
+        Assert.InRange(ship.position.y, 4.5f, 5.5f);
+        Assert.Equal(0f, ship.position.x, 3);
+
+        Wait(1f);                                                         // released: it stays
+        Assert.InRange(ship.position.y, 4.5f, 5.5f);
+
+        Host.Command("touch 180 640");
+        Host.Command("move 80 640");                                      // full left for 6 s: stopped by the Dock's edge
+        Wait(6f);
+        Assert.Equal(-20f, ship.position.x, 3);
+    }
+
+    // Job 3: upgrade
+    [Fact]
+    public void AnUpgradeRaisesTheLevelForItsCostAndCloses()
+    {
+        StartInDock();
+        int cost = UpgradeMaster.I.GetCost(1, UPGRADE.Ship, WEAPON_TYPE.None, 0, UPGRADE_SHIP.Remain);
+        Assert.True(cost > 0 && cost <= Cash);
+        Fly(ShipSensor);
+        Assert.True(DockFlow.I.IsCurrentState(DockFlow.State.UpGrade));
+        Wait(1f);
+        Assert.True(UiUpgrade.I.IsCurrentState(UiUpgrade.State.Wait));
+
+        Tap("UpgradeButton.PushedUpgrade");                               // the first row of the ship panel: ships remaining
+        Assert.Equal(1, LocalDataMgr.I.m_UpgradeData.RemainLv);
+        Assert.Equal(3000 - cost, Cash);
+        Assert.Equal(1, Saved<UpgradeData>("UPGRADE_DATA").RemainLv);
+        Assert.Equal(3000 - cost, Saved<GameData>("GAME_DATA").m_Cash);
+        Assert.Equal(1, LocalDataMgr.I.m_GameData.m_UpgradeNum);
+
+        Tap("UiUpgrade.CloseAllUpgrade");
+        Wait(1f);
+        Assert.True(DockFlow.I.IsCurrentState(DockFlow.State.Wait));
+    }
+
+    [Fact]
+    public void TooLittleCashUpgradesNothing()
+    {
+        StartInDock(d => d.m_GameData.m_Cash = 10);
+        Fly(ShipSensor);
+        Wait(1f);
+        Tap("UpgradeButton.PushedUpgrade");
+        Assert.Equal(0, LocalDataMgr.I.m_UpgradeData.RemainLv);
+        Assert.Equal(10, Cash);
+    }
+
+    // Job 3: unlock
+    [Fact]
+    public void ALockedWeaponOpensTheUnlockPanelAndIsUnlockedForItsCost()
+    {
+        StartInDock();
+        int cost = UpgradeMaster.I.GetCost(1, UPGRADE.Weapon, WEAPON_TYPE.DubbleShot, 0);
+        Fly(DubbleShotSensor);
+        Wait(1f);
+        Assert.Contains("UnlockCost: " + cost, Host.Show());
+
+        Tap("UiUpgrade.PushUnlock");
+        Assert.Equal(1, Saved<UpgradeData>("UPGRADE_DATA").m_DoubleShotData.AppearanceRateLv);
+        Assert.Equal(3000 - cost, Saved<GameData>("GAME_DATA").m_Cash);
+        Wait(1f);                                                         // now its upgrade panel
+        Assert.Contains("DubbleShot damage", Host.Show());
+
+        Tap("UiUpgrade.CloseAllUpgrade");
+        Wait(1f);
+        Assert.True(DockFlow.I.IsCurrentState(DockFlow.State.Wait));
+    }
+
+    // Job 4
+    [Fact]
+    public void AGarageRentsItsShipAndTheNextRunFliesIt()
+    {
+        StartInDock();
+        Fly(Garage1);                                                     // unlock level 1: the select garage holds ship 1
+        Assert.Equal(3000 - CommonDefine.GetShipValue(SHIP_TYPE.Single), Saved<GameData>("GAME_DATA").m_Cash);
+        Assert.Equal((int)SHIP_TYPE.Single, PlayerPrefs.GetInt("SHIP_TYPE"));
+        int remain = LocalDataMgr.I.m_GameData.m_RentalShipRemain;
+        Assert.InRange(remain, 2, 3);
+        Assert.Contains("ShipName: " + CommonDefine.GetShipTypeName(SHIP_TYPE.Single), Host.Show());
+
+        Home();
+        Fly(SpaceTruckerWarp);
+        TestGame.WaitUntil(() => TestGame.Scene == "Scene_Main" && MainFlow.I != null, 10f);
+        Wait(1f);
+        Assert.Equal(SHIP_TYPE.Single, GameArchive.I.CurrentShipType);
+        Assert.Equal(remain - 1, Saved<GameData>("GAME_DATA").m_RentalShipRemain);
+    }
+
+    [Fact]
+    public void AGarageTooDearRentsNothing()
+    {
+        StartInDock(d => d.m_GameData.m_Cash = 50);
+        Fly(RandomGarage);                                                // 100
+        Assert.Equal(50, Cash);
+        Assert.Equal(SHIP_TYPE.None, GameArchive.I.CurrentShipType);
+    }
+
+    // Job 5
+    [Fact]
+    public void AfterEnoughPlayTheGiftPaysItsCash()
+    {
+        StartInDock();
+        Assert.DoesNotContain("GiftCash", Host.Show());
+        GameArchive.I.m_GamingTimer = 801f;                               // what a run's end counts
+        GameArchive.I.ResetGameTimer();
+        Assert.True(Saved<GameData>("GAME_DATA").m_HaveGift);
+        SceneSelecter.I.ChangeScene(SCENE.Dock);
+        Wait(2.5f);
+        WaitInDock();
+        Assert.Contains("GiftCash: x3000", Host.Show());
+
+        Fly(Gift);
+        Wait(1f);
+        GameData saved = Saved<GameData>("GAME_DATA");
+        Assert.Equal(6000, saved.m_Cash);
+        Assert.False(saved.m_HaveGift);
+        Assert.Equal(1, saved.m_CountGift);
+        Assert.True(DockFlow.I.IsCurrentState(DockFlow.State.Wait));
+    }
+
+    // Job 6
+    [Fact]
+    public void TheRandomSupportIsGivenForAVideoOnceAndTheNextRunUsesIt()
+    {
+        StartInDock();
+        Fly(Support);
+        Wait(1f);
+        Assert.True(UiRandomSupport.I.IsCurrentState(UiRandomSupport.State.Wait));
+        Tap("UiRandomSupport.PushWatch");
+        Wait(0.5f);
+        RANDOM_SUPPORT support = GameArchive.I.CurrentSupport;
+        Assert.NotEqual(RANDOM_SUPPORT.None, support);
+        Assert.Equal((int)support, PlayerPrefs.GetInt("RANDOM_SUPPORT"));
+        Tap("UiRandomSupport.ClosePanel");
+        Wait(1f);
+        Assert.True(DockFlow.I.IsCurrentState(DockFlow.State.Wait));
+
+        Home();
+        Fly(Support);                                                     // held already: not offered again
+        Wait(1f);
+        Assert.True(DockFlow.I.IsCurrentState(DockFlow.State.Wait));
+        Assert.True(UiRandomSupport.I.IsCurrentState(UiRandomSupport.State.None));
+
+        Home();
+        Fly(SpaceTruckerWarp);
+        TestGame.WaitUntil(() => TestGame.Scene == "Scene_Main" && MainFlow.I != null, 10f);
+        Wait(1f);
+        Assert.Equal(RANDOM_SUPPORT.None, GameArchive.I.CurrentSupport);   // applied to that run, then spent
+        Assert.Equal(0, PlayerPrefs.GetInt("RANDOM_SUPPORT"));
+    }
+
+    // Job 7: volumes and credits
+    [Fact]
+    public void SettingsChangeTheVolumesCancelRestoresThemAndSaveKeepsThem()
+    {
+        StartInDock();
+        Tap("DockFlow.RcvSetting");
+        Wait(1f);
+        Assert.True(SettingUI.I.IsCurrentState(SettingUI.State.Wait));
+        Slider[] sliders = SettingUI.I.GetComponentsInChildren<Slider>();   // BGM, SE
+        sliders[0].value = 0.3f;
+        Tap("SettingUI.ChangedBgmVolByUser");
+        sliders[1].value = 0.6f;
+        Tap("SettingUI.ChangedSeVolByUser");
+        Assert.Equal(30, SoundMgr.I.m_BgmUserVol);
+        Assert.Equal(60, SoundMgr.I.m_SeUserVol);
+        Tap("SettingUI.CancelSetting");
+        Assert.Equal(100, SoundMgr.I.m_BgmUserVol);
+        Assert.Equal(100, SoundMgr.I.m_SeUserVol);
+        Wait(1f);
+        Assert.True(DockFlow.I.IsCurrentState(DockFlow.State.Wait));
+
+        Tap("DockFlow.RcvSetting");
+        Wait(1f);
+        Tap("SettingUI.OpenCredit");
+        Assert.Contains("Credit: Credits", Host.Show());
+        Tap("SettingUI.CloseCredit");
+        Wait(1f);
+        Assert.DoesNotContain("Credit: Credits", Host.Show());
+        sliders[0].value = 0.3f;
+        Tap("SettingUI.ChangedBgmVolByUser");
+        Tap("SettingUI.SaveSettingData");
+        Wait(1f);
+        Assert.True(DockFlow.I.IsCurrentState(DockFlow.State.Wait));
+
+        Restart();
+        WaitInDock();
+        Assert.Equal(30, SoundMgr.I.m_BgmUserVol);
+    }
+
+    // Job 7: FPS, game speed, quality, language
+    [Fact]
+    public void SettingsSaveFpsSpeedQualityAndLanguageAndReloadTheDock()
+    {
+        StartInDock();
+        REGION region = GameArchive.I.RegionCode;
+        Tap("DockFlow.RcvSetting");
+        Wait(1f);
+        Tap("SettingUI.PushFpsButton");
+        Tap("SettingUI.ChangeSppedSetting");
+        Tap("SettingUI.PushQuality");
+        Tap("SettingUI.PushedLanguageButton");
+        Assert.Contains("Fps: FPS : 30", Host.Show());
+        Assert.Contains("GameSpeed: GameSpeed : 12", Host.Show());
+        Assert.Contains("Quality: Quality : Low", Host.Show());
+        DockFlow before = DockFlow.I;
+        Tap("SettingUI.CloseSettingPanel");
+        Wait(3f);
+        WaitInDock();
+        Assert.NotSame(before, DockFlow.I);                               // the Dock was loaded again
+
+        Restart();
+        WaitInDock();
+        Assert.Equal(FRAMERATE.FPS_30, GameArchive.I.CurrentTargetFps);
+        Assert.Equal(1.2f, GameArchive.I.CurrentGameSpeedSetting);
+        Assert.Equal(QUALITY.Low, GameArchive.I.CurrentQuality);
+        Assert.NotEqual(region, GameArchive.I.RegionCode);
+    }
+
+    // Job 8
+    [Fact]
+    public void AWarpHoleSetsMainModeAndItsDifficultyAndLeaves()
+    {
+        StartInDock();
+        Fly(SpaceTruckerWarp);
+        Assert.Equal(MODE.Main, GameArchive.I.CurrentMode);
+        Assert.Equal(DIFFICULTY.SpaceTrucker, GameArchive.I.CurrentDifficulty);
+        TestGame.WaitUntil(() => TestGame.Scene == "Scene_Main", 5f);
+    }
+
+    [Fact]
+    public void VoyageTerraAndTheHardestWarpAreLockedUntilEnoughPlanets()
+    {
+        StartInDock(d => d.m_RankingData.NewSurvivePlanet = 4);
+        foreach (Vector2 exit in new[] { Terra, Voyage, AceWarp })
+        {
+            Fly(exit);
+            Home();
+        }
+        Assert.True(DockFlow.I.IsCurrentState(DockFlow.State.Wait));
+        Assert.Contains("Towards Terra locked: Unlock: Survive 5 Planets", Host.Show());
+    }
+
+    [Fact]
+    public void OpenExitsSetTheirModeAndTerraItsCourseByTheShipsSide()
+    {
+        StartInDock(d => d.m_RankingData.NewSurvivePlanet = 15);
+        Fly(Terra + new Vector2(1f, 0f));
+        Assert.Equal(MODE.TowardsTerra, GameArchive.I.CurrentMode);
+        Assert.Equal(TERRA_DISTANCE.Long, GameArchive.I.CurrentTerraDistance);
+        Assert.Equal(DIFFICULTY.StarFighter, GameArchive.I.CurrentDifficulty);
+        TestGame.WaitUntil(() => TestGame.Scene == "Scene_Main", 5f);
+
+        foreach (Vector2 exit in new[] { Terra - new Vector2(1f, 0f), Voyage, AceWarp })
+        {
+            SceneSelecter.I.ChangeScene(SCENE.Dock);                       // back, as quitting a run does
+            Wait(2.5f);
+            WaitInDock();
+            Fly(exit);
+            Assert.True(DockFlow.I.IsCurrentState(DockFlow.State.GoOut));
+            TestGame.WaitUntil(() => TestGame.Scene == "Scene_Main", 5f);
+            if (exit == Voyage) Assert.Equal(MODE.Voyage, GameArchive.I.CurrentMode);
+            else if (exit == AceWarp) Assert.Equal(DIFFICULTY.GaracticAce, GameArchive.I.CurrentDifficulty);
+            else Assert.Equal(TERRA_DISTANCE.Short, GameArchive.I.CurrentTerraDistance);
+        }
+    }
+
+    // Job 9
+    [Fact]
+    public void RankingAndAchievementButtonsShowThemThroughSocial()
+    {
+        StartInDock();
+        TextWriter console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            Tap("DockFlow.PushRanking");
+            Tap("DockFlow.PushAchievement");
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        Assert.Contains("[Social] leaderboards:", output.ToString());
+        Assert.Contains("[Social] achievements:", output.ToString());
+    }
+
+    [Fact]
+    public void RankingWithoutSignInAsksToSignIn()
+    {
+        StartInDock();
+        GameArchive.I.m_IsLogin = false;
+        Tap("DockFlow.PushRanking");
+        Assert.Contains("Please login to GooglePlay Game Service.", Host.Show());
+        Assert.True(GameArchive.I.m_IsLogin);                             // signed in again
+    }
+
+    // Job 10
+    [Fact]
+    public void TheScoreViewerShowsTheRecordsAndDebugAddsCashOrDeletesTheSaves()
+    {
+        StartInDock(d =>
+        {
+            d.m_RankingData.NewHighscore = 12345;
+            d.m_RankingData.NewSurvivePlanet = 7;
+            d.m_GameData.m_RescueNum = 3;
+        });
+        string screen = Host.Show();
+        Assert.Contains("SurvivalScoreText: 12,345", screen);
+        Assert.Contains("SurvivalPlanetScoreText: 7", screen);
+        Assert.Contains("RescueText: 3", screen);
+
+        Tap("UiDockDebug.DebugAddMoney");
+        Assert.Equal(103000, Saved<GameData>("GAME_DATA").m_Cash);
+        Assert.Contains("Cash: 103000", Host.Show());
+
+        Tap("UiDockDebug.DebugDeleteData");
+        Engine.Step();
+        Assert.Equal("Scene_GameStart", TestGame.Scene);
+        Assert.Equal(3000, LocalDataMgr.I.m_GameData.m_Cash);
+        Assert.False(LocalDataMgr.I.m_TutorialData.m_TutoDock);
+        Assert.Equal(0, LocalDataMgr.I.m_RankingData.NewHighscore);
+        TestGame.WaitUntil(() => TestGame.Scene == "Scene_Main", 10f);     // a new player starts with the tutorial run
+    }
+}

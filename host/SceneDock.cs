@@ -23,7 +23,7 @@ public static class SceneDock
         GameObject ship = Host.Obj("Player", world);
         ship.tag = "Player";
         ship.AddComponent<Rigidbody2D>();
-        ship.AddComponent<CircleCollider2D>().radius = 0.5f;
+        ship.AddComponent<CircleCollider2D>();
         Transform body = Host.Obj("Body", ship.transform).transform;
         PlayerControlerDock player = ship.AddComponent<PlayerControlerDock>();
         Host.Set(player, "m_PlayerMoveTransf", ship.transform);
@@ -85,7 +85,7 @@ public static class SceneDock
 
         // the panel fade and the UI
         GameObject fadeObj = Host.Obj("DockPanelFade", s_Ui);
-        fadeObj.AddComponent<CanvasGroup>().alpha = 1f;
+        fadeObj.AddComponent<CanvasGroup>();
         Fade fade = fadeObj.AddComponent<Fade>();
 
         DockFlow flow = Host.Obj("DockFlow").AddComponent<DockFlow>();

@@ -44,7 +44,7 @@ public class MainTests
         WaitUntil(() => MainManager.I.CurrentStageNo == 2 && MainFlow.I.IsGaming, 25f);
         Assert.Contains("Planet 2", Host.Show());
 
-        // planet 3 is a boss stage: its timer runs out but the stage waits for the boss
+        // planet 3 is a boss stage: it waits for its boss, and its timer only starts when the boss is dead
         WaitUntil(() => MainManager.I.CurrentStageNo == 3 && MainFlow.I.IsGaming, 25f);
         Host.Command("wait 12");
         Assert.Equal(3, MainManager.I.CurrentStageNo);
@@ -92,6 +92,7 @@ public class MainTests
     {
         StartGaming();
         Host.Command("tap UiMainDebug.PushMuteki");
+        QuietStage();
         WeaponData weapon = FitWeapon(WEAPON_TYPE.SingleShot);
         Host.Set(MainManager.I, "m_RateDropCash", 1000f);     // every kill drops cash
 
@@ -175,6 +176,7 @@ public class MainTests
     public void Result_LastLifeLost_HighScoreCashExpSaved_NewShipUnlocked_ButtonsWork()
     {
         StartGaming();
+        QuietStage();
         Host.Command("tap UiMainDebug.SendDebugScorex100");
         Kill(EnemyNo.Zako);
         Kill(EnemyNo.Zako);
@@ -257,6 +259,23 @@ public class MainTests
         Assert.Contains(LiveEnemies(), e => CommonDefine.IsBoss(e.MyEnmeyNo));
     }
 
+    [Fact]
+    public void WeaponGrid_AFullShipTakesNoMoreWeapons()
+    {
+        StartGaming();
+        Host.Command("tap UiMainDebug.PushMuteki");
+        int max = MainManager.I.EquipWeaponMax;
+        for (int i = 0; i <= max; i++)
+        {
+            WeaponSetter slot = PlayerControler.I.GetComponentsInChildren<WeaponSetter>().First(s => s.GetComponent<Collider2D>().enabled);
+            GameObject go = UnityEngine.Object.Instantiate(StageMgr.I.GetWeaponPrefab(WEAPON_TYPE.Engine), slot.transform.position, Quaternion.identity, StageMgr.I.m_WeaponParent);
+            Host.Command("wait 0.1");
+            Assert.Equal(i < max, go.GetComponent<WeaponData>().m_IsSet);
+        }
+        Assert.Equal(max, MainManager.I.EquipedWeaponNum);
+        Assert.False(MainManager.I.CanEquip);
+    }
+
     //---------------------------------------------------------------- helpers
 
     static bool OnMain()
@@ -314,6 +333,15 @@ public class MainTests
     static EnemyCommonParam[] LiveEnemies()
     {
         return Get<Transform>(EnemyMgr.I, "m_EnemyParent").GetComponentsInChildren<EnemyCommonParam>();
+    }
+
+    /// <summary>No other shooter and no other enemy on this planet: the weapons lying on the stage go, its groups count as started.</summary>
+    static void QuietStage()
+    {
+        foreach (Transform w in StageMgr.I.m_WeaponParent) UnityEngine.Object.Destroy(w.gameObject);
+        EnemyGroupData[] groups = StageMgr.I.GetCurrentStageData.m_EnemyGroups;
+        for (int i = 0; i < groups.Length; i++) groups[i].m_WasStarted = true;
+        Engine.Step();
     }
 
     static void Kill(EnemyNo no)

@@ -198,7 +198,7 @@ public class UiRandomSupport : StateObjectBase<UiRandomSupport, UiRandomSupport.
         }
         else
         {
-            result = "Attached" + CommonDefine.GetRandomSupportLog() + " module to your ship!\n\n" + CommonDefine.GetRandomSupportDetailLog();
+            result = "Attached " + CommonDefine.GetRandomSupportLog() + " module to your ship!\n\n" + CommonDefine.GetRandomSupportDetailLog();
         }
 
         m_ResultText.text = result;

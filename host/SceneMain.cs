@@ -230,13 +230,14 @@ public static class SceneMain
         GameObject deathCircle = Prefab("DeathCircle");
         deathCircle.AddComponent<SpriteRenderer>();
 
-        // placeholders until the drone and stage-item jobs: no DroneButton / StageItem on them, so the code drops them
+        // the drone button and stage item prefabs: BuildBombsDronesItems fills them in
         GameObject droneButton = Prefab("DroneButton");
         GameObject stageItem = Prefab("StageItem");
 
         // ---- bombs: the player's and the stage's
         StageBomb playerBomb = Bomb("PlayerBomb", true);
         StageBomb stageBomb = Bomb("StageBomb", false);
+        BuildBombsDronesItems(main, binder, hud.transform, camera, playerBomb, stageBomb, droneButton, stageItem);
 
         // ---- MainBinder
         binder.m_PlayerTransf = player.transform;
@@ -315,6 +316,8 @@ public static class SceneMain
         Set(effectMgr, "m_EnemyDeathColorArray", new EnemyEffectColor[0]);
         Set(effectMgr, "m_EnemyDeathColor2Array", new EnemyEffectColor[0]);
         Set(effectMgr, "m_Prefab", deathCircle);
+
+        BuildVoyageTerra(binder, stage, cameraAct, rig.transform, player.transform, tutorial);
     }
 
     //---------------------------------------------------------------- data
@@ -761,6 +764,270 @@ public static class SceneMain
         Set(bomb, "m_Transf", go.transform);
         Set(bomb, "m_IsPlayerBomb", isPlayer);
         return bomb;
+    }
+
+    //---------------------------------------------------------------- bombs, drones, stage items (issue 12)
+
+    // The stage bomb's roaming switch meets only the ship's layer; the stage item only the player's attacks.
+    const int LayerBombSwitch = 13, LayerStageItem = 14;
+
+    /// <summary>The bombs' blasts and the stage bomb's switch, the drone button and one drone per kind, the stage item and its hit counter.</summary>
+    static void BuildBombsDronesItems(MainManager main, MainBinder binder, Transform hud, Camera camera,
+        StageBomb playerBomb, StageBomb stageBomb, GameObject droneButton, GameObject stageItem)
+    {
+        for (int layer = 0; layer < 32; layer++)
+        {
+            Physics2D.IgnoreLayerCollision(LayerBombSwitch, layer, layer != LayerPlayer);
+            Physics2D.IgnoreLayerCollision(LayerStageItem, layer, layer != LayerPlayerAttack);
+        }
+
+        // bombs (children as Bomb made them: 0 Switch, 1 Blast, 2 SizeSprite); both wait switched off until used or placed
+        foreach (StageBomb bomb in new StageBomb[] { playerBomb, stageBomb })
+        {
+            GameObject blast = bomb.transform.GetChild(1).gameObject;
+            blast.layer = LayerPlayerAttack;
+            Circle(blast, 0.5f);
+            blast.AddComponent<PlayerAttackCollBomb>();
+            blast.SetActive(false);
+            bomb.gameObject.SetActive(false);
+        }
+        playerBomb.transform.GetChild(0).gameObject.SetActive(false);
+        GameObject bombSwitch = stageBomb.transform.GetChild(0).gameObject;
+        bombSwitch.layer = LayerBombSwitch;
+        Set(bombSwitch.AddComponent<BombSwitch>(), "m_StageBomb", stageBomb);
+
+        // drone button: its image (coloured by the stage), its kind's icon, its canvas group
+        droneButton.AddComponent<Image>();
+        DroneButton button = droneButton.AddComponent<DroneButton>();
+        Set(button, "m_DroneIconImage", Obj("Icon", droneButton.transform).AddComponent<Image>());
+        Set(button, "m_ButtonCanvas", droneButton.AddComponent<CanvasGroup>());
+        Txt(droneButton.transform, "DroneButtonText", "DRONE");
+
+        Array droneTypes = Enum.GetValues(typeof(DRONE_TYPE));
+        DronePrefabData[] drones = new DronePrefabData[droneTypes.Length];
+        foreach (DRONE_TYPE t in droneTypes) drones[(int)t] = new DronePrefabData { Type = t, Prefab = Drone(t) };
+        Set(main, "m_DroneDataArray", drones);
+
+        // stage item: a roaming target that counts the player's hits
+        stageItem.layer = LayerStageItem;
+        GameObject itemSprite = Obj("Sprite", stageItem.transform);
+        StageItem item = stageItem.AddComponent<StageItem>();
+        Set(item, "m_Transf", stageItem.transform);
+        Set(item, "m_SpriteTransf", itemSprite.transform);
+        Set(item, "m_SpriteR", itemSprite.AddComponent<SpriteRenderer>());
+        Set(item, "m_Coll", Circle(stageItem, 1f));
+
+        // the hits left, shown over the item
+        GameObject itemCanvas = Obj("StageItemCanvas", hud);
+        RectTransform itemCanvasRect = itemCanvas.AddComponent<RectTransform>();
+        Text itemText = Txt(itemCanvas.transform, "StageItemText", "");
+        RectFollowTransform itemFollow = itemText.gameObject.AddComponent<RectFollowTransform>();
+        Set(itemFollow, "m_MyRect", itemText.rectTransform);
+        Set(itemFollow, "m_worldCamera", camera);
+        Set(itemFollow, "m_Canves", itemCanvasRect);
+        itemFollow.m_Follow = true;
+        binder.m_StageItemText = itemText;
+        binder.m_StageItemFollowText = itemFollow;
+    }
+
+    /// <summary>
+    /// A drone: DroneData (kind, 10 s), and how it moves: Decoy, Gravitation and Shield circle the point where they were
+    /// launched (DroneDecoy), the others follow the ship (FollowPos + DroneFollow). A Magnet drone picks up cash, an
+    /// Electric one hurts what it touches; MainManager.FuncDrone gives Decoy, Cash and Repair their effect.
+    /// </summary>
+    static GameObject Drone(DRONE_TYPE t)
+    {
+        GameObject go = Prefab("Drone" + t);
+        Obj("Sprite", go.transform).AddComponent<SpriteRenderer>();
+        DroneData data = go.AddComponent<DroneData>();
+        data.m_DroneType = t;
+        Set(data, "m_Transf", go.transform);
+        Set(data, "m_DroneTimer", 10f);
+        switch (t)
+        {
+            case DRONE_TYPE.Decoy:
+            case DRONE_TYPE.Gravitation:
+            case DRONE_TYPE.Shield:
+                DroneDecoy decoy = go.AddComponent<DroneDecoy>();
+                Set(decoy, "m_MyTransf", go.transform);
+                Set(decoy, "m_MoveSpeed", 90f);
+                break;
+            default:
+                Follow(go, null, 0.05f);
+                go.AddComponent<DroneFollow>();
+                break;
+        }
+        if (t == DRONE_TYPE.Magnet) MoneySensor(go.transform, 3f);
+        if (t == DRONE_TYPE.Electric) Circle(Attack(go.transform, "Spark", WEAPON_TYPE.Laser), 1.5f);
+        return go;
+    }
+
+    //---------------------------------------------------------------- Voyage and Towards Terra (issue 13)
+
+    // Rescue pods, their humans and the treasure meet only the ship's layer (the ship, its weak point, weapons, slots).
+    const int LayerVoyageEvent = 15;
+
+    /// <summary>What the Voyage and Towards Terra modes add: stage data, special enemy groups, event prefabs,
+    /// asteroids, the weapon sensors and their parent, the star effect, Terra and its way line, the two tutorial pages.</summary>
+    static void BuildVoyageTerra(MainBinder binder, StageMgr stage, MainCameraAct cameraAct, Transform rig,
+        Transform player, UiMainTutorial tutorial)
+    {
+        for (int layer = 0; layer < 32; layer++)
+        {
+            Physics2D.IgnoreLayerCollision(LayerVoyageEvent, layer, layer != LayerPlayer);
+        }
+
+        // the camera leans after the lagging rig in the free modes
+        Set(cameraAct, "m_TargetVoyageTransf", rig);
+
+        // sensors pointing at weapons, pods, treasure, pirates and bosses hang under the ship (Voyage only)
+        GameObject sensors = Obj("VoyageSensor", player);
+        sensors.AddComponent<ParticleSystem>();
+        VoyageSensor voyageSensor = sensors.AddComponent<VoyageSensor>();
+        Set(voyageSensor, "m_CircleSpriteR", Obj("SensorCircle", sensors.transform).AddComponent<SpriteRenderer>());
+        sensors.SetActive(false);
+        GameObject sensorPrefab = Prefab("WeaponSensor");
+        Set(sensorPrefab.AddComponent<WeaponSensorEffect>(), "m_Effect", Obj("Effect", sensorPrefab.transform).AddComponent<ParticleSystem>());
+
+        GameObject stars = Obj("VoyageStarEffect", rig);
+        stars.AddComponent<ParticleSystem>();
+        stars.SetActive(false);
+
+        // Terra, far away (StageMgr places it), its surface shaking, and the way line with its glow
+        GameObject terra = Obj("Terra");
+        terra.transform.localScale = Vector3.one * 80f;
+        terra.AddComponent<SpriteRenderer>();
+        GameObject surface = Obj("TerraSurface", terra.transform);
+        surface.AddComponent<SpriteRenderer>();
+        surface.AddComponent<TerraShake>();
+        terra.SetActive(false);
+        LineRenderer way = Obj("TerraWay").AddComponent<LineRenderer>();
+        Obj("TerraWayGlow", way.transform).AddComponent<LineRenderer>();
+        way.gameObject.SetActive(false);
+
+        binder.m_VoyageSensorTransf = sensors.transform;
+        binder.m_WeaponSensorPrefab = sensorPrefab;
+        binder.m_VoyageStarEffect = stars;
+        binder.m_TerraWay = way;
+
+        Set(tutorial, "m_TutoRescue", Page(tutorial.transform, "TutoRescue", "TUTORIAL: A rescue pod! Stay by it until its crew comes out, then fly into each of them."));
+        Set(tutorial, "m_TutoTreasure", Page(tutorial.transform, "TutoTreasure", "TUTORIAL: Treasure! Follow the green sensor and fly into it. Enemies guard it."));
+
+        Set(stage, "m_VoyageStageData", new StageData[]
+        {
+            VoyageStage(0, new Color(0.4f, 1f, 0.8f), new Color(0.05f, 0.05f, 0.15f), new Color(1f, 0.3f, 0.3f)),
+            VoyageStage(1, new Color(1f, 0.9f, 0.4f), new Color(0.15f, 0.05f, 0.1f), new Color(0.6f, 0.4f, 1f)),
+            VoyageStage(2, new Color(0.7f, 0.8f, 1f), new Color(0.02f, 0.1f, 0.1f), new Color(1f, 0.6f, 0.1f)),
+        });
+        Set(stage, "m_VoyageSpGroupArray", new EnemyGroupData[]
+        {
+            Group(EnemyNo.ZakoMove, 10, 0.2f, ENEMY_SPAWN_AREA.PlayerAround, 0f),
+            Group(EnemyNo.ZakoMoveFast, 8, 0.3f, ENEMY_SPAWN_AREA.PlayerAround, 0f),
+            Group(EnemyNo.Rocket, 6, 0.5f, ENEMY_SPAWN_AREA.PlayerAround, 0f),
+            Group(EnemyNo.ZakoAround, 6, 0.3f, ENEMY_SPAWN_AREA.PlayerAround, 0f),
+            Group(EnemyNo.CoverKiller, 3, 1f, ENEMY_SPAWN_AREA.PlayerAround, 0f),
+            Group(EnemyNo.Warm, 2, 1f, ENEMY_SPAWN_AREA.PlayerAround, 0f),
+        });
+        Set(stage, "m_RescuePosPrefab", RescuePodPrefab());
+        Set(stage, "m_TreasurePrefab", TreasurePrefab());
+        Set(stage, "m_PiratePrefab", PiratePrefab());
+        Set(stage, "m_SupernovaPrefab", SupernovaPrefab());
+        Set(stage, "m_TerraObj", terra);
+        Set(stage, "m_AsteroidParent", Obj("Asteroids").transform);
+        Set(stage, "m_AsteroidObjArray", new GameObject[] { Asteroid("AsteroidSoft", WALL_DURABILITY.Soft), Asteroid("AsteroidHard", WALL_DURABILITY.Middle) });
+    }
+
+    static StageData VoyageStage(int palette, Color player, Color ground, Color enemy)
+    {
+        return new StageData
+        {
+            Timer = 0f, IsBossStage = false, m_EnemyGroups = new EnemyGroupData[0], m_EnemyHpRate = 1f, m_PaletteNo = palette,
+            m_PlayerColor = player, m_GroundColor = ground, m_EnemyColor = enemy,
+        };
+    }
+
+    /// <summary>The pod: its signal area (entering it starts the rescue), its bar, and four humans who come out in turn.</summary>
+    static GameObject RescuePodPrefab()
+    {
+        GameObject go = Prefab("RescuePod");
+        go.layer = LayerVoyageEvent;
+        go.AddComponent<SpriteRenderer>();
+        Circle(go, 6f);
+        RescuePod pod = go.AddComponent<RescuePod>();
+        GameObject bar = Obj("RescueBar", go.transform, 0f, 2f);
+        bar.AddComponent<SpriteRenderer>();
+        Human[] humans = new Human[4];
+        for (int i = 0; i < 4; i++)
+        {
+            GameObject human = Obj("Human" + i, go.transform, i % 2 == 0 ? -0.5f : 0.5f, i < 2 ? -0.5f : 0.5f);
+            human.layer = LayerVoyageEvent;
+            human.AddComponent<SpriteRenderer>();
+            Circle(human, 0.6f);
+            humans[i] = human.AddComponent<Human>();
+        }
+        Set(pod, "m_RescueBar", bar.transform);
+        Set(pod, "m_Human", humans);
+        return go;
+    }
+
+    static GameObject TreasurePrefab()
+    {
+        GameObject go = Prefab("Treasure");
+        go.layer = LayerVoyageEvent;
+        go.AddComponent<SpriteRenderer>();
+        Circle(go, 1.5f);
+        go.AddComponent<Treasure>();
+        return go;
+    }
+
+    /// <summary>The bounty: an enemy that flees the ship, leaving a trail, and warps away after a while.</summary>
+    static GameObject PiratePrefab()
+    {
+        GameObject go = Prefab("EnemyPirate");
+        go.tag = "EnemyWeak";
+        Collider2D weakColl = Circle(go, 1f);
+        Obj("Sprite", go.transform).AddComponent<SpriteRenderer>();
+        GameObject core = Obj("Core", go.transform);
+        core.tag = "EnemyWeapon";
+        EnemyCommonParam param = go.AddComponent<EnemyCommonParam>();
+        param.MyEnmeyNo = EnemyNo.Pirate;
+        param.m_Hp = 150;
+        param.m_MaxHp = 150;
+        param.m_Hankei = 1f;
+        param.m_ThisTransf = go.transform;
+        Set(param, "m_Colls", new Collider2D[] { weakColl, Circle(core, 0.7f) });
+        Set(param, "m_StartAct", new UnityEvent());
+        AiPirate pirate = go.AddComponent<AiPirate>();
+        Set(pirate, "m_MyTransf", go.transform);
+        Set(pirate, "m_MoveSpeed", 4.5f);      // a little slower than the ship, so it can be hunted down
+        Set(pirate, "m_Trail", go.AddComponent<TrailRenderer>());
+        return go;
+    }
+
+    /// <summary>A star that swells to 250 times its size in 12 s; its blast (EnemyWeapon) flickers on and off each second.</summary>
+    static GameObject SupernovaPrefab()
+    {
+        GameObject go = Prefab("Supernova");
+        go.tag = "EnemyWeapon";
+        go.AddComponent<SpriteRenderer>();
+        Circle(go, 0.24f);
+        go.AddComponent<Supernova>();
+        return go;
+    }
+
+    static GameObject Asteroid(string name, WALL_DURABILITY durability)
+    {
+        GameObject go = Prefab(name);
+        go.tag = "StageObj";
+        go.layer = LayerMask.NameToLayer("StageWall");
+        go.AddComponent<SpriteRenderer>();
+        Circle(go, 0.1f, false);
+        AsteroidMove move = go.AddComponent<AsteroidMove>();
+        Set(move, "m_Rigid", go.AddComponent<Rigidbody2D>());
+        StageObj obj = go.AddComponent<StageObj>();
+        obj.m_IsAsteroid = true;
+        obj.m_Durability = durability;
+        return go;
     }
 
     //---------------------------------------------------------------- helpers

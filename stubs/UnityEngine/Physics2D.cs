@@ -313,8 +313,8 @@ namespace UnityEngine
 		{
 			GameObject go = self.m_GameObject;
 			if (go is null || go.m_Destroyed || !go.activeInHierarchy) return;
-			// an enter whose other side was switched off by an earlier message of this step is dropped
-			if (enter && (!other.enabled || other.m_GameObject is null || !other.m_GameObject.activeInHierarchy)) return;
+			// an enter whose either side was switched off by an earlier message of this step is dropped
+			if (enter && (!self.enabled || !other.enabled || other.m_GameObject is null || !other.m_GameObject.activeInHierarchy)) return;
 			foreach (Component c in go.m_Components.ToArray())
 			{
 				if (!(c is MonoBehaviour mb) || mb.m_Destroyed) continue;

@@ -82,9 +82,10 @@ public class ModesTests
         Assert.Equal(cash + 25 * (CommonDefine.VOYAGE_TREASURE_REWARD / 25), MainManager.I.Cash);
 
         // bounty: the pirate flees; shot down, it drops the reward
+        AiPirate[] earlier = Pirates();
         StageMgr.I.SpawnPirate();
         Engine.Step();
-        AiPirate pirate = Pirates().Single();
+        AiPirate pirate = Pirates().Except(earlier).Single();
         Vector3 from = pirate.transform.position;
         Host.Command("wait 3");
         Assert.True(Vector2.Distance(pirate.transform.position, PlayerControler.I.GetPlayerTransf.position)
@@ -98,9 +99,10 @@ public class ModesTests
         Tap("UiMainDebug.PushMuteki");
         score = MainManager.I.Score;
         Host.Set(MainManager.I, "m_PlayerRemain", 0);
+        Supernova[] before = Live<Supernova>();
         StageMgr.I.SpawnNovaVoyage();
         Engine.Step();
-        Supernova nova = Live<Supernova>().Single();
+        Supernova nova = Live<Supernova>().Except(before).Single();
         PlacePlayer(nova.transform.position + new Vector3(5f, 0f, 0f));
         WaitUntil(() => MainFlow.I.IsCurrentState(MainFlow.State.Result) || MainFlow.I.IsCurrentState(MainFlow.State.WcallResurrect), 5f);
         if (MainFlow.I.IsCurrentState(MainFlow.State.WcallResurrect))

@@ -11,9 +11,7 @@ namespace UnityEngine
 	{
 		[field: SerializeField] public AudioClip clip { get; set; }
 		[field: SerializeField] public float volume { get; set; } = 1f;
-		[field: SerializeField] public float pitch { get; set; } = 1f;
 		[field: SerializeField] public bool loop { get; set; }
-		[field: SerializeField] public bool mute { get; set; }
 
 		public bool isPlaying { get; private set; }
 		public float time { get; set; }
@@ -30,8 +28,6 @@ namespace UnityEngine
 			time = 0f;
 		}
 
-		public void Pause() { isPlaying = false; }
-		public void UnPause() { isPlaying = true; }
 
 		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
 

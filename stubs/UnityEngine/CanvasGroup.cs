@@ -12,6 +12,5 @@ namespace UnityEngine
 		}
 
 		[field: SerializeField] public bool interactable { get; set; } = true;
-		[field: SerializeField] public bool blocksRaycasts { get; set; } = true;
 	}
 }

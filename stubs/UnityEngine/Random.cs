@@ -6,7 +6,6 @@ namespace UnityEngine
 		static System.Random s_Rng = new System.Random();
 
 		// Restarts the sequence from a seed (tests use it for repeatable runs).
-		public static void InitState(int seed) { s_Rng = new System.Random(seed); }
 
 		public static float Range(float minInclusive, float maxInclusive)
 		{

@@ -17,18 +17,10 @@ namespace UnityEngine
 	{
 		[SerializeField] Vector3[] m_Positions = new Vector3[2];
 
-		public int positionCount
-		{
-			get { return m_Positions.Length; }
-			set { System.Array.Resize(ref m_Positions, value < 0 ? 0 : value); }
-		}
-
 		public void SetPosition(int index, Vector3 position)
 		{
 			if (index >= 0 && index < m_Positions.Length) m_Positions[index] = position;
 		}
-
-		public Vector3 GetPosition(int index) { return m_Positions[index]; }
 	}
 
 	public sealed class TrailRenderer : Renderer

@@ -1,10 +1,9 @@
 using System;
 using System.IO;
-using System.Reflection;
-using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestGame;
 
 /// <summary>
 /// Scene_Dock's jobs (issue 10), played through the host: the ship flies into the Dock's objects (placed as in
@@ -23,21 +22,6 @@ public class DockTests
     static readonly Vector2 Voyage = new Vector2(10.5f, -10f);
     static readonly Vector2 Support = new Vector2(14f, -10f);
     static readonly Vector2 Gift = new Vector2(17.5f, -10f);
-
-    // The rewarded ad's plugin object and AdMobReward's "handlers set" flag are statics, fresh in a new process but kept
-    // by Host.Boot within this test process: without this, a later start's AdMobReward never hears its ads end.
-    static void NewProcess()
-    {
-        typeof(AdMobReward).GetField("rewardBasedEventHandlersSet", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
-        foreach (FieldInfo f in typeof(RewardBasedVideoAd).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
-        {
-            if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(RewardBasedVideoAd.Instance, null);
-        }
-    }
-
-    static void NewGame() { NewProcess(); TestGame.NewGame(); }
-
-    static void Restart() { NewProcess(); TestGame.Restart(); }
 
     // A player who has done both tutorials, with what earlier runs saved, starts the game and waits in the Dock
     static void StartInDock(Action<LocalDataMgr> earlierRuns = null)
@@ -70,8 +54,6 @@ public class DockTests
     }
 
     static void Home() { Fly(Vector2.zero); }
-
-    static void Tap(string method) { Host.Command("tap " + method); }
 
     static void Wait(float seconds) { Engine.Run(seconds); }
 

@@ -1,9 +1,9 @@
 using System;
 using System.Linq;
 using System.Reflection;
-using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 // Scene_Main (issue 12): bombs, drones, stage items, miss and resurrection, the result's ad bonus,
 // played through the game's own code from the boot scene on.
@@ -265,68 +265,12 @@ public class MainItemsTests
 
     //---------------------------------------------------------------- helpers
 
-    /// <summary>A first run past the Main tutorial, playing planet 1.</summary>
-    static void StartGaming()
-    {
-        NewProcess();
-        TestGame.NewGame();
-        WaitUntil(() => TestGame.Scene == "Scene_Main" && MainFlow.I != null && UiMainTutorial.I.IsCurrentState(UiMainTutorial.State.Main), 20f);
-        for (int i = 0; i < 3; i++) Tap("UiMainTutorial.PushOk");
-        WaitUntil(() => MainFlow.I.IsGaming, 2f);
-    }
-
-    // The rewarded ad's plugin object and AdMobReward's "handlers set" flag are statics: fresh in a new process, but kept
-    // by Host.Boot within this test process (as in DockTests), so a later start's AdMobReward would never hear its ads end.
-    static void NewProcess()
-    {
-        typeof(AdMobReward).GetField("rewardBasedEventHandlersSet", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
-        foreach (FieldInfo f in typeof(RewardBasedVideoAd).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
-        {
-            if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(RewardBasedVideoAd.Instance, null);
-        }
-    }
-
-    static void Tap(string call)
-    {
-        Assert.True(Host.Command("tap " + call));
-        Engine.Step();
-    }
-
-    static void WaitUntil(Func<bool> done, float seconds)
-    {
-        TestGame.WaitUntil(done, seconds);
-    }
-
-    static void PlacePlayer(Vector3 pos)
-    {
-        PlayerControler.I.GetPlayerTransf.position = new Vector3(pos.x, pos.y, 0f);
-    }
-
-    /// <summary>No shooter lying on the stage and no other enemy on this planet.</summary>
-    static void QuietStage()
-    {
-        foreach (WeaponData w in StageMgr.I.m_WeaponParent.GetComponentsInChildren<WeaponData>()) UnityEngine.Object.Destroy(w.gameObject);
-        EnemyGroupData[] groups = StageMgr.I.GetCurrentStageData.m_EnemyGroups;
-        for (int i = 0; i < groups.Length; i++) groups[i].m_WasStarted = true;
-        Engine.Step();
-    }
-
     /// <summary>An enemy that stays where it is put.</summary>
     static EnemyCommonParam Still(EnemyNo no, Vector3 pos)
     {
         GameObject go = EnemyMgr.I.InstanceEnemy(no, pos);
         Host.Set(go.GetComponent<AiZakoMoveAndStop>(), "m_MoveSpeed", 0f);
         return go.GetComponent<EnemyCommonParam>();
-    }
-
-    /// <summary>Drops a weapon of that kind beside the ship and flies its right-hand slot onto it.</summary>
-    static WeaponData FitWeapon(WEAPON_TYPE type)
-    {
-        Vector3 pos = PlayerControler.I.GetPlayerTransf.position + new Vector3(3f, 0f, 0f);
-        WeaponData weapon = UnityEngine.Object.Instantiate(StageMgr.I.GetWeaponPrefab(type), pos, Quaternion.identity, StageMgr.I.m_WeaponParent).GetComponent<WeaponData>();
-        PlacePlayer(pos - Vector3.right);
-        WaitUntil(() => weapon.m_IsSet, 1f);
-        return weapon;
     }
 
     /// <summary>An enemy on the ship until it costs a life; then it goes.</summary>
@@ -376,16 +320,5 @@ public class MainItemsTests
     static string BombText()
     {
         return Get<UnityEngine.UI.Text>(MainManager.I, "m_BombNumText").text;
-    }
-
-    /// <summary>Reads a (private) field, as the inspector would show it.</summary>
-    static T Get<T>(object target, string field)
-    {
-        for (Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            var f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (f != null) return (T)f.GetValue(target);
-        }
-        throw new ArgumentException(field);
     }
 }

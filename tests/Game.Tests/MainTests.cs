@@ -1,7 +1,7 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 // Scene_Main (issue 11): a Main-mode run played through the game's own code, from the boot scene on.
 public class MainTests
@@ -278,72 +278,6 @@ public class MainTests
 
     //---------------------------------------------------------------- helpers
 
-    static bool OnMain()
-    {
-        return TestGame.Scene == "Scene_Main" && MainFlow.I != null;
-    }
-
-    /// <summary>A first run: boots and waits for the Main tutorial's first page.</summary>
-    static void BootToMain()
-    {
-        TestGame.NewGame();
-        WaitUntil(() => OnMain() && UiMainTutorial.I.IsCurrentState(UiMainTutorial.State.Main), 20f);
-    }
-
-    /// <summary>A first run past the tutorial, playing planet 1.</summary>
-    static void StartGaming()
-    {
-        BootToMain();
-        for (int i = 0; i < 3; i++) Tap("UiMainTutorial.PushOk");
-        WaitUntil(() => MainFlow.I.IsGaming, 2f);
-    }
-
-    static void Tap(string call)
-    {
-        Assert.True(Host.Command("tap " + call));
-        Engine.Step();
-    }
-
-    static void WaitUntil(Func<bool> done, float seconds)
-    {
-        TestGame.WaitUntil(done, seconds);
-    }
-
-    static void PlacePlayer(Vector3 pos)
-    {
-        PlayerControler.I.GetPlayerTransf.position = new Vector3(pos.x, pos.y, 0f);
-    }
-
-    /// <summary>Flies the ship so that its right-hand slot lies on the weapon, until the weapon is fitted.</summary>
-    static WeaponData FitWeapon(WeaponData weapon)
-    {
-        PlacePlayer(weapon.transform.position - Vector3.right);   // the slot right of the ship's centre
-        WaitUntil(() => weapon.m_IsSet, 1f);
-        return weapon;
-    }
-
-    /// <summary>Drops a weapon of that kind on the stage beside the ship and fits it.</summary>
-    static WeaponData FitWeapon(WEAPON_TYPE type)
-    {
-        Vector3 pos = PlayerControler.I.GetPlayerTransf.position + new Vector3(3f, 0f, 0f);
-        GameObject go = UnityEngine.Object.Instantiate(StageMgr.I.GetWeaponPrefab(type), pos, Quaternion.identity, StageMgr.I.m_WeaponParent);
-        return FitWeapon(go.GetComponent<WeaponData>());
-    }
-
-    static EnemyCommonParam[] LiveEnemies()
-    {
-        return Get<Transform>(EnemyMgr.I, "m_EnemyParent").GetComponentsInChildren<EnemyCommonParam>();
-    }
-
-    /// <summary>No other shooter and no other enemy on this planet: the weapons lying on the stage go, its groups count as started.</summary>
-    static void QuietStage()
-    {
-        foreach (Transform w in StageMgr.I.m_WeaponParent) UnityEngine.Object.Destroy(w.gameObject);
-        EnemyGroupData[] groups = StageMgr.I.GetCurrentStageData.m_EnemyGroups;
-        for (int i = 0; i < groups.Length; i++) groups[i].m_WasStarted = true;
-        Engine.Step();
-    }
-
     static void Kill(EnemyNo no)
     {
         GameObject enemy = EnemyMgr.I.InstanceEnemy(no, new Vector3(10f, 10f, 0f));
@@ -355,24 +289,8 @@ public class MainTests
         return PlayerControler.I.GetComponentsInChildren<WeaponSetter>().Count(s => s.GetComponent<Collider2D>().enabled);
     }
 
-    static Transform[] ActiveMoney()
-    {
-        return Get<Transform>(MainManager.I, "m_MoneyParent").GetComponentsInChildren<SpriteRenderer>().Select(s => s.transform).ToArray();
-    }
-
     static string StageScoreText()
     {
         return Get<UnityEngine.UI.Text>(MainManager.I, "m_StageScoreText").text;
-    }
-
-    /// <summary>Reads a (private) field, as the inspector would show it.</summary>
-    static T Get<T>(object target, string field)
-    {
-        for (Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            var f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-            if (f != null) return (T)f.GetValue(target);
-        }
-        throw new ArgumentException(field);
     }
 }

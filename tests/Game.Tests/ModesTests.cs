@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 // Scene_Main, the Voyage and Towards Terra modes (issue 13): each run entered from the Dock, played through the game's own code.
 public class ModesTests
@@ -253,22 +254,6 @@ public class ModesTests
         Assert.Empty(ActiveMoney());
     }
 
-    static void Tap(string call)
-    {
-        Assert.True(Host.Command("tap " + call));
-        Engine.Step();
-    }
-
-    static void WaitUntil(Func<bool> done, float seconds)
-    {
-        TestGame.WaitUntil(done, seconds);
-    }
-
-    static void PlacePlayer(Vector3 pos)
-    {
-        PlayerControler.I.GetPlayerTransf.position = new Vector3(pos.x, pos.y, 0f);
-    }
-
     static RescuePod[] Pods() { return Live<RescuePod>(); }
     static Treasure[] Treasures() { return Live<Treasure>(); }
     static AiPirate[] Pirates() { return Live<AiPirate>(); }
@@ -286,29 +271,8 @@ public class ModesTests
         return Get<Transform>(StageMgr.I, "m_AsteroidParent").GetComponentsInChildren<AsteroidMove>();
     }
 
-    static EnemyCommonParam[] LiveEnemies()
-    {
-        return Get<Transform>(EnemyMgr.I, "m_EnemyParent").GetComponentsInChildren<EnemyCommonParam>();
-    }
-
     static UnityEngine.UI.Image TimerBar()
     {
         return Get<UnityEngine.UI.Image>(MainManager.I, "m_TimerBarImage");
-    }
-
-    static Transform[] ActiveMoney()
-    {
-        return Get<Transform>(MainManager.I, "m_MoneyParent").GetComponentsInChildren<SpriteRenderer>().Select(s => s.transform).ToArray();
-    }
-
-    /// <summary>Reads a (private) field, as the inspector would show it.</summary>
-    static T Get<T>(object target, string field)
-    {
-        for (Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            var f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-            if (f != null) return (T)f.GetValue(target);
-        }
-        throw new ArgumentException(field);
     }
 }

@@ -1,12 +1,15 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Runtime.CompilerServices;
+using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// Shared test helpers: one data folder, a first start, a restart, waiting for the game.
+/// Shared test helpers: one data folder, a first start, a restart, waiting for the game, taps, and what Scene_Main holds.
 /// </summary>
 public static class TestGame
 {
@@ -25,6 +28,7 @@ public static class TestGame
     /// <summary>A first start: no saved data, no settings, then the boot scene.</summary>
     public static void NewGame()
     {
+        NewProcess();
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
         foreach (string file in Directory.GetFiles(DataDir)) File.Delete(file);
         Host.Boot();
@@ -33,7 +37,19 @@ public static class TestGame
     /// <summary>The next start, with what the last one saved.</summary>
     public static void Restart()
     {
+        NewProcess();
         Host.Boot();
+    }
+
+    // The rewarded ad's plugin object and AdMobReward's "handlers set" flag are statics, fresh in a new process but kept
+    // by Host.Boot within this test process: without this, a later start's AdMobReward never hears its ads end.
+    static void NewProcess()
+    {
+        typeof(AdMobReward).GetField("rewardBasedEventHandlersSet", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+        foreach (FieldInfo f in typeof(RewardBasedVideoAd).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+        {
+            if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(RewardBasedVideoAd.Instance, null);
+        }
     }
 
     public static string Scene
@@ -46,5 +62,88 @@ public static class TestGame
     {
         for (int i = 0; i < seconds * 60 && !done(); i++) Engine.Step();
         Assert.True(done(), "not reached within " + seconds + " s; screen: " + Host.Show());
+    }
+
+    /// <summary>Taps a button (Class.Method [ARG]), then runs a frame.</summary>
+    public static void Tap(string call)
+    {
+        Assert.True(Host.Command("tap " + call));
+        Engine.Step();
+    }
+
+    /// <summary>Scene_Main is up, with its MainFlow.</summary>
+    public static bool OnMain()
+    {
+        return Scene == "Scene_Main" && MainFlow.I != null;
+    }
+
+    /// <summary>A first run: boots and waits for the Main tutorial's first page.</summary>
+    public static void BootToMain()
+    {
+        NewGame();
+        WaitUntil(() => OnMain() && UiMainTutorial.I.IsCurrentState(UiMainTutorial.State.Main), 20f);
+    }
+
+    /// <summary>A first run past the Main tutorial, playing planet 1.</summary>
+    public static void StartGaming()
+    {
+        BootToMain();
+        for (int i = 0; i < 3; i++) Tap("UiMainTutorial.PushOk");
+        WaitUntil(() => MainFlow.I.IsGaming, 2f);
+    }
+
+    /// <summary>Puts the ship at pos (on the stage's plane).</summary>
+    public static void PlacePlayer(Vector3 pos)
+    {
+        PlayerControler.I.GetPlayerTransf.position = new Vector3(pos.x, pos.y, 0f);
+    }
+
+    /// <summary>No shooter or stage item lying on the stage and no other enemy on this planet (its groups count as started).</summary>
+    public static void QuietStage()
+    {
+        foreach (Transform w in StageMgr.I.m_WeaponParent) UnityEngine.Object.Destroy(w.gameObject);
+        StageMgr.I.m_VoyageStageItemIsEnable = false;
+        EnemyGroupData[] groups = StageMgr.I.GetCurrentStageData.m_EnemyGroups;
+        for (int i = 0; i < groups.Length; i++) groups[i].m_WasStarted = true;
+        Engine.Step();
+    }
+
+    /// <summary>Flies the ship so that its right-hand slot lies on the weapon, until the weapon is fitted.</summary>
+    public static WeaponData FitWeapon(WeaponData weapon)
+    {
+        PlacePlayer(weapon.transform.position - Vector3.right);   // the slot right of the ship's centre
+        WaitUntil(() => weapon.m_IsSet, 1f);
+        return weapon;
+    }
+
+    /// <summary>Drops a weapon of that kind on the stage beside the ship and fits it.</summary>
+    public static WeaponData FitWeapon(WEAPON_TYPE type)
+    {
+        Vector3 pos = PlayerControler.I.GetPlayerTransf.position + new Vector3(3f, 0f, 0f);
+        GameObject go = UnityEngine.Object.Instantiate(StageMgr.I.GetWeaponPrefab(type), pos, Quaternion.identity, StageMgr.I.m_WeaponParent);
+        return FitWeapon(go.GetComponent<WeaponData>());
+    }
+
+    /// <summary>The enemies out on the stage.</summary>
+    public static EnemyCommonParam[] LiveEnemies()
+    {
+        return Get<Transform>(EnemyMgr.I, "m_EnemyParent").GetComponentsInChildren<EnemyCommonParam>();
+    }
+
+    /// <summary>The cash drops out on the stage.</summary>
+    public static Transform[] ActiveMoney()
+    {
+        return Get<Transform>(MainManager.I, "m_MoneyParent").GetComponentsInChildren<SpriteRenderer>().Select(s => s.transform).ToArray();
+    }
+
+    /// <summary>Reads a (private) field, as the inspector would show it.</summary>
+    public static T Get<T>(object target, string field)
+    {
+        for (Type t = target.GetType(); t != null; t = t.BaseType)
+        {
+            var f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (f != null) return (T)f.GetValue(target);
+        }
+        throw new ArgumentException(field);
     }
 }

@@ -36,6 +36,8 @@ public class MainTests
         StartGaming();
         Host.Command("tap UiMainDebug.PushMuteki");
         Assert.Contains("Planet 1", Host.Show());
+        Assert.True(SoundMgr.I.CurrentBgmSource.isPlaying);                         // one of the stage tracks plays
+        Assert.Contains(SoundMgr.I.CurrentBgmSource.clip.name, SoundDefine.GetSelectedBgms().Select(b => SoundDefine.GetBgmPath((BgmType)b)));
         float timer = MainManager.I.StageTimer;
         Host.Command("wait 5");
         Assert.True(MainManager.I.StageTimer < timer - 4f);

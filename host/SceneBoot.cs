@@ -34,12 +34,12 @@ public static class SceneBoot
         kept.AddComponent<UpgradeMaster>().SetTables();
         kept.AddComponent<SoundMaster>().SetSoundData();
         var reward = kept.AddComponent<AdMobReward>();
-        reward.m_AndroidAppId = reward.m_IosAppId = "ca-app-pub-3940256099942544~3347511713";
-        Host.Set(reward, "m_AndroidRewardAdUnitId", "ca-app-pub-3940256099942544/5224354917");
-        Host.Set(reward, "m_IosRewardAdUnitId", "ca-app-pub-3940256099942544/1712485313");
+        reward.m_AndroidAppId = reward.m_IosAppId = "test-app";
+        Host.Set(reward, "m_AndroidRewardAdUnitId", "test-reward-unit");
+        Host.Set(reward, "m_IosRewardAdUnitId", "test-reward-unit");
         var inter = kept.AddComponent<AdMobInterstitial>();
-        Host.Set(inter, "m_AndroidInterstitialAdUnitId", "ca-app-pub-3940256099942544/1033173712");
-        Host.Set(inter, "m_IosInterstitialAdUnitId", "ca-app-pub-3940256099942544/4411468910");
+        Host.Set(inter, "m_AndroidInterstitialAdUnitId", "test-interstitial-unit");
+        Host.Set(inter, "m_IosInterstitialAdUnitId", "test-interstitial-unit");
 
         // The fade canvas of SceneSelecter and the CommonDialog text
         Transform canvas = Host.Obj("FadeCanvas", kept.transform).transform;

@@ -12,11 +12,7 @@ namespace UnityEngine
 		[field: SerializeField] public float fieldOfView { get; set; } = 60f;
 		[field: SerializeField] public bool orthographic { get; set; }
 		[field: SerializeField] public float orthographicSize { get; set; } = 5f;
-		[field: SerializeField] public float nearClipPlane { get; set; } = 0.3f;
 		[field: SerializeField] public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
-
-		[SerializeField] float m_Aspect;
-		[SerializeField] bool m_AspectSet;
 
 		public Camera()
 		{
@@ -41,23 +37,17 @@ namespace UnityEngine
 			}
 		}
 
-		// Width over height of the camera's part of the screen, unless set.
-		public float aspect
+		// Width over height of the camera's part of the screen.
+		float aspect
 		{
 			get
 			{
-				if (m_AspectSet) return m_Aspect;
 				float h = Screen.height * rect.height;
 				return h > 0f ? Screen.width * rect.width / h : 1f;
 			}
-			set
-			{
-				m_Aspect = value;
-				m_AspectSet = true;
-			}
 		}
 
-		public Vector3 WorldToViewportPoint(Vector3 position)
+		Vector3 WorldToViewportPoint(Vector3 position)
 		{
 			Transform t = transform;
 			Vector3 local = Quaternion.Inverse(t.rotation) * (position - t.position);
@@ -77,7 +67,7 @@ namespace UnityEngine
 			return new Vector3(vx, vy, depth);
 		}
 
-		public Vector3 ViewportToWorldPoint(Vector3 position)
+		Vector3 ViewportToWorldPoint(Vector3 position)
 		{
 			float depth = position.z;
 			float halfH = orthographic ? orthographicSize : depth * (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
@@ -94,7 +84,7 @@ namespace UnityEngine
 			return new Vector3((r.x + v.x * r.width) * Screen.width, (r.y + v.y * r.height) * Screen.height, v.z);
 		}
 
-		public Vector3 ScreenToWorldPoint(Vector3 position)
+		Vector3 ScreenToWorldPoint(Vector3 position)
 		{
 			Rect r = rect;
 			float pw = r.width * Screen.width;
@@ -107,7 +97,7 @@ namespace UnityEngine
 		// A ray from the near plane through the screen point (pixels).
 		public Ray ScreenPointToRay(Vector3 pos)
 		{
-			Vector3 origin = ScreenToWorldPoint(new Vector3(pos.x, pos.y, nearClipPlane));
+			Vector3 origin = ScreenToWorldPoint(new Vector3(pos.x, pos.y, 0.3f));
 			Transform t = transform;
 			Vector3 dir = orthographic ? t.rotation * Vector3.forward : origin - t.position;
 			return new Ray(origin, dir);

@@ -7,13 +7,12 @@ namespace UnityEngine
 	public class Collider2D : Behaviour
 	{
 		public bool isTrigger { get; set; }
-		public Vector2 offset { get; set; }
 
 		// The shape in world space (x, y; z is ignored).
 		internal virtual Shape2D GetShape()
 		{
 			Shape2D s = new Shape2D();
-			s.center = transform.TransformPoint(offset);
+			s.center = transform.position;
 			return s;
 		}
 

@@ -8,7 +8,6 @@ namespace UnityEngine.SocialPlatforms
 {
 	public interface ILocalUser
 	{
-		bool authenticated { get; }
 		void Authenticate(Action<bool> callback);
 	}
 
@@ -26,11 +25,8 @@ namespace UnityEngine
 	{
 		sealed class LocalUser : ILocalUser
 		{
-			public bool authenticated { get; set; }
-
 			public void Authenticate(Action<bool> callback)
 			{
-				authenticated = true;
 				Console.Out.WriteLine("[Social] signed in");
 				callback?.Invoke(true);
 			}

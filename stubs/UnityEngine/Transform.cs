@@ -52,7 +52,7 @@ namespace UnityEngine
 			return m_Parent is null ? v : m_Parent.TransformPoint(v);
 		}
 
-		public Vector3 InverseTransformPoint(Vector3 p)
+		internal Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Vector3 q = m_Parent is null ? p : m_Parent.InverseTransformPoint(p);
 			Vector3 v = Quaternion.Inverse(m_LocalRotation) * (q - m_LocalPosition);

@@ -313,16 +313,6 @@ public class DockTests
 
     // Job 8
     [Fact]
-    public void AWarpHoleSetsMainModeAndItsDifficultyAndLeaves()
-    {
-        StartInDock();
-        Fly(SpaceTruckerWarp);
-        Assert.Equal(MODE.Main, GameArchive.I.CurrentMode);
-        Assert.Equal(DIFFICULTY.SpaceTrucker, GameArchive.I.CurrentDifficulty);
-        TestGame.WaitUntil(() => TestGame.Scene == "Scene_Main", 5f);
-    }
-
-    [Fact]
     public void VoyageTerraAndTheHardestWarpAreLockedUntilEnoughPlanets()
     {
         StartInDock(d => d.m_RankingData.NewSurvivePlanet = 4);

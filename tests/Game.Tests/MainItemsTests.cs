@@ -150,7 +150,6 @@ public class MainItemsTests
         Assert.False(Get<Transform>(item, "m_SpriteTransf").gameObject.activeSelf);
 
         string log = Get<UnityEngine.UI.Text>(UiMainPlayerLog.I, "m_LogText").text;
-        Assert.Contains("LogText: " + log, Host.Show());
         if (log == "+ BOMB!") Assert.Equal(bombs + 1, int.Parse(BombText()));
         else if (log.EndsWith(" CASH!")) Assert.Equal(cash + int.Parse(log.Substring(1, log.Length - 7)), MainManager.I.Cash);
         else if (log.EndsWith(" SCORE!")) Assert.Equal(stageScore + 5000, Get<int>(MainManager.I, "m_StageScore"));

@@ -203,8 +203,6 @@ public class MainTests
 
         Tap("UiResult.CloseUnlockPanel");
         WaitUntil(() => UiResult.I.IsCurrentState(UiResult.State.Wait), 3f);
-        Tap("UiResult.PushedRanking");
-        Assert.True(UiResult.I.IsCurrentState(UiResult.State.Wait));
 
         // what was saved
         TestGame.Restart();

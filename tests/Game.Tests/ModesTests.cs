@@ -97,7 +97,6 @@ public class ModesTests
         Assert.Equal(cash + 20 * (CommonDefine.VOYAGE_BOUNTY_REWARD / 20), MainManager.I.Cash);
 
         // a supernova swells; the ship caught in it loses its last life, and the run ends
-        Tap("UiMainDebug.PushMuteki");
         score = MainManager.I.Score;
         Host.Set(MainManager.I, "m_PlayerRemain", 0);
         Supernova[] before = Live<Supernova>();
@@ -105,6 +104,7 @@ public class ModesTests
         Engine.Step();
         Supernova nova = Live<Supernova>().Except(before).Single();
         PlacePlayer(nova.transform.position + new Vector3(5f, 0f, 0f));
+        Tap("UiMainDebug.PushMuteki");        // vulnerable only there, away from the enemies that followed the ship
         WaitUntil(() => MainFlow.I.IsCurrentState(MainFlow.State.Result) || MainFlow.I.IsCurrentState(MainFlow.State.WcallResurrect), 5f);
         if (MainFlow.I.IsCurrentState(MainFlow.State.WcallResurrect))
         {

@@ -1,17 +1,14 @@
-// Stand-in for the Unity engine: UnityEngine.UI.Slider (a value kept within minValue..maxValue).
+// Stand-in for the Unity engine: UnityEngine.UI.Slider (a value kept within 0..1).
 namespace UnityEngine.UI
 {
 	public class Slider : Behaviour
 	{
-		[field: SerializeField] public float minValue { get; set; }
-		[field: SerializeField] public float maxValue { get; set; } = 1f;
-
 		[SerializeField] float m_Value;
 
 		public float value
 		{
 			get { return m_Value; }
-			set { m_Value = Mathf.Clamp(value, minValue, maxValue); }
+			set { m_Value = Mathf.Clamp01(value); }
 		}
 	}
 }

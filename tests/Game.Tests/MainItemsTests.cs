@@ -17,6 +17,7 @@ public class MainItemsTests
         StartGaming();
         Host.Command("tap UiMainDebug.PushMuteki");
         QuietStage();
+        StageMgr.I.DisableStageBomb();                           // only the ship's own bomb goes off here
         Vector3 ship = PlayerControler.I.GetPlayerTransf.position;
         EnemyCommonParam near = Still(EnemyNo.ZakoMoveAndStop, ship + new Vector3(3f, 0f, 0f));
         EnemyCommonParam far = Still(EnemyNo.ZakoMoveAndStop, ship + new Vector3(0f, 14f, 0f));
@@ -55,6 +56,7 @@ public class MainItemsTests
         Transform bombSwitch = stageBomb.transform.GetChild(0);
         Assert.True(stageBomb.gameObject.activeSelf && bombSwitch.gameObject.activeSelf);   // placed at the stage start
         Vector3 roaming = stageBomb.transform.position;
+        PlacePlayer(new Vector3(roaming.x > 0f ? -15f : 15f, roaming.y > 0f ? -20f : 20f, 0f));   // the ship waits out of its way, across the stage
         Host.Command("wait 1");
         Assert.NotEqual(roaming, stageBomb.transform.position);                              // the switch roams
 

@@ -71,8 +71,10 @@ public class MainTests
         StartGaming();
         Host.Command("tap UiMainDebug.PushMuteki");
         Host.Command("tap UiMainDebug.PushNoDeathEnemy");
+        StageMgr.I.DisableStageBomb();          // its blast would kill the enemy below
         int openBefore = OpenSlots();
         WeaponData weapon = StageMgr.I.m_WeaponParent.GetComponentsInChildren<WeaponData>().First();
+        foreach (Transform other in StageMgr.I.m_WeaponParent) if (other != weapon.transform) UnityEngine.Object.Destroy(other.gameObject);   // none lies beside it
 
         FitWeapon(weapon);
         Assert.True(weapon.m_IsSet);
@@ -123,6 +125,7 @@ public class MainTests
     {
         StartGaming();
         Host.Command("tap UiMainDebug.PushNoDeathEnemy");   // the weapons lying on the stage shoot too
+        StageMgr.I.DisableStageBomb();                       // its blast would kill the chaser
         Vector3 start = new Vector3(15f, 20f, 0f);
         GameObject chaser = EnemyMgr.I.InstanceEnemy(EnemyNo.ZakoMove, start);
         Host.Command("wait 3");
@@ -264,6 +267,7 @@ public class MainTests
     {
         StartGaming();
         Host.Command("tap UiMainDebug.PushMuteki");
+        QuietStage();                                        // no enemy wears the weapons down
         int max = MainManager.I.EquipWeaponMax;
         for (int i = 0; i <= max; i++)
         {

@@ -84,12 +84,17 @@ public static class TestGame
         WaitUntil(() => OnMain() && UiMainTutorial.I.IsCurrentState(UiMainTutorial.State.Main), 20f);
     }
 
-    /// <summary>A first run past the Main tutorial, playing planet 1.</summary>
+    /// <summary>A first run past the Main tutorial, playing planet 1 as laid out: no weapon fitted yet, the stage bomb still waiting.</summary>
     public static void StartGaming()
     {
-        BootToMain();
-        for (int i = 0; i < 3; i++) Tap("UiMainTutorial.PushOk");
-        WaitUntil(() => MainFlow.I.IsGaming, 2f);
+        do
+        {
+            BootToMain();
+            for (int i = 0; i < 3; i++) Tap("UiMainTutorial.PushOk");
+            WaitUntil(() => MainFlow.I.IsGaming, 2f);
+        }
+        // the ship coming out of the warp fitted a weapon lying in its way, or something on the ship's layer set the bomb off: start again
+        while (MainManager.I.EquipedWeaponNum > 0 || !Get<Transform>(Get<StageBomb>(StageMgr.I, "m_StageBomb"), "m_SwitchTransf").gameObject.activeSelf);
     }
 
     /// <summary>Puts the ship at pos (on the stage's plane).</summary>

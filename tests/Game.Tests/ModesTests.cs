@@ -52,7 +52,7 @@ public class ModesTests
         Engine.Step();
         RescuePod pod = Pods().Single();
         Assert.NotEmpty(MainBinder.I.m_VoyageSensorTransf.GetComponentsInChildren<WeaponSensorEffect>());
-        PlacePlayer(pod.transform.position + new Vector3(3f, 0f, 0f));
+        PlacePlayer(pod.transform.position + new Vector3(1f, 0f, 0f));   // in its signal, clear of where the humans come down (5 to 20 away)
         Host.Command("wait 23");              // one comes out every 5 s and drifts off for 2 s
         Human[] humans = pod.GetComponentsInChildren<Human>();
         Assert.Equal(4, humans.Length);

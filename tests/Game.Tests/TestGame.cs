@@ -107,7 +107,7 @@ public static class TestGame
     public static void QuietStage()
     {
         foreach (Transform w in StageMgr.I.m_WeaponParent) UnityEngine.Object.Destroy(w.gameObject);
-        StageMgr.I.m_VoyageStageItemIsEnable = false;
+        StageMgr.I.m_VoyageStageItemIsEnable = false;   // the stage may put out an item again
         EnemyGroupData[] groups = StageMgr.I.GetCurrentStageData.m_EnemyGroups;
         for (int i = 0; i < groups.Length; i++) groups[i].m_WasStarted = true;
         Engine.Step();

@@ -124,8 +124,9 @@ public class MainTests
     public void Enemies_MoveAsTheirAi_BossStartsItsAct_TouchingCostsALife()
     {
         StartGaming();
-        Host.Command("tap UiMainDebug.PushNoDeathEnemy");   // the weapons lying on the stage shoot too
-        StageMgr.I.DisableStageBomb();                       // its blast would kill the chaser
+        QuietStage();                                        // no other enemy comes at the ship
+        Host.Command("tap UiMainDebug.PushNoDeathEnemy");   // no shot kills the chaser
+        StageMgr.I.DisableStageBomb();                       // nor the stage bomb's blast
         Vector3 start = new Vector3(15f, 20f, 0f);
         GameObject chaser = EnemyMgr.I.InstanceEnemy(EnemyNo.ZakoMove, start);
         Host.Command("wait 3");

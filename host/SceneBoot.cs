@@ -100,7 +100,7 @@ public static class SceneBoot
         Host.Set(master, "m_BombNum", Table(1000, 1, 2, 3));
         Host.Set(master, "m_BombRange", Table(800, 1f, 1.25f, 1.5f));
         Host.Set(master, "m_BombTime", Table(800, 1f, 1.3f, 1.6f));
-        Host.Set(master, "m_DroneType", Table(2000, 0, 1, 2));
+        Host.Set(master, "m_DroneType", Table(2000, 0, 2, 5));   // the kinds of CommonDefine.GetDroneTypeArray up to that tier
         Host.Set(master, "m_DroneEffect", Table(1500, 1f, 1.2f, 1.4f));
         Host.Set(master, "m_DroneSlot", Table(2000, 1, 2, 3));
         foreach (string name in new[] { "SingleShot", "DoubleShot", "PenetrateShot", "ShotGun", "Laser", "Way3Shot",

@@ -9,6 +9,7 @@ using UnityEngine.UI;
 ///            GaracticAce (locked), Voyage, random support, gift, x = -17.5 .. 17.5 every 3.5
 /// To fly: `touch 180 640`, then `move` the finger by (dx, dy) pixels: the ship flies that way, at 5 units/s when
 /// the finger is 100 px away (e.g. `move 261.4 581.9` heads for the random support at 14,-10, reached in 3.5 s).
+/// To turn: a finger on the right half, e.g. `touch 540 640`, `move 640 640` turns the ship to the right.
 /// </summary>
 public static class SceneDock
 {
@@ -111,8 +112,8 @@ public static class SceneDock
         Host.Set(support, "m_MainPanel", supportPanel);
         Host.Set(support, "m_CancelImage", Img("Cancel", support.transform));
         Host.Set(support, "m_SupportText", Txt("SupportText", supportPanel, ""));
-        Host.Set(support, "m_WatchButtonObj", Host.Obj("WatchButton", supportPanel));
-        Host.Set(support, "m_DetailTextObj", Host.Obj("Detail", supportPanel));
+        Host.Set(support, "m_WatchButtonObj", Txt("WatchButton", supportPanel, "WATCH VIDEO").gameObject);
+        Host.Set(support, "m_DetailTextObj", Txt("Detail", supportPanel, "Watch a video to attach a random support module to your ship!").gameObject);
         Host.Set(support, "m_ResultText", Txt("Result", supportPanel, ""));
 
         UiTutoDock tuto = Host.Obj("UiTutoDock", s_Ui).AddComponent<UiTutoDock>();
@@ -124,7 +125,9 @@ public static class SceneDock
         Host.Set(tuto, "m_FirstRecommendObj", recommend);
 
         UiDockDebug debug = Host.Obj("UiDockDebug", s_Ui).AddComponent<UiDockDebug>();
-        Host.Set(debug, "m_MainPanel", Panel("DebugPanel", false));
+        GameObject debugPanel = Panel("DebugPanel", false);
+        Txt("DebugPanelText", debugPanel.transform, "DEBUG");
+        Host.Set(debug, "m_MainPanel", debugPanel);
         Host.Set(debug, "m_DebugButtonCanves", debug.gameObject.AddComponent<CanvasGroup>());
 
         UiMainPlayerLog log = Host.Obj("UiMainPlayerLog", s_Ui).AddComponent<UiMainPlayerLog>();
@@ -182,12 +185,13 @@ public static class SceneDock
         for (int i = 0; i < 3; i++)
         {
             Transform row = Host.Obj("Row" + i, obj.transform).transform;
-            string element = upgrade == UPGRADE.Ship ? ((UPGRADE_SHIP)(i + 1)).ToString() : upgrade == UPGRADE.Bomb ? ((UPGRADE_BOMB)(i + 1)).ToString() : i.ToString();
-            costs[i] = Txt(name + " " + element + " cost", row, "");
+            // the row's button is named as its cost shows, e.g. BombRange: `tap BombRange/UpgradeButton.PushedUpgrade`
+            string element = name + (upgrade == UPGRADE.Ship ? ((UPGRADE_SHIP)(i + 1)).ToString() : upgrade == UPGRADE.Bomb ? ((UPGRADE_BOMB)(i + 1)).ToString() : i.ToString());
+            costs[i] = Txt(element + " cost", row, "");
             // the level pips stay active when their setter is hidden: SetLevelObj counts only active Images
             lvs[i] = Host.Obj("Lv", Host.Obj(name + "Lv" + i, parent).transform);
             Img("Lv1", lvs[i].transform);
-            UpgradeButton button = Host.Obj("UpgradeButton", row).AddComponent<UpgradeButton>();
+            UpgradeButton button = Host.Obj(element, row).AddComponent<UpgradeButton>();
             Host.Set(button, "m_UpgradeType", upgrade);
             Host.Set(button, "m_WeaponType", weapon);
             Host.Set(button, "m_UpgradeElementNo", i);
@@ -223,6 +227,8 @@ public static class SceneDock
         Host.Set(setting, "m_CreditCanvas", credit.AddComponent<CanvasGroup>());
         Slider bgm = Host.Obj("BgmSlider", panel).AddComponent<Slider>();
         Slider se = Host.Obj("SeSlider", panel).AddComponent<Slider>();
+        bgm.onValueChanged.AddListener(v => setting.ChangedBgmVolByUser());
+        se.onValueChanged.AddListener(v => setting.ChangedSeVolByUser());
         Host.Set(setting, "m_BgmSlider", bgm);
         Host.Set(setting, "m_SeSlider", se);
         Host.Set(setting, "m_FpsButtonText", Txt("Fps", panel, ""));

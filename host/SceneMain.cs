@@ -149,13 +149,19 @@ public static class SceneMain
         UiPause pause = pauseObj.AddComponent<UiPause>();
         Transform pausePanel = Obj("PausePanel", pauseObj.transform).transform;
         pausePanel.localScale = Vector3.zero;
+        Txt(pausePanel, "PauseTitle", "PAUSE");
+        Txt(pausePanel, "Resume", "RESUME");
+        Txt(pausePanel, "Replay", "RETRY");
         Set(pause, "m_MainPanel", pausePanel);
-        Set(pause, "m_DockButtonCanvas", Obj("DockButton", pausePanel).AddComponent<CanvasGroup>());
+        Set(pause, "m_DockButtonCanvas", Txt(pausePanel, "DockButton", "DOCK").gameObject.AddComponent<CanvasGroup>());
 
         GameObject resObj = Obj("UiResurrection");
         UiResurrection resurrection = resObj.AddComponent<UiResurrection>();
         Transform resPanel = Obj("ResurrectionPanel", resObj.transform).transform;
         resPanel.localScale = Vector3.zero;
+        Txt(resPanel, "ResurrectionTitle", "CONTINUE?");
+        Txt(resPanel, "WatchAd", "WATCH VIDEO");
+        Txt(resPanel, "NoAd", "NO THANKS");
         Set(resurrection, "m_MainPanel", resPanel);
 
         GameObject tutoObj = Obj("UiMainTutorial");
@@ -831,15 +837,17 @@ public static class SceneMain
     }
 
     /// <summary>
-    /// A drone: DroneData (kind, 10 s), and how it moves: Decoy, Gravitation and Shield circle the point where they were
+    /// A drone: DroneData (its effect, 10 s), and how it moves: Decoy, Gravitation and Shield circle the point where they were
     /// launched (DroneDecoy), the others follow the ship (FollowPos + DroneFollow). A Magnet drone picks up cash, an
-    /// Electric one hurts what it touches; MainManager.FuncDrone gives Decoy, Cash and Repair their effect.
+    /// Electric one hurts what it touches; MainManager.FuncDrone gives Decoy, Cash and Repair their effect, which the
+    /// button kinds named for them carry: Dodge a decoy, Steal a cash rush, Supply a repair.
     /// </summary>
-    static GameObject Drone(DRONE_TYPE t)
+    static GameObject Drone(DRONE_TYPE kind)
     {
-        GameObject go = Prefab("Drone" + t);
+        GameObject go = Prefab("Drone" + kind);
         Obj("Sprite", go.transform).AddComponent<SpriteRenderer>();
         DroneData data = go.AddComponent<DroneData>();
+        DRONE_TYPE t = kind == DRONE_TYPE.Dodge ? DRONE_TYPE.Decoy : kind == DRONE_TYPE.Steal ? DRONE_TYPE.Cash : kind == DRONE_TYPE.Supply ? DRONE_TYPE.Repair : kind;
         data.m_DroneType = t;
         Set(data, "m_Transf", go.transform);
         Set(data, "m_DroneTimer", 10f);

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 using static TestGame;
 
@@ -13,6 +12,8 @@ public class DockTests
 {
     // Where host/SceneDock.cs puts things
     static readonly Vector2 ShipSensor = new Vector2(-17.5f, 10f);
+    static readonly Vector2 BombSensor = new Vector2(-15f, 10f);
+    static readonly Vector2 DroneSensor = new Vector2(-12.5f, 10f);
     static readonly Vector2 DubbleShotSensor = new Vector2(-7.5f, 10f);
     static readonly Vector2 RandomGarage = new Vector2(-17.5f, -10f);
     static readonly Vector2 Garage1 = new Vector2(-14f, -10f);
@@ -102,30 +103,53 @@ public class DockTests
         Host.Command("move 80 640");                                      // full left for 6 s: stopped by the Dock's edge
         Wait(6f);
         Assert.Equal(-20f, ship.position.x, 3);
+
+        Host.Command("release");
+        Host.Command("touch 540 640");                                    // the right half: the stick that turns the ship
+        Host.Command("move 640 640");
+        Assert.Equal(270f, Get<Transform>(PlayerControlerDock.I, "m_PlayerRotateTransf").eulerAngles.z, 1);
+        Assert.Equal(-20f, ship.position.x, 3);
     }
 
     // Job 3: upgrade
     [Fact]
-    public void AnUpgradeRaisesTheLevelForItsCostAndCloses()
+    public void AnUpgradeRaisesTheLevelOfItsRowForItsCost_TheNextRunHasIt()
     {
         StartInDock();
-        int cost = UpgradeMaster.I.GetCost(1, UPGRADE.Ship, WEAPON_TYPE.None, 0, UPGRADE_SHIP.Remain);
+        int cost = UpgradeMaster.I.GetCost(1, UPGRADE.Bomb, WEAPON_TYPE.None, 0, UPGRADE_SHIP.None, UPGRADE_BOMB.Range);
         Assert.True(cost > 0 && cost <= Cash);
-        Fly(ShipSensor);
+        Fly(BombSensor);
         Assert.True(DockFlow.I.IsCurrentState(DockFlow.State.UpGrade));
         Wait(1f);
         Assert.True(UiUpgrade.I.IsCurrentState(UiUpgrade.State.Wait));
 
-        Tap("UpgradeButton.PushedUpgrade");                               // the first row of the ship panel: ships remaining
-        Assert.Equal(1, LocalDataMgr.I.m_UpgradeData.RemainLv);
+        Tap("BombRange/UpgradeButton.PushedUpgrade");                     // the bomb panel's second row
+        Assert.Equal(1, LocalDataMgr.I.m_UpgradeData.BombRangeLv);
+        Assert.Equal(0, LocalDataMgr.I.m_UpgradeData.BombDamageLv);
         Assert.Equal(3000 - cost, Cash);
-        Assert.Equal(1, Saved<UpgradeData>("UPGRADE_DATA").RemainLv);
+        Assert.Equal(1, Saved<UpgradeData>("UPGRADE_DATA").BombRangeLv);
         Assert.Equal(3000 - cost, Saved<GameData>("GAME_DATA").m_Cash);
         Assert.Equal(1, LocalDataMgr.I.m_GameData.m_UpgradeNum);
 
         Tap("UiUpgrade.CloseAllUpgrade");
         Wait(1f);
         Assert.True(DockFlow.I.IsCurrentState(DockFlow.State.Wait));
+
+        Home();
+        Fly(DroneSensor);
+        Wait(1f);
+        Tap("Drone2/UpgradeButton.PushedUpgrade");                        // the drone panel's third row: slots
+        Assert.Equal(1, Saved<UpgradeData>("UPGRADE_DATA").DroneSlot);
+        Tap("UiUpgrade.CloseAllUpgrade");
+        Wait(1f);
+
+        // the next run has two drone buttons, and each launches its drone
+        Home();
+        Fly(SpaceTruckerWarp);
+        TestGame.WaitUntil(() => OnMain() && MainFlow.I.IsGaming, 20f);
+        Tap("DroneButton(Clone)/DroneButton.PushDroneButton");
+        Tap("DroneButton(Clone)#2/DroneButton.PushDroneButton");
+        Assert.Equal(2, StageMgr.I.m_WeaponParent.GetComponentsInChildren<DroneData>().Length);
     }
 
     [Fact]
@@ -220,6 +244,7 @@ public class DockTests
         Fly(Support);
         Wait(1f);
         Assert.True(UiRandomSupport.I.IsCurrentState(UiRandomSupport.State.Wait));
+        Assert.Contains("WatchButton: WATCH VIDEO", Host.Show());
         Tap("UiRandomSupport.PushWatch");
         Wait(0.5f);
         RANDOM_SUPPORT support = GameArchive.I.CurrentSupport;
@@ -251,11 +276,8 @@ public class DockTests
         Tap("DockFlow.RcvSetting");
         Wait(1f);
         Assert.True(SettingUI.I.IsCurrentState(SettingUI.State.Wait));
-        Slider[] sliders = SettingUI.I.GetComponentsInChildren<Slider>();   // BGM, SE
-        sliders[0].value = 0.3f;
-        Tap("SettingUI.ChangedBgmVolByUser");
-        sliders[1].value = 0.6f;
-        Tap("SettingUI.ChangedSeVolByUser");
+        Host.Command("slide BgmSlider 0.3");
+        Host.Command("slide SeSlider 0.6");
         Assert.Equal(30, SoundMgr.I.m_BgmUserVol);
         Assert.Equal(60, SoundMgr.I.m_SeUserVol);
         Tap("SettingUI.CancelSetting");
@@ -271,8 +293,8 @@ public class DockTests
         Tap("SettingUI.CloseCredit");
         Wait(1f);
         Assert.DoesNotContain("Credit: Credits", Host.Show());
-        sliders[0].value = 0.3f;
-        Tap("SettingUI.ChangedBgmVolByUser");
+        Host.Command("slide BgmSlider 0.3");
+        Host.Command("slide SeSlider 0.6");
         Tap("SettingUI.SaveSettingData");
         Wait(1f);
         Assert.True(DockFlow.I.IsCurrentState(DockFlow.State.Wait));
@@ -280,6 +302,12 @@ public class DockTests
         Restart();
         WaitInDock();
         Assert.Equal(30, SoundMgr.I.m_BgmUserVol);
+        Assert.Equal(60, SoundMgr.I.m_SeUserVol);
+        Assert.Equal(0.8f * 0.3f, SoundMgr.I.CurrentBgmSource.volume, 3);   // the Dock's track (base volume 0.8) at 30%
+        Tap("DockFlow.RcvSetting");
+        Wait(1f);
+        Assert.Contains("BgmSlider: 0.3", Host.Show());
+        Assert.Contains("SeSlider: 0.6", Host.Show());
     }
 
     // Job 7: FPS, game speed, quality, language
@@ -395,6 +423,8 @@ public class DockTests
         Assert.Contains("SurvivalPlanetScoreText: 7", screen);
         Assert.Contains("RescueText: 3", screen);
 
+        Tap("UiDockDebug.SwitchDebugPanel");
+        Assert.Contains("DebugPanelText: DEBUG", Host.Show());
         Tap("UiDockDebug.DebugAddMoney");
         Assert.Equal(103000, Saved<GameData>("GAME_DATA").m_Cash);
         Assert.Contains("Cash: 103000", Host.Show());

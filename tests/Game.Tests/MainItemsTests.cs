@@ -79,10 +79,10 @@ public class MainItemsTests
     }
 
     [Fact]
-    public void Drones_ButtonsPerUpgrade_LaunchFollowsShip_DecoyCashRepair_EndAfterTheirTime()
+    public void Drones_ButtonsPerUpgrade_LaunchOnce_DodgeStealSupplyGiveDecoyCashRepair_EndAfterTheirTime()
     {
         StartGaming();
-        Host.Command("tap UiMainDebug.PushMuteki");
+        Tap("UiMainDebug.PushMuteki");
         QuietStage();
         DroneButton[] buttons = DroneButtons();
         int slots = (int)UpgradeMaster.I.GetValue(GameArchive.I.GetUpgradeLv(UPGRADE.Drone, WEAPON_TYPE.None, 2), UPGRADE.Drone, WEAPON_TYPE.None, 2);
@@ -95,20 +95,20 @@ public class MainItemsTests
             Assert.Contains(icon.Substring(icon.LastIndexOf('/') + 1), kinds);   // its kind's icon
         }
 
-        // the button launches its drone once; it follows the ship
+        // the button launches its drone once: the first tier's kinds, Dodge and Steal, are a decoy and a cash rush
         Tap("DroneButton.PushDroneButton");
         DroneData drone = Drones().Single();
-        Assert.Contains(drone.m_DroneType.ToString(), kinds);
+        Assert.Contains(drone.m_DroneType, new[] { DRONE_TYPE.Decoy, DRONE_TYPE.Cash });
         Assert.Equal(0.2f, Get<CanvasGroup>(buttons[0], "m_ButtonCanvas").alpha);
         Tap("DroneButton.PushDroneButton");
         Assert.Single(Drones());
-        PlacePlayer(new Vector3(6f, 4f, 0f));
-        Host.Command("wait 2");
-        Assert.True(Vector2.Distance(drone.transform.position, PlayerControler.I.GetPlayerTransf.position) < 1f);
+        UnityEngine.Object.Destroy(drone.gameObject);
+        Engine.Step();
 
-        // the kinds MainManager.FuncDrone handles: the decoy circles and draws the enemies
-        Assert.True(Host.Command("tap MainManager.SetDrone Decoy"));
-        DroneData decoy = Drones().Single(d => d.m_DroneType == DRONE_TYPE.Decoy);
+        // Dodge: a decoy circles where it was launched and draws the enemies
+        Tap("MainManager.SetDrone Dodge");
+        DroneData decoy = Drones().Single();
+        Assert.Equal(DRONE_TYPE.Decoy, decoy.m_DroneType);
         Vector3 centre = PlayerControler.I.GetPlayerTransf.position;
         Vector3 decoyAt = decoy.transform.position;
         Host.Command("wait 0.5");
@@ -116,13 +116,19 @@ public class MainItemsTests
         Assert.NotEqual(decoyAt, decoy.transform.position);
         Assert.Equal(2f, Vector2.Distance(decoy.transform.position, centre), 2);
 
-        // cash rush doubles the drop rate; repair mends worn weapons
-        Host.Command("tap MainManager.SetDrone Cash");
+        // Steal: a cash rush doubles the drop rate, its drone following the ship
+        Tap("MainManager.SetDrone Steal");
         Assert.Equal(2f, Get<float>(MainManager.I, "m_CashDroneRate"));
         Assert.Contains("CASH RUSH!", Host.Show());
+        DroneData cash = Drones().Single(d => d.m_DroneType == DRONE_TYPE.Cash);
+        PlacePlayer(new Vector3(6f, 4f, 0f));
+        Host.Command("wait 2");
+        Assert.True(Vector2.Distance(cash.transform.position, PlayerControler.I.GetPlayerTransf.position) < 1f);
+
+        // Supply: a repair mends worn weapons
         WeaponData weapon = FitWeapon(WEAPON_TYPE.SingleShot);
         weapon.m_Hp = 1;
-        Host.Command("tap MainManager.SetDrone Repair");
+        Tap("MainManager.SetDrone Supply");
         Assert.Equal(2, weapon.m_Hp);
         Assert.Contains("Repair 1 Weapons", Host.Show());
 
@@ -292,6 +298,7 @@ public class MainItemsTests
         Assert.True(MainFlow.I.IsCurrentState(MainFlow.State.WcallResurrect));
         WaitUntil(() => UiResurrection.I.IsCurrentState(UiResurrection.State.Wait), 5f);
         Assert.Equal(Vector3.one, Get<Transform>(UiResurrection.I, "m_MainPanel").localScale);
+        Assert.Contains("ResurrectionTitle: CONTINUE?", Host.Show());
     }
 
     /// <summary>Rolls the stage start's item dice until a stage item is out.</summary>

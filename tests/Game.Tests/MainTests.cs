@@ -23,6 +23,10 @@ public class MainTests
         Assert.True(LocalDataMgr.I.m_TutorialData.m_TutoMain);
         Assert.True(MainFlow.I.IsCurrentState(MainFlow.State.Gaming));
         Assert.Equal(GameArchive.I.CurrentGameSpeedSetting, Time.timeScale);
+        Host.Command("touch 540 640");                 // the right half of the screen: the stick that turns the ship
+        Host.Command("move 640 640");
+        Host.Command("wait 0.1");
+        Assert.Equal(270f, Get<Transform>(PlayerControler.I, "m_PlayerRotateTransf").eulerAngles.z, 1);
 
         // the next run (same saved data) skips the tutorial
         TestGame.Restart();
@@ -152,6 +156,8 @@ public class MainTests
         Tap("MainFlow.PushPause");
         Assert.True(MainFlow.I.IsCurrentState(MainFlow.State.Pause));
         Assert.Equal(0f, Time.timeScale);
+        Host.Command("wait 1");
+        Assert.Contains("PauseTitle: PAUSE", Host.Show());
         float timer = MainManager.I.StageTimer;
         Host.Command("wait 1");
         Assert.Equal(timer, MainManager.I.StageTimer);

@@ -547,7 +547,7 @@ public class MainManager : MonoBehaviour
 				GameObject	clone	= (GameObject)Instantiate( weapon, m_WeaponParent, false );
 				WeaponData	weaponData	= clone.GetComponent< WeaponData>();
 				if( weaponData ) {
-					weaponData.SetWeapon( weaponIndexX, zura );
+					weaponData.SetWeapon( weaponIndexX, weaponIndexY );
 				}
 				else {
 					Destroy( clone.gameObject );
@@ -1343,7 +1343,7 @@ public class MainManager : MonoBehaviour
 			m_StageRate	= 1 +0.15f*m_CurrentStageNo -0.15f;
 			break;
 		}
-		m_StageRateText.text	= m_StageRate.ToString();
+		m_StageRateText.text	= m_StageRate.ToString("G7");
 	}
 
 	private	void	UpdateMoney()

@@ -820,6 +820,9 @@ public static class CommonDefine {
             case RANDOM_SUPPORT.OverDrive:
                 typeName = "Over Drive";
                 break;
+            case RANDOM_SUPPORT.SuperDrone:
+                typeName = "Super Drone";
+                break;
         }
         return typeName;
     }

@@ -268,6 +268,16 @@ public class DockTests
         Assert.Equal(0, PlayerPrefs.GetInt("RANDOM_SUPPORT"));
     }
 
+    [Fact]
+    public void ASuperDroneSupportNamesItselfInTheDockAndInTheNextRun()
+    {
+        StartInDock(d => GameArchive.I.SetRandomSupport((int)RANDOM_SUPPORT.SuperDrone));   // drawn on an earlier visit
+        Assert.Equal("Super Drone", Get<UnityEngine.UI.Text>(UiRandomSupport.I, "m_SupportText").text);
+        Fly(SpaceTruckerWarp);
+        TestGame.WaitUntil(() => OnMain() && MainFlow.I.IsGaming, 20f);
+        Assert.Contains("SupportText: +Super Drone", Host.Show());
+    }
+
     // Job 7: volumes and credits
     [Fact]
     public void SettingsChangeTheVolumesCancelRestoresThemAndSaveKeepsThem()
@@ -323,7 +333,7 @@ public class DockTests
         Tap("SettingUI.PushQuality");
         Tap("SettingUI.PushedLanguageButton");
         Assert.Contains("Fps: FPS : 30", Host.Show());
-        Assert.Contains("GameSpeed: GameSpeed : 12", Host.Show());
+        Assert.Contains("GameSpeed: GameSpeed : 120%", Host.Show());
         Assert.Contains("Quality: Quality : Low", Host.Show());
         DockFlow before = DockFlow.I;
         Tap("SettingUI.CloseSettingPanel");

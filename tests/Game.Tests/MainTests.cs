@@ -270,6 +270,32 @@ public class MainTests
     }
 
     [Fact]
+    public void RentedShip_AWeaponBelowTheShipThatBreaksFreesItsOwnSlotOnly()
+    {
+        StartGaming();
+        GameArchive.I.SetShipType(SHIP_TYPE.SingleVirtical);     // rented: a SingleShot above the ship, a DubbleShot below
+        Tap("MainFlow.PushPause");
+        Host.Command("wait 1");
+        Tap("UiPause.PushReplay");
+        WaitUntil(() => OnMain() && MainFlow.I.IsGaming, 20f);
+        Tap("UiMainDebug.PushMuteki");
+        Tap("UiMainDebug.PushNoDeathEnemy");
+        QuietStage();
+        StageMgr.I.DisableStageBomb();
+        int[,] have = Get<int[,]>(MainManager.I, "m_HaveWeapon");
+        int[,] expected = (int[,])have.Clone();
+        int cell = Enumerable.Range(0, have.Length).Single(k => have[k / have.GetLength(1), k % have.GetLength(1)] == (int)WEAPON_TYPE.DubbleShot);
+        expected[cell / have.GetLength(1), cell % have.GetLength(1)] = 0;
+
+        // an enemy sitting on the lower weapon breaks it
+        WeaponData lower = PlayerControler.I.GetComponentsInChildren<WeaponData>().Single(w => w.m_WeaponType == WEAPON_TYPE.DubbleShot);
+        GameObject enemy = EnemyMgr.I.InstanceEnemy(EnemyNo.ZakoMoveAndStop, lower.transform.position);
+        Host.Set(enemy.GetComponent<AiZakoMoveAndStop>(), "m_MoveSpeed", 0f);
+        WaitUntil(() => lower == null, 10f);
+        Assert.Equal(expected, have);
+    }
+
+    [Fact]
     public void WeaponGrid_AFullShipTakesNoMoreWeapons()
     {
         StartGaming();

@@ -150,11 +150,11 @@ public class SettingUI : StateObjectBase<SettingUI, SettingUI.State>
     {
         if (GameArchive.I.VisibleEffect)
         {
-            m_GameSpeedButton.text = "GameSpeed : " + (GameArchive.I.CurrentGameSpeedSetting * 100.0f) + "%";
+            m_GameSpeedButton.text = "GameSpeed : " + (GameArchive.I.CurrentGameSpeedSetting * 100.0f).ToString("G7") + "%";
         }
         else
         {
-            m_GameSpeedButton.text = "GameSpeed : " + (GameArchive.I.CurrentGameSpeedSetting * 100.0f) + "%";
+            m_GameSpeedButton.text = "GameSpeed : " + (GameArchive.I.CurrentGameSpeedSetting * 100.0f).ToString("G7") + "%";
         }
     }
 

@@ -29,12 +29,12 @@ public static class SceneDock
         PlayerControlerDock player = ship.AddComponent<PlayerControlerDock>();
         Host.Set(player, "m_PlayerMoveTransf", ship.transform);
         Host.Set(player, "m_PlayerRotateTransf", body);
-        Host.Set(player, "m_MinPos", At("MinPos", world, -20f, -12f).transform);
-        Host.Set(player, "m_MaxPos", At("MaxPos", world, 20f, 12f).transform);
+        Host.Set(player, "m_MinPos", Host.Obj("MinPos", world, -20f, -12f).transform);
+        Host.Set(player, "m_MaxPos", Host.Obj("MaxPos", world, 20f, 12f).transform);
 
         GameObject touch = Host.Obj("Touch");
-        TouchController left = Touch(touch, SIDE.LEFT);
-        TouchController right = Touch(touch, SIDE.RIGHT);
+        TouchController left = Host.Stick(touch.transform, SIDE.LEFT, true);
+        TouchController right = Host.Stick(touch.transform, SIDE.RIGHT, true);
         MultiTouchReciever reciever = touch.AddComponent<MultiTouchReciever>();
         Host.Set(reciever, "m_LeftCont", left);
         Host.Set(reciever, "m_RightCont", right);
@@ -63,15 +63,16 @@ public static class SceneDock
         Trigger(world, "RandomSupport", 14f, -10f).AddComponent<RandomSupportObj>();
 
         GameObject giftObj = Trigger(world, "Gift", 17.5f, -10f);
-        GameObject giftUi = Panel("GiftUi", false);
+        GameObject giftUi = Host.Obj("GiftUi", s_Ui);
+        giftUi.SetActive(false);
         GiftObj gift = giftObj.AddComponent<GiftObj>();
         Host.Set(gift, "m_GiftObj", Host.Obj("Present", giftObj.transform));
         Host.Set(gift, "m_GiftUi", giftUi);
-        Host.Set(gift, "m_CahText", Txt("GiftCash", giftUi.transform, ""));
+        Host.Set(gift, "m_CahText", Host.Txt("GiftCash", giftUi.transform, ""));
         Host.Set(gift, "m_Coll", giftObj.GetComponent<Collider2D>());
 
         // records drifting across the Dock
-        GameObject score = At("ScoreViewer", world, -5f, 4f);
+        GameObject score = Host.Obj("ScoreViewer", world, -5f, 4f);
         DockScoreViewer viewer = score.AddComponent<DockScoreViewer>();
         foreach (string f in new[] { "m_SurvivalScoreText", "m_VoyageScoreText", "m_TerraScoreText", "m_SurvivalPlanetScoreText", "m_RescueText", "m_BossText" })
         {
@@ -90,8 +91,8 @@ public static class SceneDock
         Fade fade = fadeObj.AddComponent<Fade>();
 
         DockFlow flow = Host.Obj("DockFlow").AddComponent<DockFlow>();
-        Host.Set(flow, "m_CashText", Txt("Cash", s_Ui, ""));
-        Host.Set(flow, "m_HighscoreText", Txt("Highscore", s_Ui, ""));
+        Host.Set(flow, "m_CashText", Host.Txt("Cash", s_Ui, ""));
+        Host.Set(flow, "m_HighscoreText", Host.Txt("Highscore", s_Ui, ""));
         Host.Set(flow, "m_WeaponMaterial", Resources.Load<Material>("Material/Weapon"));
         Host.Set(flow, "m_BulletMaterial", Resources.Load<Material>("Material/Bullet"));
         Host.Set(flow, "m_DockBaseSpriteR", world.gameObject.AddComponent<SpriteRenderer>());
@@ -99,7 +100,7 @@ public static class SceneDock
         Host.Set(flow, "m_LeftTouch", left);
         Host.Set(flow, "m_RightTouch", right);
         flow.m_DockPanelFade = fade;
-        Host.Set(flow, "m_ShipNameTextMesh", Txt("ShipName", s_Ui, ""));
+        Host.Set(flow, "m_ShipNameTextMesh", Host.Txt("ShipName", s_Ui, ""));
         Host.Set(flow, "m_RentalGarage", rental);
         Host.Set(flow, "m_SelectRentalGarage", select);
 
@@ -111,28 +112,21 @@ public static class SceneDock
         supportPanel.localScale = Vector3.zero;
         Host.Set(support, "m_MainPanel", supportPanel);
         Host.Set(support, "m_CancelImage", Img("Cancel", support.transform));
-        Host.Set(support, "m_SupportText", Txt("SupportText", supportPanel, ""));
-        Host.Set(support, "m_WatchButtonObj", Txt("WatchButton", supportPanel, "WATCH VIDEO").gameObject);
-        Host.Set(support, "m_DetailTextObj", Txt("Detail", supportPanel, "Watch a video to attach a random support module to your ship!").gameObject);
-        Host.Set(support, "m_ResultText", Txt("Result", supportPanel, ""));
+        Host.Set(support, "m_SupportText", Host.Txt("SupportText", supportPanel, ""));
+        Host.Set(support, "m_WatchButtonObj", Host.Txt("WatchButton", supportPanel, "WATCH VIDEO").gameObject);
+        Host.Set(support, "m_DetailTextObj", Host.Txt("Detail", supportPanel, "Watch a video to attach a random support module to your ship!").gameObject);
+        Host.Set(support, "m_ResultText", Host.Txt("Result", supportPanel, ""));
 
         UiTutoDock tuto = Host.Obj("UiTutoDock", s_Ui).AddComponent<UiTutoDock>();
-        GameObject tutoObj = Panel("TutoDock", false);
-        Txt("TutoDock", tutoObj.transform, "Welcome to the Dock: fly into the objects to upgrade, rent ships and warp out.");
-        Host.Set(tuto, "m_TutoDockObj", tutoObj);
-        GameObject recommend = Panel("FirstRecommend", false);
-        Txt("Recommend", recommend.transform, "Let's upgrade!");
-        Host.Set(tuto, "m_FirstRecommendObj", recommend);
+        Host.Set(tuto, "m_TutoDockObj", Host.Page("TutoDock", s_Ui, "Welcome to the Dock: fly into the objects to upgrade, rent ships and warp out."));
+        Host.Set(tuto, "m_FirstRecommendObj", Host.Page("FirstRecommend", s_Ui, "Let's upgrade!"));
 
         UiDockDebug debug = Host.Obj("UiDockDebug", s_Ui).AddComponent<UiDockDebug>();
-        GameObject debugPanel = Panel("DebugPanel", false);
-        Txt("DebugPanelText", debugPanel.transform, "DEBUG");
-        Host.Set(debug, "m_MainPanel", debugPanel);
+        Host.Set(debug, "m_MainPanel", Host.Page("DebugPanel", s_Ui, "DEBUG"));
         Host.Set(debug, "m_DebugButtonCanves", debug.gameObject.AddComponent<CanvasGroup>());
 
         UiMainPlayerLog log = Host.Obj("UiMainPlayerLog", s_Ui).AddComponent<UiMainPlayerLog>();
-        Text logText = Txt("Log", log.transform, "");
-        logText.gameObject.AddComponent<RectTransform>();
+        Text logText = Host.Txt("Log", log.transform, "");
         logText.gameObject.SetActive(false);
         Host.Set(log, "m_LogText", logText);
         Host.Set(log, "m_TextRectTransf", logText.rectTransform);
@@ -171,9 +165,9 @@ public static class SceneDock
         unlock.localScale = Vector3.zero;
         Host.Set(ui, "m_UnlockPanelTranf", unlock);
         Host.Set(ui, "m_WeaponIcon", Img("WeaponIcon", unlock));
-        Host.Set(ui, "m_UnlockText", Txt("UnlockText", unlock, ""));
-        Host.Set(ui, "m_DetailText", Txt("DetailText", unlock, ""));
-        Host.Set(ui, "m_UnlockCostText", Txt("UnlockCost", unlock, ""));
+        Host.Set(ui, "m_UnlockText", Host.Txt("UnlockText", unlock, ""));
+        Host.Set(ui, "m_DetailText", Host.Txt("DetailText", unlock, ""));
+        Host.Set(ui, "m_UnlockCostText", Host.Txt("UnlockCost", unlock, ""));
     }
 
     static UpgradeWeaponUiData SetterData(Transform parent, UPGRADE upgrade, WEAPON_TYPE weapon)
@@ -187,7 +181,7 @@ public static class SceneDock
             Transform row = Host.Obj("Row" + i, obj.transform).transform;
             // the row's button is named as its cost shows, e.g. BombRange: `tap BombRange/UpgradeButton.PushedUpgrade`
             string element = name + (upgrade == UPGRADE.Ship ? ((UPGRADE_SHIP)(i + 1)).ToString() : upgrade == UPGRADE.Bomb ? ((UPGRADE_BOMB)(i + 1)).ToString() : i.ToString());
-            costs[i] = Txt(element + " cost", row, "");
+            costs[i] = Host.Txt(element + " cost", row, "");
             // the level pips stay active when their setter is hidden: SetLevelObj counts only active Images
             lvs[i] = Host.Obj("Lv", Host.Obj(name + "Lv" + i, parent).transform);
             Img("Lv1", lvs[i].transform);
@@ -203,7 +197,7 @@ public static class SceneDock
         Host.Set(setter, "m_WeaponType", weapon);
         Host.Set(setter, "m_CostText", costs);
         Host.Set(setter, "m_LvObjs", lvs);
-        Host.Set(setter, "m_DamageText", upgrade == UPGRADE.Weapon ? Txt(name + " damage", obj.transform, "") : null);
+        Host.Set(setter, "m_DamageText", upgrade == UPGRADE.Weapon ? Host.Txt(name + " damage", obj.transform, "") : null);
         obj.SetActive(false);
         UpgradeWeaponUiData data = new UpgradeWeaponUiData();
         data.m_type = weapon;
@@ -218,8 +212,7 @@ public static class SceneDock
         panel.localScale = Vector3.zero;
         Image filter = Img("CancelFilter", setting.transform);
         filter.enabled = false;
-        GameObject credit = Panel("CreditPanel", false);
-        Txt("Credit", credit.transform, "Credits: planning, programming, art, music");
+        GameObject credit = Host.Page("CreditPanel", s_Ui, "Credits: planning, programming, art, music");
         Host.Set(setting, "m_MainPanel", panel);
         Host.Set(setting, "m_CancelFilter", filter);
         Host.Set(setting, "m_MainPanelCanvas", panel.gameObject.AddComponent<CanvasGroup>());
@@ -231,24 +224,17 @@ public static class SceneDock
         se.onValueChanged.AddListener(v => setting.ChangedSeVolByUser());
         Host.Set(setting, "m_BgmSlider", bgm);
         Host.Set(setting, "m_SeSlider", se);
-        Host.Set(setting, "m_FpsButtonText", Txt("Fps", panel, ""));
-        Host.Set(setting, "m_QualityButtonText", Txt("Quality", panel, ""));
-        Host.Set(setting, "m_LanguageButtonText", Txt("Language", panel, ""));
-        Host.Set(setting, "m_GameSpeedButton", Txt("GameSpeed", panel, ""));
+        Host.Set(setting, "m_FpsButtonText", Host.Txt("Fps", panel, ""));
+        Host.Set(setting, "m_QualityButtonText", Host.Txt("Quality", panel, ""));
+        Host.Set(setting, "m_LanguageButtonText", Host.Txt("Language", panel, ""));
+        Host.Set(setting, "m_GameSpeedButton", Host.Txt("GameSpeed", panel, ""));
     }
 
     // ---- small shapes used above
 
-    static GameObject At(string name, Transform parent, float x, float y)
-    {
-        GameObject obj = Host.Obj(name, parent);
-        obj.transform.localPosition = new Vector3(x, y, 0f);
-        return obj;
-    }
-
     static GameObject Trigger(Transform world, string name, float x, float y, float width = 1f)
     {
-        GameObject obj = At(name, world, x, y);
+        GameObject obj = Host.Obj(name, world, x, y);
         BoxCollider2D coll = obj.AddComponent<BoxCollider2D>();
         coll.size = new Vector2(width, 1f);
         coll.isTrigger = true;
@@ -303,30 +289,9 @@ public static class SceneDock
         return mesh;
     }
 
-    static Text Txt(string name, Transform parent, string text)
-    {
-        Text t = Host.Obj(name, parent).AddComponent<Text>();
-        t.text = text;
-        return t;
-    }
-
     static Image Img(string name, Transform parent)
     {
         return Host.Obj(name, parent).AddComponent<Image>();
     }
 
-    static GameObject Panel(string name, bool active)
-    {
-        GameObject obj = Host.Obj(name, s_Ui);
-        obj.SetActive(active);
-        return obj;
-    }
-
-    static TouchController Touch(GameObject obj, SIDE side)
-    {
-        TouchController cont = Host.Obj(side + "Touch", obj.transform).AddComponent<TouchController>();
-        Host.Set(cont, "m_TouchSide", side);
-        Host.Set(cont, "IsDockScene", true);
-        return cont;
-    }
 }

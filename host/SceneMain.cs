@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using static Host;
 
 /// <summary>
 /// Scene_Main: the objects, prefabs and inspector data of the Main scene, built in code
@@ -52,8 +53,8 @@ public static class SceneMain
         // ---- input: left stick moves, right stick turns
         GameObject touch = Obj("MultiTouch");
         MultiTouchReciever reciever = touch.AddComponent<MultiTouchReciever>();
-        Set(reciever, "m_LeftCont", Stick(touch.transform, "LeftStick", SIDE.LEFT));
-        Set(reciever, "m_RightCont", Stick(touch.transform, "RightStick", SIDE.RIGHT));
+        Set(reciever, "m_LeftCont", Stick(touch.transform, SIDE.LEFT, false));
+        Set(reciever, "m_RightCont", Stick(touch.transform, SIDE.RIGHT, false));
 
         // ---- camera rig: follows the player, the perspective camera leans toward it
         GameObject rig = Obj("CameraRig");
@@ -112,23 +113,23 @@ public static class SceneMain
         hud.AddComponent<CanvasGroup>();
         Fade hudFade = hud.AddComponent<Fade>();
         GameObject scoreObj = Obj("StageScore", hud.transform);
-        Text stageScoreText = Txt(scoreObj.transform, "StageScoreText", "0");
-        Text stageRateText = Txt(scoreObj.transform, "StageRateText", "1");
-        Text scoreText = Txt(hud.transform, "ScoreText", "0");
+        Text stageScoreText = Txt("StageScoreText", scoreObj.transform, "0");
+        Text stageRateText = Txt("StageRateText", scoreObj.transform, "1");
+        Text scoreText = Txt("ScoreText", hud.transform, "0");
         GameObject directScore = Obj("DirectScore", hud.transform);
         CanvasGroup directScoreCanvas = directScore.AddComponent<CanvasGroup>();
-        Text directScoreText = Txt(directScore.transform, "DirectScoreText", "0");
+        Text directScoreText = Txt("DirectScoreText", directScore.transform, "0");
         RainbowText rainbow = directScoreText.gameObject.AddComponent<RainbowText>();
         rainbow.enabled = false;
         directScore.SetActive(false);
-        Text cashText = Txt(hud.transform, "CashText", "0");
-        Text bombText = Txt(hud.transform, "BombNumText", "0");
-        Text hpText = Txt(hud.transform, "PlayerHpText", "0");
-        Text supportText = Txt(hud.transform, "SupportText", "");
-        Text zoneText = Txt(hud.transform, "ZoneText", "");
+        Text cashText = Txt("CashText", hud.transform, "0");
+        Text bombText = Txt("BombNumText", hud.transform, "0");
+        Text hpText = Txt("PlayerHpText", hud.transform, "0");
+        Text supportText = Txt("SupportText", hud.transform, "");
+        Text zoneText = Txt("ZoneText", hud.transform, "");
         GameObject timeBar = Obj("TimeBar", hud.transform);
         Image timerBar = timeBar.AddComponent<Image>();
-        Text stageTimerText = Txt(hud.transform, "StageTimerText", "");
+        Text stageTimerText = Txt("StageTimerText", hud.transform, "");
         stageTimerText.gameObject.SetActive(false);
         GameObject weaponStatsObj = Obj("WeaponStats", hud.transform);
         UiWeaponStats weaponStats = weaponStatsObj.AddComponent<UiWeaponStats>();
@@ -139,7 +140,7 @@ public static class SceneMain
         Transform droneButtons = Obj("DroneButtons", hud.transform).transform;
         GameObject logObj = Obj("PlayerLog", hud.transform);
         UiMainPlayerLog playerLog = logObj.AddComponent<UiMainPlayerLog>();
-        Text logText = Txt(logObj.transform, "LogText", "");
+        Text logText = Txt("LogText", logObj.transform, "");
         logText.gameObject.SetActive(false);
         Set(playerLog, "m_LogText", logText);
         Set(playerLog, "m_TextRectTransf", logText.rectTransform);
@@ -149,30 +150,30 @@ public static class SceneMain
         UiPause pause = pauseObj.AddComponent<UiPause>();
         Transform pausePanel = Obj("PausePanel", pauseObj.transform).transform;
         pausePanel.localScale = Vector3.zero;
-        Txt(pausePanel, "PauseTitle", "PAUSE");
-        Txt(pausePanel, "Resume", "RESUME");
-        Txt(pausePanel, "Replay", "RETRY");
+        Txt("PauseTitle", pausePanel, "PAUSE");
+        Txt("Resume", pausePanel, "RESUME");
+        Txt("Replay", pausePanel, "RETRY");
         Set(pause, "m_MainPanel", pausePanel);
-        Set(pause, "m_DockButtonCanvas", Txt(pausePanel, "DockButton", "DOCK").gameObject.AddComponent<CanvasGroup>());
+        Set(pause, "m_DockButtonCanvas", Txt("DockButton", pausePanel, "DOCK").gameObject.AddComponent<CanvasGroup>());
 
         GameObject resObj = Obj("UiResurrection");
         UiResurrection resurrection = resObj.AddComponent<UiResurrection>();
         Transform resPanel = Obj("ResurrectionPanel", resObj.transform).transform;
         resPanel.localScale = Vector3.zero;
-        Txt(resPanel, "ResurrectionTitle", "CONTINUE?");
-        Txt(resPanel, "WatchAd", "WATCH VIDEO");
-        Txt(resPanel, "NoAd", "NO THANKS");
+        Txt("ResurrectionTitle", resPanel, "CONTINUE?");
+        Txt("WatchAd", resPanel, "WATCH VIDEO");
+        Txt("NoAd", resPanel, "NO THANKS");
         Set(resurrection, "m_MainPanel", resPanel);
 
         GameObject tutoObj = Obj("UiMainTutorial");
         UiMainTutorial tutorial = tutoObj.AddComponent<UiMainTutorial>();
-        Set(tutorial, "m_TutoMainObj", Page(tutoObj.transform, "TutoMain", "TUTORIAL 1/3: This is your ship. Fly with the left stick, turn with the right."));
-        Set(tutorial, "m_TutoControlObj", Page(tutoObj.transform, "TutoControl", "TUTORIAL 2/3: Weapons fire by themselves. Fly into a weapon to fit it to a free slot."));
-        Set(tutorial, "m_TutoStageObj", Page(tutoObj.transform, "TutoStageObj", "TUTORIAL 3/3: Shoot enemies, pick up cash, survive each planet."));
+        Set(tutorial, "m_TutoMainObj", Page("TutoMain", tutoObj.transform, "TUTORIAL 1/3: This is your ship. Fly with the left stick, turn with the right."));
+        Set(tutorial, "m_TutoControlObj", Page("TutoControl", tutoObj.transform, "TUTORIAL 2/3: Weapons fire by themselves. Fly into a weapon to fit it to a free slot."));
+        Set(tutorial, "m_TutoStageObj", Page("TutoStageObj", tutoObj.transform, "TUTORIAL 3/3: Shoot enemies, pick up cash, survive each planet."));
 
         GameObject debugObj = Obj("UiMainDebug");
         UiMainDebug debug = debugObj.AddComponent<UiMainDebug>();
-        GameObject debugPanel = Page(debugObj.transform, "DebugPanel", "DEBUG");
+        GameObject debugPanel = Page("DebugPanel", debugObj.transform, "DEBUG");
         Set(debug, "m_MainPanel", debugPanel);
         Set(debug, "m_DebugButtonCanves", Obj("DebugButton", debugObj.transform).AddComponent<CanvasGroup>());
         Set(debug, "m_PlayerWeak", weak);
@@ -402,27 +403,27 @@ public static class SceneMain
         Transform score = Obj("Score", panel.transform).transform;
         Transform cash = Obj("Cash", panel.transform).transform;
         GameObject buttons = Obj("Buttons", panel.transform);
-        Txt(buttons.transform, "Retry", "RETRY");
-        Txt(buttons.transform, "Quit", "DOCK");
-        Txt(buttons.transform, "Ranking", "RANKING");
+        Txt("Retry", buttons.transform, "RETRY");
+        Txt("Quit", buttons.transform, "DOCK");
+        Txt("Ranking", buttons.transform, "RANKING");
         GameObject adBonus = Obj("AdBonusButton", panel.transform);
         GameObject expBar = Obj("ExpBar", panel.transform);
         Transform unlock = Obj("UnlockNewShipPanel", panel.transform).transform;
-        Txt(unlock, "UnlockTitle", "NEW SHIP UNLOCKED!");
+        Txt("UnlockTitle", unlock, "NEW SHIP UNLOCKED!");
         unlock.gameObject.SetActive(false);
         Set(result, "m_MainPanel", panel);
         Set(result, "m_Filter", root.AddComponent<Image>());
         Set(result, "m_TitleTranf", title);
         Set(result, "m_ScoreTranf", score);
         Set(result, "m_CashTranf", cash);
-        Set(result, "m_TitleText", Txt(title, "TitleText", ""));
-        Set(result, "m_ScoreResultText", Txt(score, "ScoreResultText", ""));
-        Set(result, "m_MoneyResultText", Txt(cash, "MoneyResultText", ""));
+        Set(result, "m_TitleText", Txt("TitleText", title, ""));
+        Set(result, "m_ScoreResultText", Txt("ScoreResultText", score, ""));
+        Set(result, "m_MoneyResultText", Txt("MoneyResultText", cash, ""));
         Set(result, "m_ButtonCanvasGroup", buttons.AddComponent<CanvasGroup>());
-        Set(result, "m_HighScoreTextTransf", Txt(panel.transform, "HighScore", "HIGH SCORE!").transform);
+        Set(result, "m_HighScoreTextTransf", Txt("HighScore", panel.transform, "HIGH SCORE!").transform);
         Set(result, "m_AdBonusButtonObj", adBonus);
-        Set(result, "m_AdBonusText", Txt(adBonus.transform, "AdBonusText", ""));
-        Set(result, "m_LetsUpgradeImageObj", Page(panel.transform, "LetsUpgrade", "LET'S UPGRADE YOUR SHIP AT THE DOCK!"));
+        Set(result, "m_AdBonusText", Txt("AdBonusText", adBonus.transform, ""));
+        Set(result, "m_LetsUpgradeImageObj", Page("LetsUpgrade", panel.transform, "LET'S UPGRADE YOUR SHIP AT THE DOCK!"));
         Set(result, "m_CameraFollow", cameraFollow);
         Set(result, "m_UnlockNewShipPanel", unlock);
         Set(result, "m_ExpBarImage", expBar.AddComponent<Image>());
@@ -434,25 +435,8 @@ public static class SceneMain
             for (int col = 0; col < 3; col++) images[col] = Obj("Ship" + row + col, unlock).AddComponent<Image>();
             Set(result, "m_NewShipImageArray0" + row, images);
         }
-        Set(result, "m_NewShipsNameText", Txt(unlock, "NewShipName", ""));
+        Set(result, "m_NewShipsNameText", Txt("NewShipName", unlock, ""));
         return result;
-    }
-
-    /// <summary>An inactive panel page with one line of text.</summary>
-    static GameObject Page(Transform parent, string name, string text)
-    {
-        GameObject page = Obj(name, parent);
-        Txt(page.transform, name + "Text", text);
-        page.SetActive(false);
-        return page;
-    }
-
-    static TouchController Stick(Transform parent, string name, SIDE side)
-    {
-        TouchController stick = Obj(name, parent).AddComponent<TouchController>();
-        Set(stick, "m_TouchSide", side);
-        Set(stick, "IsDockScene", false);
-        return stick;
     }
 
     //---------------------------------------------------------------- prefabs
@@ -772,7 +756,7 @@ public static class SceneMain
         return bomb;
     }
 
-    //---------------------------------------------------------------- bombs, drones, stage items (issue 12)
+    //---------------------------------------------------------------- bombs, drones, stage items
 
     // The stage bomb's roaming switch meets only the ship's layer; the stage item only the player's attacks.
     const int LayerBombSwitch = 13, LayerStageItem = 14;
@@ -807,7 +791,7 @@ public static class SceneMain
         DroneButton button = droneButton.AddComponent<DroneButton>();
         Set(button, "m_DroneIconImage", Obj("Icon", droneButton.transform).AddComponent<Image>());
         Set(button, "m_ButtonCanvas", droneButton.AddComponent<CanvasGroup>());
-        Txt(droneButton.transform, "DroneButtonText", "DRONE");
+        Txt("DroneButtonText", droneButton.transform, "DRONE");
 
         Array droneTypes = Enum.GetValues(typeof(DRONE_TYPE));
         DronePrefabData[] drones = new DronePrefabData[droneTypes.Length];
@@ -826,7 +810,7 @@ public static class SceneMain
         // the hits left, shown over the item
         GameObject itemCanvas = Obj("StageItemCanvas", hud);
         RectTransform itemCanvasRect = itemCanvas.AddComponent<RectTransform>();
-        Text itemText = Txt(itemCanvas.transform, "StageItemText", "");
+        Text itemText = Txt("StageItemText", itemCanvas.transform, "");
         RectFollowTransform itemFollow = itemText.gameObject.AddComponent<RectFollowTransform>();
         Set(itemFollow, "m_MyRect", itemText.rectTransform);
         Set(itemFollow, "m_worldCamera", camera);
@@ -870,7 +854,7 @@ public static class SceneMain
         return go;
     }
 
-    //---------------------------------------------------------------- Voyage and Towards Terra (issue 13)
+    //---------------------------------------------------------------- Voyage and Towards Terra
 
     // Rescue pods, their humans and the treasure meet only the ship's layer (the ship, its weak point, weapons, slots).
     const int LayerVoyageEvent = 15;
@@ -918,8 +902,8 @@ public static class SceneMain
         binder.m_VoyageStarEffect = stars;
         binder.m_TerraWay = way;
 
-        Set(tutorial, "m_TutoRescue", Page(tutorial.transform, "TutoRescue", "TUTORIAL: A rescue pod! Stay by it until its crew comes out, then fly into each of them."));
-        Set(tutorial, "m_TutoTreasure", Page(tutorial.transform, "TutoTreasure", "TUTORIAL: Treasure! Follow the green sensor and fly into it. Enemies guard it."));
+        Set(tutorial, "m_TutoRescue", Page("TutoRescue", tutorial.transform, "TUTORIAL: A rescue pod! Stay by it until its crew comes out, then fly into each of them."));
+        Set(tutorial, "m_TutoTreasure", Page("TutoTreasure", tutorial.transform, "TUTORIAL: Treasure! Follow the green sensor and fly into it. Enemies guard it."));
 
         Set(stage, "m_VoyageStageData", new StageData[]
         {
@@ -1051,21 +1035,9 @@ public static class SceneMain
         Physics2D.IgnoreLayerCollision(LayerPlayerAttack, LayerPlayerAttack, true);
     }
 
-    static GameObject Obj(string name, Transform parent = null, float x = 0f, float y = 0f)
-    {
-        GameObject go = Host.Obj(name, parent);
-        if (x != 0f || y != 0f) go.transform.localPosition = new Vector3(x, y, 0f);
-        return go;
-    }
-
     static GameObject Prefab(string name)
     {
         return Host.Obj(name, Host.Prefabs());
-    }
-
-    static T Set<T>(T target, string field, object value)
-    {
-        return Host.Set(target, field, value);
     }
 
     static Collider2D Circle(GameObject go, float radius, bool trigger = true)
@@ -1100,15 +1072,6 @@ public static class SceneMain
         Set(follow, "m_FollowX", true);
         Set(follow, "m_FollowY", true);
         return follow;
-    }
-
-    static Text Txt(Transform parent, string name, string text)
-    {
-        GameObject go = Obj(name, parent);
-        go.AddComponent<RectTransform>();
-        Text t = go.AddComponent<Text>();
-        t.text = text;
-        return t;
     }
 
     static Sprite Sprite(string path)

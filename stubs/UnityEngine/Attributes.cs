@@ -12,16 +12,11 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
 	public class HeaderAttribute : Attribute
 	{
-		public readonly string header;
-
-		public HeaderAttribute(string header) { this.header = header; }
+		public HeaderAttribute(string header) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class MultilineAttribute : Attribute
 	{
-		public readonly int lines;
-
-		public MultilineAttribute() { lines = 3; }
 	}
 }

@@ -14,22 +14,10 @@ namespace UnityEngine
 		[field: SerializeField] public bool loop { get; set; }
 
 		public bool isPlaying { get; private set; }
-		public float time { get; set; }
 
-		public void Play()
-		{
-			time = 0f;
-			isPlaying = true;
-		}
+		public void Play() { isPlaying = true; }
 
-		public void Stop()
-		{
-			isPlaying = false;
-			time = 0f;
-		}
-
-
-		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
+		public void Stop() { isPlaying = false; }
 
 		public void PlayOneShot(AudioClip clip, float volumeScale)
 		{

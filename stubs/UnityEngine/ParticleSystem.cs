@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: ParticleSystem (play state and the module values the code writes; no particles are simulated).
+// Stand-in for the Unity engine: ParticleSystem (the time and module values the code reads and writes; no particles are simulated).
 namespace UnityEngine
 {
 	public sealed class ParticleSystem : Component
@@ -8,20 +8,11 @@ namespace UnityEngine
 		[SerializeField] float m_ShapeArc = 360f;
 		[SerializeField] Vector3 m_ShapeRotation;
 
-		public bool isPlaying { get; private set; }
 		public float time { get; set; }
 
-		public void Play() { isPlaying = true; }
+		public void Play() { }
 
-		public void Stop()
-		{
-			isPlaying = false;
-			time = 0f;
-		}
-
-		public void Clear()
-		{
-		}
+		public void Stop() { time = 0f; }
 
 		// The old single-colour form of main.startColor.
 		public Color startColor

@@ -138,14 +138,8 @@ namespace UnityEngine
 	public struct RaycastHit2D
 	{
 		internal Collider2D m_Collider;
-		internal Vector2 m_Point;
-		internal float m_Distance;
 
 		public Collider2D collider { get { return m_Collider; } }
-		public Vector2 point { get { return m_Point; } }
-		public float distance { get { return m_Distance; } }
-
-		public static implicit operator bool(RaycastHit2D hit) { return hit.m_Collider is not null; }
 	}
 
 	public static class Physics2D
@@ -182,8 +176,6 @@ namespace UnityEngine
 				{
 					bestT = t;
 					best.m_Collider = c;
-					best.m_Point = origin + d * t;
-					best.m_Distance = t;
 				}
 			}
 			return best;

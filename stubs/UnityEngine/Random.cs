@@ -5,8 +5,6 @@ namespace UnityEngine
 	{
 		static System.Random s_Rng = new System.Random();
 
-		// Restarts the sequence from a seed (tests use it for repeatable runs).
-
 		public static float Range(float minInclusive, float maxInclusive)
 		{
 			return minInclusive + (float)s_Rng.NextDouble() * (maxInclusive - minInclusive);

@@ -3,18 +3,7 @@ namespace UnityEngine
 {
 	public enum SystemLanguage
 	{
-		Chinese,
 		English,
-		French,
-		German,
-		Italian,
-		Japanese,
-		Korean,
-		Portuguese,
-		Russian,
-		Spanish,
-		ChineseSimplified,
-		ChineseTraditional,
-		Unknown
+		Japanese
 	}
 }

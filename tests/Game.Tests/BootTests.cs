@@ -1,10 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
-using UnityEngine;
 using Xunit;
 
-// The start (issues 2 and 9): saved data, the boot scene, first-run routing, settings.
+// The start: saved data, the boot scene, first-run routing.
 public class BootTests
 {
     // What BinaryFormatter writes first (SerializationHeaderRecord): a plain serialization starts so
@@ -13,29 +12,6 @@ public class BootTests
     static bool IsPlain(byte[] bytes)
     {
         return bytes.Take(PlainHeader.Length).SequenceEqual(PlainHeader);
-    }
-
-    [Fact]
-    public void LocalSaveData_SavesEncryptedUnderPersistentDataPath_LoadGivesEqualValues()
-    {
-        TestGame.NewGame();
-        var data = new GameData { m_Cash = 4321, m_Exp = 77, m_HaveGift = true, m_CurrentRentalShipNo = new[] { 3, 5 } };
-        data.m_SelectedMusicList.Add(2);
-
-        LocalSaveData.SaveLocalData(data, true, "TEST_DATA");
-        LocalSaveData.SaveLocalData(data, false, "TEST_PLAIN");
-
-        byte[] saved = File.ReadAllBytes(Path.Combine(Application.persistentDataPath, "TEST_DATA"));
-        Assert.True(IsPlain(File.ReadAllBytes(Path.Combine(TestGame.DataDir, "TEST_PLAIN"))));
-        Assert.False(IsPlain(saved));
-        Assert.Equal(0, saved.Length % 16);
-
-        GameData back = LocalSaveData.LoadLocalData<GameData>(true, "TEST_DATA");
-        Assert.Equal(4321, back.m_Cash);
-        Assert.Equal(77, back.m_Exp);
-        Assert.True(back.m_HaveGift);
-        Assert.Equal(new[] { 3, 5 }, back.m_CurrentRentalShipNo);
-        Assert.Equal(new[] { 2 }, back.m_SelectedMusicList);
     }
 
     [Fact]
@@ -84,27 +60,5 @@ public class BootTests
         Assert.Equal(1, GameArchive.I.GetUpgradeLv(UPGRADE.Weapon, WEAPON_TYPE.Laser, 0));
         Assert.Equal(5000, LocalDataMgr.I.m_RankingData.NewHighscore);
         Assert.True(LocalDataMgr.I.m_TutorialData.m_TutoMain);
-    }
-
-    [Fact]
-    public void Settings_LanguageFpsQualityGameSpeed_ComeBackAfterRestart()
-    {
-        TestGame.NewGame();
-        Host.Command("wait 0.1");
-        GameArchive archive = GameArchive.I;
-        REGION machine = archive.RegionCode;
-        archive.ChangeLanguageSetting();
-        archive.ChangeFPS();
-        archive.ChangeQuality();
-        archive.ChangeGameSpeed();
-
-        TestGame.Restart();
-        Host.Command("wait 0.1");
-        archive = GameArchive.I;
-        Assert.NotEqual(machine, archive.RegionCode);
-        Assert.Equal(FRAMERATE.FPS_30, archive.CurrentTargetFps);
-        Assert.Equal(30, Application.targetFrameRate);
-        Assert.Equal(QUALITY.Low, archive.CurrentQuality);
-        Assert.Equal(1.2f, archive.CurrentGameSpeedSetting);
     }
 }

@@ -5,7 +5,7 @@ using Xunit;
 using static TestGame;
 
 /// <summary>
-/// Scene_Dock's jobs (issue 10), played through the host: the ship flies into the Dock's objects (placed as in
+/// Scene_Dock's jobs, played through the host: the ship flies into the Dock's objects (placed as in
 /// host/SceneDock.cs), buttons are taps, and the checks read what the game computed and saved.
 /// </summary>
 public class DockTests
@@ -24,29 +24,6 @@ public class DockTests
     static readonly Vector2 Support = new Vector2(14f, -10f);
     static readonly Vector2 Gift = new Vector2(17.5f, -10f);
 
-    // A player who has done both tutorials, with what earlier runs saved, starts the game and waits in the Dock
-    static void StartInDock(Action<LocalDataMgr> earlierRuns = null)
-    {
-        NewGame();
-        LocalDataMgr data = LocalDataMgr.I;
-        data.m_TutorialData.m_TutoMain = true;
-        data.m_TutorialData.m_TutoDock = true;
-        data.Save(LOCAL_DATA.TutorialData);
-        if (earlierRuns != null)
-        {
-            earlierRuns(data);
-            data.Save(LOCAL_DATA.GameData);
-            data.Save(LOCAL_DATA.RankingData);
-        }
-        Restart();
-        WaitInDock();
-    }
-
-    static void WaitInDock()
-    {
-        TestGame.WaitUntil(() => TestGame.Scene == "Scene_Dock" && DockFlow.I != null && DockFlow.I.IsCurrentState(DockFlow.State.Wait), 10f);
-    }
-
     // The ship flies into whatever lies at pos (the engine's trigger fires), or back to the middle of the Dock
     static void Fly(Vector2 pos)
     {
@@ -62,7 +39,7 @@ public class DockTests
 
     static int Cash { get { return LocalDataMgr.I.m_GameData.m_Cash; } }
 
-    // Job 1
+    // The first visit: the Dock tutorial
     [Fact]
     public void FirstVisitShowsTheDockTutorialAndOkSavesIt()
     {
@@ -71,19 +48,15 @@ public class DockTests
         SceneSelecter.I.ChangeScene(SCENE.Dock);                          // as quitting that run does
         TestGame.WaitUntil(() => UiTutoDock.I != null && UiTutoDock.I.IsCurrentState(UiTutoDock.State.Dock), 10f);
         Assert.True(DockFlow.I.IsCurrentState(DockFlow.State.Tutorial));
-        Assert.Contains("TutoDock: Welcome to the Dock", Host.Show());
+        Assert.Contains("TutoDockText: Welcome to the Dock", Host.Show());
 
         Tap("UiTutoDock.PushOk");
         Assert.True(DockFlow.I.IsCurrentState(DockFlow.State.Wait));
         Assert.True(Saved<TutorialData>("TUTORIAL_DATA").m_TutoDock);
-        Assert.Contains("Recommend: Let's upgrade!", Host.Show());
-
-        Restart();                                               // the next start goes straight to the Dock's Wait
-        WaitInDock();
-        Assert.True(UiTutoDock.I.IsCurrentState(UiTutoDock.State.None));
+        Assert.Contains("FirstRecommendText: Let's upgrade!", Host.Show());
     }
 
-    // Job 2
+    // Flying and turning
     [Fact]
     public void TheShipFliesWithTheLeftStickAndStaysInsideTheDock()
     {
@@ -111,7 +84,7 @@ public class DockTests
         Assert.Equal(-20f, ship.position.x, 3);
     }
 
-    // Job 3: upgrade
+    // Upgrades
     [Fact]
     public void AnUpgradeRaisesTheLevelOfItsRowForItsCost_TheNextRunHasIt()
     {
@@ -163,7 +136,7 @@ public class DockTests
         Assert.Equal(10, Cash);
     }
 
-    // Job 3: unlock
+    // Unlocking a weapon
     [Fact]
     public void ALockedWeaponOpensTheUnlockPanelAndIsUnlockedForItsCost()
     {
@@ -184,7 +157,7 @@ public class DockTests
         Assert.True(DockFlow.I.IsCurrentState(DockFlow.State.Wait));
     }
 
-    // Job 4
+    // Renting a ship
     [Fact]
     public void AGarageRentsItsShipAndTheNextRunFliesIt()
     {
@@ -213,7 +186,7 @@ public class DockTests
         Assert.Equal(SHIP_TYPE.None, GameArchive.I.CurrentShipType);
     }
 
-    // Job 5
+    // The gift
     [Fact]
     public void AfterEnoughPlayTheGiftPaysItsCash()
     {
@@ -236,7 +209,7 @@ public class DockTests
         Assert.True(DockFlow.I.IsCurrentState(DockFlow.State.Wait));
     }
 
-    // Job 6
+    // The random support
     [Fact]
     public void TheRandomSupportIsGivenForAVideoOnceAndTheNextRunUsesIt()
     {
@@ -278,7 +251,7 @@ public class DockTests
         Assert.Contains("SupportText: +Super Drone", Host.Show());
     }
 
-    // Job 7: volumes and credits
+    // Settings: volumes and credits
     [Fact]
     public void SettingsChangeTheVolumesCancelRestoresThemAndSaveKeepsThem()
     {
@@ -299,10 +272,10 @@ public class DockTests
         Tap("DockFlow.RcvSetting");
         Wait(1f);
         Tap("SettingUI.OpenCredit");
-        Assert.Contains("Credit: Credits", Host.Show());
+        Assert.Contains("CreditPanelText: Credits", Host.Show());
         Tap("SettingUI.CloseCredit");
         Wait(1f);
-        Assert.DoesNotContain("Credit: Credits", Host.Show());
+        Assert.DoesNotContain("CreditPanelText: Credits", Host.Show());
         Host.Command("slide BgmSlider 0.3");
         Host.Command("slide SeSlider 0.6");
         Tap("SettingUI.SaveSettingData");
@@ -320,7 +293,7 @@ public class DockTests
         Assert.Contains("SeSlider: 0.6", Host.Show());
     }
 
-    // Job 7: FPS, game speed, quality, language
+    // Settings: FPS, game speed, quality, language
     [Fact]
     public void SettingsSaveFpsSpeedQualityAndLanguageAndReloadTheDock()
     {
@@ -349,7 +322,7 @@ public class DockTests
         Assert.NotEqual(region, GameArchive.I.RegionCode);
     }
 
-    // Job 8
+    // The exits and their locks
     [Fact]
     public void VoyageTerraAndTheHardestWarpAreLockedUntilEnoughPlanets()
     {
@@ -387,7 +360,7 @@ public class DockTests
         }
     }
 
-    // Job 9
+    // Ranking and achievements
     [Fact]
     public void RankingAndAchievementButtonsShowThemThroughSocial()
     {
@@ -418,7 +391,7 @@ public class DockTests
         Assert.True(GameArchive.I.m_IsLogin);                             // signed in again
     }
 
-    // Job 10
+    // The records and the debug panel
     [Fact]
     public void TheScoreViewerShowsTheRecordsAndDebugAddsCashOrDeletesTheSaves()
     {

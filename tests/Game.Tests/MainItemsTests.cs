@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static TestGame;
 
-// Scene_Main (issue 12): bombs, drones, stage items, miss and resurrection, the result's ad bonus,
+// Scene_Main: bombs, drones, stage items, miss and resurrection, the result's ad bonus,
 // played through the game's own code from the boot scene on.
 public class MainItemsTests
 {
@@ -15,7 +15,7 @@ public class MainItemsTests
     public void PlayerBomb_DestroysEnemiesInRange_BossLosesATenth_CountsDown_NoneLeftDoesNothing()
     {
         StartGaming();
-        Host.Command("tap UiMainDebug.PushMuteki");
+        Tap("UiMainDebug.PushMuteki");
         QuietStage();
         StageMgr.I.DisableStageBomb();                           // only the ship's own bomb goes off here
         Vector3 ship = PlayerControler.I.GetPlayerTransf.position;
@@ -50,7 +50,7 @@ public class MainItemsTests
     public void StageBomb_ShipFliesIntoSwitch_BlastKillsEnemies_BombComesBackElsewhere()
     {
         StartGaming();
-        Host.Command("tap UiMainDebug.PushMuteki");
+        Tap("UiMainDebug.PushMuteki");
         QuietStage();
         StageBomb stageBomb = Get<StageBomb>(StageMgr.I, "m_StageBomb");
         Transform bombSwitch = stageBomb.transform.GetChild(0);
@@ -139,40 +139,35 @@ public class MainItemsTests
     }
 
     [Fact]
-    public void StageItem_ShotEnoughTimes_GivesOneEffectWithItsMessage()
+    public void StageItem_ShotEnoughTimes_GivesAnEffectWithItsMessage_EachEffectDoesWhatItSays()
     {
         StartGaming();
-        Host.Command("tap UiMainDebug.PushMuteki");
+        Tap("UiMainDebug.PushMuteki");
         QuietStage();
         WeaponData weapon = FitWeapon(WEAPON_TYPE.SingleShot);
-        weapon.m_Hp = CommonDefine.WeaponsDurability - 1;
         StageItem item = SpawnStageItem();
         Host.Set(item, "m_MoveSpeed", 0f);
         item.transform.position = weapon.transform.position + weapon.transform.rotation * Vector3.up * 6f;
 
-        int bombs = int.Parse(BombText()), cash = MainManager.I.Cash, stageScore = Get<int>(MainManager.I, "m_StageScore");
-        int slots = MainManager.I.EquipWeaponMax, lying = LyingWeapons(), droneButtons = DroneButtons().Length;
-        WaitUntil(() => MainBinder.I.m_StageItemText.text == "9", 5f);          // 10 hits on planet 1, the count shown
-        Collider2D coll = Get<Collider2D>(item, "m_Coll");
-        WaitUntil(() => !coll.enabled, 10f);
+        string first = ItemEffect(weapon, () =>
+        {
+            WaitUntil(() => MainBinder.I.m_StageItemText.text == "9", 5f);      // 10 hits on planet 1, the count shown
+            Collider2D coll = Get<Collider2D>(item, "m_Coll");
+            WaitUntil(() => !coll.enabled, 10f);
+        });
         Assert.False(Get<Transform>(item, "m_SpriteTransf").gameObject.activeSelf);
 
-        string log = Get<UnityEngine.UI.Text>(UiMainPlayerLog.I, "m_LogText").text;
-        if (log == "+ BOMB!") Assert.Equal(bombs + 1, int.Parse(BombText()));
-        else if (log.EndsWith(" CASH!")) Assert.Equal(cash + int.Parse(log.Substring(1, log.Length - 7)), MainManager.I.Cash);
-        else if (log.EndsWith(" SCORE!")) Assert.Equal(stageScore + 5000, Get<int>(MainManager.I, "m_StageScore"));
-        else if (log == "REPAIR!") Assert.Equal(CommonDefine.WeaponsDurability, weapon.m_Hp);
-        else if (log == "FIND WEAPON!") Assert.Equal(lying + 1, LyingWeapons());
-        else if (log == "+2 SLOT!") Assert.Equal(slots + 2, MainManager.I.EquipWeaponMax);
-        else if (log == "+ DRONE!") Assert.Equal(droneButtons + 1, DroneButtons().Length);
-        else Assert.Fail("no stage item message: " + log);
+        // the effect is drawn at random: drawn again until each of the seven has shown
+        var seen = new System.Collections.Generic.HashSet<string> { first };
+        for (int i = 0; i < 500 && seen.Count < 7; i++) seen.Add(ItemEffect(weapon, () => MainManager.I.ActivteStageItemEffect(item.transform.position)));
+        Assert.Equal(7, seen.Count);
     }
 
     [Fact]
     public void MissAndResurrection_ComesBackWhileLivesRemain_WatchAdRevivesRepairedWithABomb_OncePerRun()
     {
         StartGaming();
-        Host.Command("tap UiMainDebug.PushNoDeathEnemy");
+        Tap("UiMainDebug.PushNoDeathEnemy");
         QuietStage();
         WeaponData weapon = FitWeapon(WEAPON_TYPE.SingleShot);
         weapon.m_Hp = 1;
@@ -207,7 +202,7 @@ public class MainItemsTests
     public void ResultAfterResurrection_ShowsRewardedAd_AddsAdBonusCash_Saved()
     {
         StartGaming();
-        Host.Command("tap UiMainDebug.PushNoDeathEnemy");
+        Tap("UiMainDebug.PushNoDeathEnemy");
         QuietStage();
         OfferResurrection();
         Tap("UiResurrection.PushWatchAd");
@@ -234,7 +229,7 @@ public class MainItemsTests
     public void Resurrection_NoAdLoaded_SaysSoAndStays_NoAdGoesToResult()
     {
         StartGaming();
-        Host.Command("tap UiMainDebug.PushNoDeathEnemy");
+        Tap("UiMainDebug.PushNoDeathEnemy");
         QuietStage();
         OfferResurrection();
         Host.Set(AdMobReward.I, "m_RewardAdUnitId", "");         // the next ad fails to load
@@ -256,7 +251,7 @@ public class MainItemsTests
     public void NoResurrectionBeforePlanet3_ResultShowsTheInterstitialWhenDue()
     {
         StartGaming();
-        Host.Command("tap UiMainDebug.PushNoDeathEnemy");
+        Tap("UiMainDebug.PushNoDeathEnemy");
         QuietStage();
         LocalDataMgr.I.m_TutorialData.m_TutoDock = true;
         Host.Set(MainManager.I, "m_CurrentStageNo", 2);
@@ -299,6 +294,25 @@ public class MainItemsTests
         WaitUntil(() => UiResurrection.I.IsCurrentState(UiResurrection.State.Wait), 5f);
         Assert.Equal(Vector3.one, Get<Transform>(UiResurrection.I, "m_MainPanel").localScale);
         Assert.Contains("ResurrectionTitle: CONTINUE?", Host.Show());
+    }
+
+    /// <summary>Gives a stage item's effect and checks that what its message names happened; returns the message's last word.</summary>
+    static string ItemEffect(WeaponData weapon, Action give)
+    {
+        weapon.m_Hp = CommonDefine.WeaponsDurability - 1;
+        int bombs = int.Parse(BombText()), cash = MainManager.I.Cash, stageScore = Get<int>(MainManager.I, "m_StageScore");
+        int slots = MainManager.I.EquipWeaponMax, lying = LyingWeapons(), droneButtons = DroneButtons().Length;
+        give();
+        string log = Get<UnityEngine.UI.Text>(UiMainPlayerLog.I, "m_LogText").text;
+        if (log == "+ BOMB!") Assert.Equal(bombs + 1, int.Parse(BombText()));
+        else if (log.EndsWith(" CASH!")) Assert.Equal(cash + int.Parse(log.Substring(1, log.Length - 7)), MainManager.I.Cash);
+        else if (log.EndsWith(" SCORE!")) Assert.Equal(stageScore + 5000, Get<int>(MainManager.I, "m_StageScore"));
+        else if (log == "REPAIR!") Assert.Equal(CommonDefine.WeaponsDurability, weapon.m_Hp);
+        else if (log == "FIND WEAPON!") Assert.Equal(lying + 1, LyingWeapons());
+        else if (log == "+2 SLOT!") Assert.Equal(slots + 2, MainManager.I.EquipWeaponMax);
+        else if (log == "+ DRONE!") Assert.Equal(droneButtons + 1, DroneButtons().Length);
+        else Assert.Fail("no stage item message: " + log);
+        return log.Substring(log.LastIndexOf(' ') + 1);
     }
 
     /// <summary>Rolls the stage start's item dice until a stage item is out.</summary>

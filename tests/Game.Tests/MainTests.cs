@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static TestGame;
 
-// Scene_Main (issue 11): a Main-mode run played through the game's own code, from the boot scene on.
+// Scene_Main: a Main-mode run played through the game's own code, from the boot scene on.
 public class MainTests
 {
     //---------------------------------------------------------------- jobs
@@ -38,7 +38,7 @@ public class MainTests
     public void PlayStage_TimerWarpsToNextPlanet_BossStageWaitsForBoss_EasyEndsWithResult()
     {
         StartGaming();
-        Host.Command("tap UiMainDebug.PushMuteki");
+        Tap("UiMainDebug.PushMuteki");
         Assert.Contains("Planet 1", Host.Show());
         Assert.True(SoundMgr.I.CurrentBgmSource.isPlaying);                         // one of the stage tracks plays
         Assert.Contains(SoundMgr.I.CurrentBgmSource.clip.name, SoundDefine.GetSelectedBgms().Select(b => SoundDefine.GetBgmPath((BgmType)b)));
@@ -73,8 +73,8 @@ public class MainTests
     public void Weapons_FlyingIntoSlotEquips_NewSlotsOpen_EnemyHitsBreakIt()
     {
         StartGaming();
-        Host.Command("tap UiMainDebug.PushMuteki");
-        Host.Command("tap UiMainDebug.PushNoDeathEnemy");
+        Tap("UiMainDebug.PushMuteki");
+        Tap("UiMainDebug.PushNoDeathEnemy");
         StageMgr.I.DisableStageBomb();          // its blast would kill the enemy below
         int openBefore = OpenSlots();
         WeaponData weapon = StageMgr.I.m_WeaponParent.GetComponentsInChildren<WeaponData>().First();
@@ -99,7 +99,7 @@ public class MainTests
     public void ShootingAndKills_BulletKillsEnemy_ScoreTimesRate_CashDropCollected()
     {
         StartGaming();
-        Host.Command("tap UiMainDebug.PushMuteki");
+        Tap("UiMainDebug.PushMuteki");
         QuietStage();
         WeaponData weapon = FitWeapon(WEAPON_TYPE.SingleShot);
         Host.Set(MainManager.I, "m_RateDropCash", 1000f);     // every kill drops cash
@@ -129,7 +129,7 @@ public class MainTests
     {
         StartGaming();
         QuietStage();                                        // no other enemy comes at the ship
-        Host.Command("tap UiMainDebug.PushNoDeathEnemy");   // no shot kills the chaser
+        Tap("UiMainDebug.PushNoDeathEnemy");   // no shot kills the chaser
         StageMgr.I.DisableStageBomb();                       // nor the stage bomb's blast
         Vector3 start = new Vector3(15f, 20f, 0f);
         GameObject chaser = EnemyMgr.I.InstanceEnemy(EnemyNo.ZakoMove, start);
@@ -189,7 +189,7 @@ public class MainTests
     {
         StartGaming();
         QuietStage();
-        Host.Command("tap UiMainDebug.SendDebugScorex100");
+        Tap("UiMainDebug.SendDebugScorex100");
         Kill(EnemyNo.Zako);
         Kill(EnemyNo.Zako);
         Host.Set(MainManager.I, "m_StageTimer", 0.05f);
@@ -261,7 +261,7 @@ public class MainTests
     public void EndlessStages_FollowTheLastStageData_EveryFifthIsABossStage()
     {
         StartGaming();
-        Host.Command("tap UiMainDebug.PushMuteki");
+        Tap("UiMainDebug.PushMuteki");
         Host.Set(MainManager.I, "m_CurrentStageNo", 4);
         Host.Set(MainManager.I, "m_StageTimer", 0.05f);
         WaitUntil(() => MainManager.I.CurrentStageNo == 5 && MainFlow.I.IsGaming, 10f);
@@ -299,7 +299,7 @@ public class MainTests
     public void WeaponGrid_AFullShipTakesNoMoreWeapons()
     {
         StartGaming();
-        Host.Command("tap UiMainDebug.PushMuteki");
+        Tap("UiMainDebug.PushMuteki");
         QuietStage();                                        // no enemy wears the weapons down
         int max = MainManager.I.EquipWeaponMax;
         for (int i = 0; i <= max; i++)

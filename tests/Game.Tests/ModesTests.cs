@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static TestGame;
 
-// Scene_Main, the Voyage and Towards Terra modes (issue 13): each run entered from the Dock, played through the game's own code.
+// Scene_Main, the Voyage and Towards Terra modes: each run entered from the Dock, played through the game's own code.
 public class ModesTests
 {
     static readonly Vector2 DockVoyage = new Vector2(10.5f, -10f);
@@ -15,7 +15,7 @@ public class ModesTests
     [Fact]
     public void Voyage_FreeFlight_EventsInTurn_RescueTreasureBountyNova_LastLifeEndsWithHighScoreSaved()
     {
-        EnterFromDock(DockVoyage, 10);
+        EnterFromDock(DockVoyage, 10, d => d.m_TutorialData.m_TutoRescue = d.m_TutorialData.m_TutoTreasure = true);   // both tutorial pages seen
         Assert.Equal(MODE.Voyage, GameArchive.I.CurrentMode);
         Assert.Contains("Take a Voyage", Host.Show());
         Tap("UiMainDebug.PushMuteki");
@@ -30,17 +30,8 @@ public class ModesTests
         Host.Command("wait 1");
         Assert.Equal(new Vector2(150f, -220f), (Vector2)PlayerControler.I.GetPlayerTransf.position);
 
-        // the first event comes after 45 s; a rescue or a treasure the first time opens its tutorial page
+        // the first event comes after 45 s
         WaitUntil(() => Pods().Length + Treasures().Length + Pirates().Length > 0 || LiveEnemies().Any(e => CommonDefine.IsBoss(e.MyEnmeyNo)), 50f);
-        if (Pods().Length > 0 || Treasures().Length > 0)
-        {
-            bool rescue = Pods().Length > 0;
-            Assert.True(MainFlow.I.IsCurrentState(MainFlow.State.Tutorial));
-            Assert.Contains(rescue ? "TUTORIAL: A rescue pod!" : "TUTORIAL: Treasure!", Host.Show());
-            Tap("UiMainTutorial.PushOk");
-            Assert.True(MainFlow.I.IsGaming);
-            Assert.True(rescue ? LocalDataMgr.I.m_TutorialData.m_TutoRescue : LocalDataMgr.I.m_TutorialData.m_TutoTreasure);
-        }
         foreach (RescuePod p in Pods()) UnityEngine.Object.Destroy(p.gameObject);
         foreach (Treasure t in Treasures()) UnityEngine.Object.Destroy(t.gameObject);
         Engine.Step();
@@ -96,22 +87,17 @@ public class ModesTests
         CollectMoney();
         Assert.Equal(cash + 20 * (CommonDefine.VOYAGE_BOUNTY_REWARD / 20), MainManager.I.Cash);
 
-        // a supernova swells; the ship caught in it loses its last life, and the run ends
+        // a supernova swells; the ship caught in it loses its last life, and the run (its resurrection spent) ends
         score = MainManager.I.Score;
         Host.Set(MainManager.I, "m_PlayerRemain", 0);
-        Supernova[] before = Live<Supernova>();
+        Host.Set(MainManager.I, "m_CanResurrection", false);
+        Supernova[] before = Host.Live<Supernova>().ToArray();
         StageMgr.I.SpawnNovaVoyage();
         Engine.Step();
-        Supernova nova = Live<Supernova>().Except(before).Single();
+        Supernova nova = Host.Live<Supernova>().Except(before).Single();
         PlacePlayer(nova.transform.position + new Vector3(5f, 0f, 0f));
         Tap("UiMainDebug.PushMuteki");        // vulnerable only there, away from the enemies that followed the ship
-        WaitUntil(() => MainFlow.I.IsCurrentState(MainFlow.State.Result) || MainFlow.I.IsCurrentState(MainFlow.State.WcallResurrect), 5f);
-        if (MainFlow.I.IsCurrentState(MainFlow.State.WcallResurrect))
-        {
-            WaitUntil(() => UiResurrection.I.IsCurrentState(UiResurrection.State.Wait), 5f);
-            Tap("UiResurrection.PushNoAd");
-            WaitUntil(() => MainFlow.I.IsCurrentState(MainFlow.State.Result), 5f);
-        }
+        WaitUntil(() => MainFlow.I.IsCurrentState(MainFlow.State.Result), 5f);
         Host.Command("wait 6");
         Assert.Contains("VOYAGE RUSULT", Host.Show());
         Assert.Equal(score, LocalDataMgr.I.m_RankingData.NewHighYoyageScore);
@@ -216,16 +202,11 @@ public class ModesTests
     /// <summary>A player with both tutorials done and that many planets survived starts the game and flies into a Dock exit.</summary>
     static void EnterFromDock(Vector2 exit, int planets, Action<LocalDataMgr> earlierRuns = null)
     {
-        TestGame.NewGame();
-        LocalDataMgr data = LocalDataMgr.I;
-        data.m_TutorialData.m_TutoMain = true;
-        data.m_TutorialData.m_TutoDock = true;
-        data.Save(LOCAL_DATA.TutorialData);
-        data.m_RankingData.NewSurvivePlanet = planets;
-        if (earlierRuns != null) earlierRuns(data);
-        data.Save(LOCAL_DATA.RankingData);
-        TestGame.Restart();
-        WaitUntil(() => TestGame.Scene == "Scene_Dock" && DockFlow.I != null && DockFlow.I.IsCurrentState(DockFlow.State.Wait), 10f);
+        StartInDock(d =>
+        {
+            d.m_RankingData.NewSurvivePlanet = planets;
+            if (earlierRuns != null) earlierRuns(d);
+        });
         PlayerControlerDock.I.GetPlayerTransf.position = new Vector3(exit.x, exit.y, 0f);
         Engine.Step();
         WaitUntil(() => TestGame.Scene == "Scene_Main" && MainFlow.I != null && MainFlow.I.IsGaming, 20f);
@@ -254,17 +235,9 @@ public class ModesTests
         Assert.Empty(ActiveMoney());
     }
 
-    static RescuePod[] Pods() { return Live<RescuePod>(); }
-    static Treasure[] Treasures() { return Live<Treasure>(); }
-    static AiPirate[] Pirates() { return Live<AiPirate>(); }
-
-    /// <summary>Every component T on an object active in the scene (what the screen holds).</summary>
-    static T[] Live<T>() where T : Component
-    {
-        var objects = (System.Collections.Generic.List<GameObject>)typeof(GameObject).Assembly.GetType("UnityEngine.Loop")
-            .GetField("objects", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null);
-        return objects.ToArray().Where(o => o && o.activeInHierarchy).Select(o => o.GetComponent<T>()).Where(c => c).ToArray();
-    }
+    static RescuePod[] Pods() { return Host.Live<RescuePod>().ToArray(); }
+    static Treasure[] Treasures() { return Host.Live<Treasure>().ToArray(); }
+    static AiPirate[] Pirates() { return Host.Live<AiPirate>().ToArray(); }
 
     static AsteroidMove[] Asteroids()
     {

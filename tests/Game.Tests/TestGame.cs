@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// Shared test helpers: one data folder, a first start, a restart, waiting for the game, taps, and what Scene_Main holds.
+/// Shared test helpers: one data folder, a first start, a restart, a start in the Dock, waiting for the game, taps, and what Scene_Main holds.
 /// </summary>
 public static class TestGame
 {
@@ -64,11 +64,32 @@ public static class TestGame
         Assert.True(done(), "not reached within " + seconds + " s; screen: " + Host.Show());
     }
 
-    /// <summary>Taps a button (Class.Method [ARG]), then runs a frame.</summary>
+    /// <summary>Taps a button ([NAME/]Class.Method [ARG]), then runs a frame; a tap that reaches no live component fails.</summary>
     public static void Tap(string call)
     {
-        Assert.True(Host.Command("tap " + call));
+        int space = call.IndexOf(' ');
+        Assert.True(Host.Tap(space < 0 ? call : call.Substring(0, space), space < 0 ? null : call.Substring(space + 1)), "tap reached nothing: " + call);
         Engine.Step();
+    }
+
+    /// <summary>A player who has done both tutorials, with what earlier runs saved, starts the game and waits in the Dock.</summary>
+    public static void StartInDock(Action<LocalDataMgr> earlierRuns = null)
+    {
+        NewGame();
+        LocalDataMgr data = LocalDataMgr.I;
+        data.m_TutorialData.m_TutoMain = true;
+        data.m_TutorialData.m_TutoDock = true;
+        if (earlierRuns != null) earlierRuns(data);
+        data.Save(LOCAL_DATA.TutorialData);
+        data.Save(LOCAL_DATA.GameData);
+        data.Save(LOCAL_DATA.RankingData);
+        Restart();
+        WaitInDock();
+    }
+
+    public static void WaitInDock()
+    {
+        WaitUntil(() => Scene == "Scene_Dock" && DockFlow.I != null && DockFlow.I.IsCurrentState(DockFlow.State.Wait), 10f);
     }
 
     /// <summary>Scene_Main is up, with its MainFlow.</summary>

@@ -293,5 +293,4 @@ public static class SceneDock
     {
         return Host.Obj(name, parent).AddComponent<Image>();
     }
-
 }

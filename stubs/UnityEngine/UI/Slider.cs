@@ -5,11 +5,9 @@ namespace UnityEngine.UI
 {
 	public class Slider : Behaviour
 	{
-		public class SliderEvent : UnityEvent<float> { }
-
 		[SerializeField] float m_Value;
 
-		public SliderEvent onValueChanged { get; set; } = new SliderEvent();
+		public UnityEvent<float> onValueChanged { get; } = new UnityEvent<float>();
 
 		public float value
 		{

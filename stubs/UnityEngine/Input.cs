@@ -20,6 +20,7 @@ namespace UnityEngine
 		Began,
 		Moved,
 		Stationary,
-		Ended
+		Ended,
+		Canceled
 	}
 }

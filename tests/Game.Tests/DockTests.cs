@@ -80,8 +80,37 @@ public class DockTests
         Host.Command("release");
         Host.Command("touch 540 640");                                    // the right half: the stick that turns the ship
         Host.Command("move 640 640");
-        Assert.Equal(270f, Get<Transform>(PlayerControlerDock.I, "m_PlayerRotateTransf").eulerAngles.z, 1);
+        Transform turn = Get<Transform>(PlayerControlerDock.I, "m_PlayerRotateTransf");
+        Assert.Equal(270f, turn.eulerAngles.z, 1);
         Assert.Equal(-20f, ship.position.x, 3);
+
+        // a second finger that got no stick (the right one is held) neither turns the ship nor lets go of the stick
+        Touch held = Finger(0, TouchPhase.Stationary, 640, 640);
+        Fingers(held, Finger(1, TouchPhase.Began, 600, 1000));
+        Fingers(held, Finger(1, TouchPhase.Moved, 540, 740));
+        Assert.Equal(270f, turn.eulerAngles.z, 1);
+        Fingers(held, Finger(1, TouchPhase.Ended, 540, 740));
+        Fingers(Finger(0, TouchPhase.Moved, 540, 540));
+        Assert.Equal(180f, turn.eulerAngles.z, 1);
+
+        // a finger the system cancels lets go of its stick: the next finger on that side takes it
+        Fingers(Finger(0, TouchPhase.Canceled, 540, 540));
+        Fingers(Finger(2, TouchPhase.Began, 540, 640));
+        Fingers(Finger(2, TouchPhase.Moved, 640, 640));
+        Assert.Equal(270f, turn.eulerAngles.z, 1);
+        Fingers();
+    }
+
+    // One frame with these fingers on the screen; positions in pixels of a 720x1280 screen, as the start's touches
+    static void Fingers(params Touch[] touches)
+    {
+        Engine.SetTouches(touches);
+        Engine.Step();
+    }
+
+    static Touch Finger(int id, TouchPhase phase, float x, float y)
+    {
+        return new Touch { fingerId = id, phase = phase, position = new Vector2(x * Screen.width / 720f, y * Screen.height / 1280f) };
     }
 
     // Upgrades
@@ -218,7 +247,7 @@ public class DockTests
         Wait(1f);
         Assert.True(UiRandomSupport.I.IsCurrentState(UiRandomSupport.State.Wait));
         Assert.Contains("WatchButton: WATCH VIDEO", Host.Show());
-        Tap("UiRandomSupport.PushWatch");
+        Tap("UiRandomSupport.PushWatch");                                 // on the second start in this process: its own AdMobReward hears the ad
         Wait(0.5f);
         RANDOM_SUPPORT support = GameArchive.I.CurrentSupport;
         Assert.NotEqual(RANDOM_SUPPORT.None, support);
@@ -305,6 +334,7 @@ public class DockTests
         Tap("SettingUI.ChangeSppedSetting");
         Tap("SettingUI.PushQuality");
         Tap("SettingUI.PushedLanguageButton");
+        Tap("GameArchive.ChangeEffectSetting");                          // screen effects off
         Assert.Contains("Fps: FPS : 30", Host.Show());
         Assert.Contains("GameSpeed: GameSpeed : 120%", Host.Show());
         Assert.Contains("Quality: Quality : Low", Host.Show());
@@ -320,6 +350,7 @@ public class DockTests
         Assert.Equal(1.2f, GameArchive.I.CurrentGameSpeedSetting);
         Assert.Equal(QUALITY.Low, GameArchive.I.CurrentQuality);
         Assert.NotEqual(region, GameArchive.I.RegionCode);
+        Assert.False(GameArchive.I.VisibleEffect);
     }
 
     // The exits and their locks

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;
 using static TestGame;
@@ -218,6 +219,13 @@ public class MainItemsTests
         Assert.Contains(runCash + " + " + bonus, Host.Show());
         Assert.Equal(saved + runCash + bonus, LocalDataMgr.I.m_GameData.m_Cash);
         Assert.Equal(0, GameArchive.I.m_InterAdCount);           // the ad counts as the interstitial
+
+        // a later ad bonus with no ad to show gives no cash: the last ad's reward is spent
+        RewardBasedVideoAd.Instance.LoadAd(null, "");
+        Engine.Step();
+        Tap("UiResult.PushAdBonusButton");
+        Host.Command("wait 1");
+        Assert.Equal(saved + runCash + bonus, LocalDataMgr.I.m_GameData.m_Cash);
 
         TestGame.Restart();
         Assert.Equal(saved + runCash + bonus, LocalDataMgr.I.m_GameData.m_Cash);

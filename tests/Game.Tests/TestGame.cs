@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -28,7 +27,6 @@ public static class TestGame
     /// <summary>A first start: no saved data, no settings, then the boot scene.</summary>
     public static void NewGame()
     {
-        NewProcess();
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
         foreach (string file in Directory.GetFiles(DataDir)) File.Delete(file);
         Host.Boot();
@@ -37,19 +35,7 @@ public static class TestGame
     /// <summary>The next start, with what the last one saved.</summary>
     public static void Restart()
     {
-        NewProcess();
         Host.Boot();
-    }
-
-    // The rewarded ad's plugin object and AdMobReward's "handlers set" flag are statics, fresh in a new process but kept
-    // by Host.Boot within this test process: without this, a later start's AdMobReward never hears its ads end.
-    static void NewProcess()
-    {
-        typeof(AdMobReward).GetField("rewardBasedEventHandlersSet", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
-        foreach (FieldInfo f in typeof(RewardBasedVideoAd).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
-        {
-            if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(RewardBasedVideoAd.Instance, null);
-        }
     }
 
     public static string Scene

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class AwakeSort2D : MonoBehaviour
+public class Awake2DSortByPos : MonoBehaviour
 {
     // ソートするのに必要なものが入っているオブジェクト
     // グループか、スプライトどちらかを入れる

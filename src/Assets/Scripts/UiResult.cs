@@ -377,7 +377,7 @@ public class UiResult : StateObjectBase<UiResult, UiResult.State>
 			return;
 		}
 		SoundMgr.I.PlaySe(SeType.Button_Act, 1.0f, 1.0f, 0.0f);
-		m_UnlockNewShipPanel.DOScale(1.0f, 0.3f)
+		m_UnlockNewShipPanel.DOScale(0.0f, 0.3f)
 			.SetUpdate(true)
 			.OnComplete(() =>
 			{
@@ -518,6 +518,7 @@ public class UiResult : StateObjectBase<UiResult, UiResult.State>
 
 	public void PushAdBonusButton()
 	{
+		m_GetReawrd = false;
 		AdMobReward.I.SetEndRewardedHandler(CallBackReward);
 		AdMobReward.I.Show(RcvGetReaward, null);
 	}

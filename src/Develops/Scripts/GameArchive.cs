@@ -193,7 +193,7 @@ public class GameArchive : MonoBehaviour
 
         m_CurrentSuppport = (RANDOM_SUPPORT)PlayerPrefs.GetInt(RANDOM_SUPPORT_KEY, (int)RANDOM_SUPPORT.None);
 		m_CurrentShipType = (SHIP_TYPE)PlayerPrefs.GetInt( SHIP_TYPE_KEY, (int)SHIP_TYPE.None );
-		m_VisibleEffect = true;
+		m_VisibleEffect = PlayerPrefs.GetInt(EFFECT_SETTING, 1) == 1;
         m_CurrentGameSpeed = PlayerPrefs.GetFloat(GAME_SPEED_KEY, 1.0f);
 
 

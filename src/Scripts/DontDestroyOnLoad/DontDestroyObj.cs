@@ -7,7 +7,7 @@ public class DontDestroyObj : MonoBehaviour
     void Awake()
     {
         if (I != null){
-            Destroy(this);
+            Destroy(gameObject);
             return;
         }
 

@@ -50,6 +50,7 @@ public class RectFollowTransform : SelnobexMonoBehaviour
     public void SetTarget( Transform _target )
     {
         m_TargetTransform = _target;
+        m_TargeRigid = null;
     }
 
     void LateUpdate()

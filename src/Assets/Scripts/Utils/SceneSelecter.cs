@@ -63,6 +63,8 @@ public class SceneSelecter : MonoBehaviour
             {
                 //フェードの幕を出す
                 m_FadeFilter.enabled = true;
+                m_LodingText.enabled = true;
+                m_LodingImage.enabled = true;
 
                 //シーンを切り替える
                 StartCoroutine( LoadSceneAndWait( loadSceneKey, _fadeTime ) );

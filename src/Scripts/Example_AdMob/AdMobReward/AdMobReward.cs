@@ -46,6 +46,21 @@ public class AdMobReward : MonoBehaviour
         I = this;
     }
 
+    //破棄される時はデリゲートを外し、次のインスタンスが登録し直せるようにする
+    private void OnDestroy()
+    {
+        if (rewardBasedVideo == null) { return; }
+
+        rewardBasedVideo.OnAdLoaded -= HandleRewardBasedVideoLoaded;
+        rewardBasedVideo.OnAdFailedToLoad -= HandleRewardBasedVideoFailedToLoad;
+        rewardBasedVideo.OnAdOpening -= HandleRewardBasedVideoOpened;
+        rewardBasedVideo.OnAdStarted -= HandleRewardBasedVideoStarted;
+        rewardBasedVideo.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+        rewardBasedVideo.OnAdClosed -= HandleRewardBasedVideoClosed;
+        rewardBasedVideo.OnAdLeavingApplication -= HandleRewardBasedVideoLeftApplication;
+        rewardBasedEventHandlersSet = false;
+    }
+
     void Start()
     {
         string appId = string.Empty;

@@ -104,7 +104,7 @@ public class MultiTouchReciever : MonoBehaviour
                         {
                             m_LeftCont.HoldAndMoveFromOther(pos);
                         }
-                        else
+                        else if(t.fingerId == m_RightTouchId)
                         {
                             m_RightCont.HoldAndMoveFromOther(pos);
                         }
@@ -112,13 +112,14 @@ public class MultiTouchReciever : MonoBehaviour
                 }
 
                 case TouchPhase.Ended:
+                case TouchPhase.Canceled:
                     {
                         if (t.fingerId == m_LeftTouchId)
                         {
                             m_LeftCont.ReleaseTouchFromOther(pos);
                             m_LeftTouchId = -1;
                         }
-                        else
+                        else if (t.fingerId == m_RightTouchId)
                         {
                             m_RightCont.ReleaseTouchFromOther(pos);
                             m_RightTouchId = -1;

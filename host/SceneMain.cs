@@ -476,7 +476,9 @@ public static class SceneMain
                 break;
             case WEAPON_TYPE.Laser:
                 GameObject laser = Attack(go.transform, "Laser", t);
-                laser.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 1f);
+                BoxCollider2D laserColl = laser.AddComponent<BoxCollider2D>();
+                laserColl.isTrigger = true;
+                laserColl.size = new Vector2(0.5f, 1f);
                 laser.transform.localScale = new Vector3(1f, 0f, 1f);
                 Set(go.AddComponent<WeaponLaser>(), "m_LaserTransf", laser.transform);
                 break;

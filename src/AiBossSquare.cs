@@ -128,6 +128,10 @@ public class AiBossSquare : MonoBehaviour
         })
         .Append(m_Transf.DOMove(m_NextPos, m_TempInterval).SetEase(Ease.InQuad))
         .AppendCallback(()=>{
+            if(!gameObject.activeSelf)
+            {
+                return;
+            }
             for(int ii=0;ii<wallChildNum;ii++)
             {
                 int yy = ii + m_RndChildIndex;
@@ -148,6 +152,10 @@ public class AiBossSquare : MonoBehaviour
         })
         .AppendInterval(m_TimeDeffense / 2)
         .AppendCallback(()=>{
+            if(!gameObject.activeSelf)
+            {
+                return;
+            }
             for(int ii=0;ii<15;ii++)
             {
                 Vector3 rndVec = new Vector3(UnityEngine.Random.Range(-5f, 5f), UnityEngine.Random.Range(-5f, 5f), 0);

@@ -606,6 +606,9 @@ public class MainManager : MonoBehaviour
 					excrusion.Add( bgms[i] );
 				}
 			}
+			if( excrusion.Count == 0 ) {
+				excrusion.Add( m_CurrentMusicNo );
+			}
 			int	randomNum	= excrusion[ Random.Range(0, excrusion.Count) ];
 			m_CurrentMusicNo	= randomNum;
 			SoundMgr.I.PlayBgm( (BgmType)randomNum );
@@ -1413,10 +1416,10 @@ public class MainManager : MonoBehaviour
 				m_EquipedWeaponDataList[i].m_NoDamageRemain	= CommonDefine.TIME_NODAMAGE_WEAPON;
 				SoundMgr.I.PlaySe( SeType.WeaponDamage );
 				m_EquipedWeaponDataList[i].m_Hp -= 1;
-				EffectMgr.I.PlayEffect( MAIN_EFFECT.HitDamageWeapon, transform.position );
+				EffectMgr.I.PlayEffect( MAIN_EFFECT.HitDamageWeapon, m_EquipedWeaponDataList[i].m_Transf.position );
 				if( m_EquipedWeaponDataList[i].m_WeaponType == WEAPON_TYPE.Armor )
 				{
-					PlayerAttackColl	attackColl	= GetComponentInChildren< PlayerAttackColl >();
+					PlayerAttackColl	attackColl	= m_EquipedWeaponDataList[i].GetComponentInChildren< PlayerAttackColl >();
 					if( attackColl ) {
 						attackColl.SendDamage( _enemyParam );
 					}

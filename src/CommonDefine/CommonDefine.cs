@@ -202,7 +202,7 @@ public static class CommonDefine {
         {
             default:
             case WALL_DURABILITY.VeryHard:
-                return 500;
+                return 3000;
             case WALL_DURABILITY.Soft:
                 return 1000;
             case WALL_DURABILITY.MostHard:

@@ -193,7 +193,7 @@ public class EffectMgr : MonoBehaviour
             if (effect)
             {
                 // 色変える機能をもっているまたは特殊エフェクトの場合
-                if (m_EffectDataArray[_no].m_ChangeColor)
+                if (m_EffectDataArray[_no].m_ChangeColor || _effect == MAIN_EFFECT.EnemyDeathCommon)
                 {
                     // エフェクトの色変えてくぞー
                     ChangeEffectColor(effect, _color);

@@ -24,6 +24,7 @@ namespace DG.Tweening
 		internal Ease ease;
 		internal object id;
 		internal object target;
+		internal UnityEngine.GameObject link;
 		internal bool isIndependentUpdate;
 		internal TweenCallback onStart;
 		internal TweenCallback onComplete;
@@ -47,7 +48,7 @@ namespace DG.Tweening
 		// One frame of a tween that is not inside a sequence.
 		internal void Step(double dt)
 		{
-			if (TargetLost())
+			if (TargetLost() || (link is not null && link == null))
 			{
 				active = false;
 				return;

@@ -29,6 +29,13 @@ namespace DG.Tweening
 			return t;
 		}
 
+		// Kills the tween when that object is destroyed (DOTween's default LinkBehaviour.KillOnDestroy).
+		public static T SetLink<T>(this T t, UnityEngine.GameObject gameObject) where T : Tween
+		{
+			t.link = gameObject;
+			return t;
+		}
+
 		public static T OnStart<T>(this T t, TweenCallback action) where T : Tween
 		{
 			t.onStart = action;

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using static TestGame;
@@ -47,8 +49,13 @@ public class MainTests
         Assert.True(MainManager.I.StageTimer < timer - 4f);
         Assert.NotEmpty(LiveEnemies());      // the stage's first group spawned on its interval
 
+        // with only the playing track chosen, the next planet starts it again
+        LocalDataMgr.I.m_GameData.m_SelectedMusicList = new List<int> { Get<int>(MainManager.I, "m_CurrentMusicNo") };
+        AudioSource track = SoundMgr.I.CurrentBgmSource;
         WaitUntil(() => MainManager.I.CurrentStageNo == 2 && MainFlow.I.IsGaming, 25f);
         Assert.Contains("Planet 2", Host.Show());
+        Assert.NotSame(track, SoundMgr.I.CurrentBgmSource);
+        Assert.Equal(track.clip.name, SoundMgr.I.CurrentBgmSource.clip.name);
 
         // planet 3 is a boss stage: it waits for its boss, and its timer only starts when the boss is dead
         WaitUntil(() => MainManager.I.CurrentStageNo == 3 && MainFlow.I.IsGaming, 25f);
@@ -131,6 +138,16 @@ public class MainTests
         QuietStage();                                        // no other enemy comes at the ship
         Tap("UiMainDebug.PushNoDeathEnemy");   // no shot kills the chaser
         StageMgr.I.DisableStageBomb();                       // nor the stage bomb's blast
+
+        // switched off in the middle of its defence move, a boss sends out no more enemies
+        AiBossSquare square = EnemyMgr.I.InstanceEnemy(EnemyNo.BossSquare, new Vector3(-10f, -10f, 0f)).GetComponent<AiBossSquare>();
+        DG.Tweening.DOTween.Kill(Get<string>(square, "m_AnimSeq"));
+        typeof(AiBossSquare).GetMethod("DeffenseMove", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(square, null);
+        square.gameObject.SetActive(false);
+        int enemies = LiveEnemies().Length;
+        Host.Command("wait 8");
+        Assert.Equal(enemies, LiveEnemies().Length);
+
         Vector3 start = new Vector3(15f, 20f, 0f);
         GameObject chaser = EnemyMgr.I.InstanceEnemy(EnemyNo.ZakoMove, start);
         Host.Command("wait 3");
@@ -147,6 +164,15 @@ public class MainTests
         WaitUntil(() => MainFlow.I.IsCurrentState(MainFlow.State.Miss), 2f);
         Assert.Equal((lives - 1).ToString(), MainBinder.I.m_PlayerHp.text);
         WaitUntil(() => MainFlow.I.IsGaming, 5f);              // the ship comes back
+
+        // a bouncing enemy speeds up at each wall; out of the pool again, it starts at its first speed
+        GameObject bouncer = EnemyMgr.I.InstanceEnemy(EnemyNo.BounceSpeeder, StageMgr.I.StageMaxPos - new Vector2(1f, 1f));
+        AiZakoFreeMove free = bouncer.GetComponent<AiZakoFreeMove>();
+        float speed = Get<float>(free, "m_MoveSpeed");
+        Host.Set(free, "m_MoveVect", new Vector3(1f, 1f, 0f));
+        WaitUntil(() => Get<float>(free, "m_MoveSpeed") > speed, 5f);
+        while (EnemyMgr.I.InstanceEnemy(EnemyNo.BounceSpeeder, Vector2.zero) != bouncer) { }
+        Assert.Equal(speed, Get<float>(free, "m_MoveSpeed"));
     }
 
     [Fact]

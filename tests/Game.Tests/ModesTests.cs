@@ -101,6 +101,14 @@ public class ModesTests
         Host.Command("wait 6");
         Assert.Contains("VOYAGE RUSULT", Host.Show());
         Assert.Equal(score, LocalDataMgr.I.m_RankingData.NewHighYoyageScore);
+
+        // the nova gone, its blast flickers no more
+        Collider2D blast = nova.GetComponent<Collider2D>();
+        UnityEngine.Object.Destroy(nova.gameObject);
+        Engine.Step();
+        bool on = blast.enabled;
+        Host.Command("wait 1");
+        Assert.Equal(on, blast.enabled);
         TestGame.Restart();
         Assert.Equal(score, LocalDataMgr.I.m_RankingData.NewHighYoyageScore);
         Assert.Equal(rescued + 4, LocalDataMgr.I.m_GameData.m_RescueNum);

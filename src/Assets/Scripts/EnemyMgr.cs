@@ -305,7 +305,7 @@ public class EnemyMgr : MonoBehaviour
                         if (playerVel == Vector2.zero)
                         {
                             // プレイヤー上から順当に
-                            radian = 90 - div * _countIndex * Mathf.Deg2Rad;
+                            radian = (90 - div * _countIndex) * Mathf.Deg2Rad;
                         }
                         else
                         {
@@ -320,7 +320,7 @@ public class EnemyMgr : MonoBehaviour
                 else
                 {
                     // プレイヤー上から順当に
-                    radian = 90 - div * _countIndex * Mathf.Deg2Rad;
+                    radian = (90 - div * _countIndex) * Mathf.Deg2Rad;
                 }
 
                 if (!isWayToTerra)

@@ -36,7 +36,7 @@ public class Human : MonoBehaviour
         float radian = 0;
 
         // プレイヤー上から順当に
-        radian = 90 - div * countIndex * Mathf.Deg2Rad;
+        radian = (90 - div * countIndex) * Mathf.Deg2Rad;
 
         // 角度とdist加味した移動先を生成先にする。
         pos.x += dist * Mathf.Cos(radian);

@@ -32,7 +32,7 @@ public class ShotBullet : MonoBehaviour
         m_Interval /= _value;
 
         // 最初に少し待つ
-        m_Timer = m_Interval + UnityEngine.Random.Range(0.0f, 0.5f);
+        m_Timer = m_Interval - UnityEngine.Random.Range(0.0f, 0.5f);
     }
 
     void Update()

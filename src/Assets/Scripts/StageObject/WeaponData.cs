@@ -83,9 +83,11 @@ public class WeaponData : MonoBehaviour
             m_Hp += _repairValue;
             float _alpha = 1.0f;
             if(m_WeaponType == WEAPON_TYPE.Armor) {
+                m_Hp = Mathf.Clamp(m_Hp, 0, (int)MainManager.I.GetValue02(m_WeaponType));
                 _alpha = m_Hp / MainManager.I.GetValue02(m_WeaponType);
             }
             else {
+                m_Hp = Mathf.Clamp(m_Hp, 0, CommonDefine.WeaponsDurability);
                 _alpha = (float)m_Hp / (float)CommonDefine.WeaponsDurability;
             }
 

@@ -20,7 +20,7 @@ public class WeaponLaser : MonoBehaviour
 
         DOVirtual.DelayedCall(UnityEngine.Random.Range(0.0f, 0.5f), () => {
             ShotCycle();
-        });
+        }).SetLink(gameObject);
     }
 
    void ShotCycle()
@@ -44,7 +44,8 @@ public class WeaponLaser : MonoBehaviour
             .Join(m_LaserTransf.DOLocalMoveY(m_Distance + 1, 0.2f))
             .SetEase(Ease.Linear)
             .AppendInterval(m_Interval)
-            .SetLoops(-1);
+            .SetLoops(-1)
+            .SetLink(gameObject);
     }
 }
 #endregion

@@ -22,7 +22,7 @@ public class WeaponWay3 : MonoBehaviour
 
         m_Transf = transform;
         // 最初に少し待つ
-        m_Timer = m_Interval + UnityEngine.Random.Range(0.0f, 0.5f);
+        m_Timer = m_Interval - UnityEngine.Random.Range(0.0f, 0.5f);
     }
 
     void Update()

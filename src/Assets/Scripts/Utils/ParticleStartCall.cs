@@ -47,6 +47,7 @@ public class ParticleStartCall : MonoBehaviour
                     //経過時間が減っていたら逆再生されていると判断
                     m_Called = false;
                 }
+                m_PreTime = preTime;
             }
         }
     }

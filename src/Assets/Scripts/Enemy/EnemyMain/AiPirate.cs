@@ -63,7 +63,7 @@ public class AiPirate : MonoBehaviour
                 {
                     if (m_WeaponSensor) { Destroy(m_WeaponSensor); }
                     GameObject.Destroy(this.gameObject);
-                });
+                }).SetLink(gameObject);
             }
         }
 

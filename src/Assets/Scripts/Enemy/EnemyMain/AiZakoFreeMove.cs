@@ -11,10 +11,17 @@ public class AiZakoFreeMove : MonoBehaviour
 
     private EnemyCommonParam m_Param;
     private Vector3 m_MoveVect = Vector3.zero;
+    private float m_FirstMoveSpeed;
 
-    // Use this for initialization
-    void Start ()
+    void Awake ()
     {
+        m_FirstMoveSpeed = m_MoveSpeed;
+    }
+
+    // Use this for initialization (プールから出るたびに速度と向きを戻す)
+    void OnEnable ()
+    {
+        m_MoveSpeed = m_FirstMoveSpeed;
         int xVect = UnityEngine.Random.Range(0, 2);
         int yVect = UnityEngine.Random.Range(0, 2);
         if (xVect == 0) { xVect = -1; }

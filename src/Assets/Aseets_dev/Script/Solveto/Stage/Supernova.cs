@@ -22,6 +22,6 @@ public class Supernova : MonoBehaviour
 		DOVirtual.DelayedCall(1.0f, ()=>
 		{
 			m_Coll.enabled = !m_Coll.enabled;
-		}).SetLoops(-1);
+		}).SetLoops(-1).SetLink(gameObject);
 	}
 }

@@ -192,6 +192,10 @@ public class AiBossSquare : MonoBehaviour
         .Append(m_Transf.DOMove(m_NextPos, m_TempInterval).SetEase(Ease.InQuad))
         .Join(m_Transf.DOBlendableLocalRotateBy(new Vector3(0, 0, m_NextRotate), m_TempInterval, RotateMode.FastBeyond360).SetEase(Ease.InQuad))
         .AppendCallback(()=>{
+            if(!gameObject.activeSelf)
+            {
+                return;
+            }
             SoundMgr.I.PlaySe(SeType.BossBullet);
             m_BulletParticle.Play();
         })

@@ -50,7 +50,7 @@ public class Human : MonoBehaviour
 
         // 回転する
         int rotRand = Random.Range(-3, 4);
-        m_HumanTransf.DOBlendableLocalRotateBy(new Vector3(0, 0, 360f) * rotRand, 10f, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
+        m_HumanTransf.DOBlendableLocalRotateBy(new Vector3(0, 0, 360f) * rotRand, 10f, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1).SetLink(gameObject);
     }
 
     void OnTriggerEnter2D(Collider2D _coll)

@@ -18,7 +18,7 @@ public class AiZakoFreeMove : MonoBehaviour
         m_FirstMoveSpeed = m_MoveSpeed;
     }
 
-    // Use this for initialization (プールから出るたびに速度と向きを戻す)
+    // Use this for initialization (プールから出るたびに速度を戻し、向きを決め直す)
     void OnEnable ()
     {
         m_MoveSpeed = m_FirstMoveSpeed;

@@ -10,7 +10,7 @@ public class GiftObj : MonoBehaviour
     [SerializeField] private Text m_CahText         = null;
     [SerializeField] private Collider2D m_Coll      = null;
 
-    private bool m_GetReawrd = false;
+    private bool m_GetReward = false;
     private int m_Value;
     public static GiftObj I { get; private set; }
 
@@ -47,19 +47,19 @@ public class GiftObj : MonoBehaviour
     private void OnTriggerEnter2D()
     {
         AdMobReward.I.SetEndRewardedHandler(CallBackReward);
-        AdMobReward.I.Show(RcvGetReaward);
+        AdMobReward.I.Show(RcvGetReward);
 
         DockFlow.I.ChangeState(DockFlow.State.WatchAd);
     }
 
-    public void RcvGetReaward()
+    public void RcvGetReward()
     {
-        m_GetReawrd = true;
+        m_GetReward = true;
     }
 
     public void AfterWatchedVideo()
     {
-        if (m_GetReawrd) {
+        if (m_GetReward) {
             FuncGetCash();
         } else {
             SoundMgr.I.PlaySe(SeType.Button_NoAct);

@@ -36,7 +36,7 @@ public class UiRandomSupport : StateObjectBase<UiRandomSupport, UiRandomSupport.
     [SerializeField] private Text m_ResultText = null;
 
     /// <summary>リワード取得したかどうか</summary>
-    private bool m_GetReawrd = false;
+    private bool m_GetReward = false;
 
     /// <summary>プロパティ</summary>
     public static UiRandomSupport I { get; private set; } = null;
@@ -115,10 +115,7 @@ public class UiRandomSupport : StateObjectBase<UiRandomSupport, UiRandomSupport.
     /// </summary>
     private void ChangeSupportText()
     {
-        RANDOM_SUPPORT support = GameArchive.I.CurrentSupport;
-
-        string strSupport = CommonDefine.GetRandomSupportLog();
-        m_SupportText.text = strSupport;
+        m_SupportText.text = CommonDefine.GetRandomSupportLog();
     }
 
     /// <summary>
@@ -132,20 +129,20 @@ public class UiRandomSupport : StateObjectBase<UiRandomSupport, UiRandomSupport.
         ChangeState(State.Watching);
 
         AdMobReward.I.SetEndRewardedHandler(CallBackReward);
-        AdMobReward.I.Show(RcvGetReaward);
+        AdMobReward.I.Show(RcvGetReward);
     }
 
     /// <summary>
     /// 概要報酬をもらえたよ！
     /// </summary>
-    public void RcvGetReaward()
+    public void RcvGetReward()
     {
-        m_GetReawrd = true;
+        m_GetReward = true;
     }
 
     public void AfterWatchedVideo()
     {
-        if (!m_GetReawrd)
+        if (!m_GetReward)
         {
             string textStr = string.Empty;
             if (GameArchive.I.RegionCode == REGION.JAPANESE)

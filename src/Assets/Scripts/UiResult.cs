@@ -38,7 +38,7 @@ public class UiResult : StateObjectBase<UiResult, UiResult.State>
 
 	bool m_IsHighScore;
 	bool m_IsHighScorePlanet;
-	bool m_GetReawrd;
+	bool m_GetReward;
 
 	[SerializeField]
 	Transform m_UnlockNewShipPanel = null;
@@ -518,19 +518,19 @@ public class UiResult : StateObjectBase<UiResult, UiResult.State>
 
 	public void PushAdBonusButton()
 	{
-		m_GetReawrd = false;
+		m_GetReward = false;
 		AdMobReward.I.SetEndRewardedHandler(CallBackReward);
-		AdMobReward.I.Show(RcvGetReaward, null);
+		AdMobReward.I.Show(RcvGetReward, null);
 	}
 
-	public void RcvGetReaward()
+	public void RcvGetReward()
 	{
-		m_GetReawrd = true;
+		m_GetReward = true;
 	}
 
 	public void AfterWatchedVideo()
 	{
-		if (m_GetReawrd)
+		if (m_GetReward)
 		{
 			DoAdBonus();
 		}

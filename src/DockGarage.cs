@@ -111,18 +111,18 @@ public class DockGarage : MonoBehaviour
 
     private GameObject GenerateShipObj(SHIP_TYPE _type)
     {
-        int[,] weaponSize = CommonDefine.GetWeaponArray(_type);
+        int[,] weaponArray = CommonDefine.GetWeaponArray(_type);
         GameObject createShipObj = new GameObject();
 
-        int radius = weaponSize.GetLength(0) / 2;
+        int radius = weaponArray.GetLength(0) / 2;
 
-        int weaponLengthVert = weaponSize.GetLength(0);
-        int weaponLengthHorz = weaponSize.GetLength(1);
+        int weaponLengthVert = weaponArray.GetLength(0);
+        int weaponLengthHorz = weaponArray.GetLength(1);
         for (int i = 0; i < weaponLengthVert; i++)
         {
             for (int j = 0; j < weaponLengthHorz; j++)
             {
-                if (weaponSize[i, j] != 0)
+                if (weaponArray[i, j] != 0)
                 {
                     int setPosX = j;
                     int setPosY = i;
@@ -135,10 +135,10 @@ public class DockGarage : MonoBehaviour
                     if (i == radius && j == radius) {
                         spriteRenderer.sprite = m_ShipsBody;
                     } else {
-                        spriteRenderer.sprite = CommonDefine.LoadWeaponSprite((WEAPON_TYPE)weaponSize[i, j]);
+                        spriteRenderer.sprite = CommonDefine.LoadWeaponSprite((WEAPON_TYPE)weaponArray[i, j]);
                     }
                     spriteRenderer.color = GameArchive.I.m_PaletteArray[LocalDataMgr.I.m_GameData.m_CurrentPaletteNo].m_PlayerColor;
-                    newObj.transform.localPosition = new Vector2(setPosX - weaponSize.GetLength(0) / 2, setPosY - weaponSize.GetLength(0) / 2);
+                    newObj.transform.localPosition = new Vector2(setPosX - weaponArray.GetLength(0) / 2, setPosY - weaponArray.GetLength(0) / 2);
                 }
             }
         }

@@ -50,7 +50,7 @@ public class GameArchive : MonoBehaviour
 
     private QUALITY m_CurrentQuality;
 
-    private RANDOM_SUPPORT m_CurrentSuppport = RANDOM_SUPPORT.None;
+    private RANDOM_SUPPORT m_CurrentSupport = RANDOM_SUPPORT.None;
 
     private DIFFICULTY m_CurrentDifficulty = DIFFICULTY.StarFighter;
 
@@ -191,7 +191,7 @@ public class GameArchive : MonoBehaviour
 
 		m_ReviewPanelState = (REVIEW_STATE)PlayerPrefs.GetInt( REVIEW_STATE_KEY, (int)REVIEW_STATE.First );
 
-        m_CurrentSuppport = (RANDOM_SUPPORT)PlayerPrefs.GetInt(RANDOM_SUPPORT_KEY, (int)RANDOM_SUPPORT.None);
+        m_CurrentSupport = (RANDOM_SUPPORT)PlayerPrefs.GetInt(RANDOM_SUPPORT_KEY, (int)RANDOM_SUPPORT.None);
 		m_CurrentShipType = (SHIP_TYPE)PlayerPrefs.GetInt( SHIP_TYPE_KEY, (int)SHIP_TYPE.None );
 		m_VisibleEffect = PlayerPrefs.GetInt(EFFECT_SETTING, 1) == 1;
         m_CurrentGameSpeed = PlayerPrefs.GetFloat(GAME_SPEED_KEY, 1.0f);
@@ -381,13 +381,13 @@ public class GameArchive : MonoBehaviour
     /// </summary>
     public void SetRandomSupport(int _no)
     {
-        m_CurrentSuppport = (RANDOM_SUPPORT)_no;
+        m_CurrentSupport = (RANDOM_SUPPORT)_no;
         PlayerPrefs.SetInt(RANDOM_SUPPORT_KEY, _no);
     }
 
     public RANDOM_SUPPORT CurrentSupport
     {
-        get { return m_CurrentSuppport; }
+        get { return m_CurrentSupport; }
     }
 
     /// <summary>

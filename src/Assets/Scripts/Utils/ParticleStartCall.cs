@@ -27,27 +27,27 @@ public class ParticleStartCall : MonoBehaviour
 	{
         if( m_ThisParticle && m_EventCall != null )
         {
-            float preTime = m_ThisParticle.time;
+            float currentTime = m_ThisParticle.time;
             if ( !m_Called )
             {
                 //まだコールが呼ばれていなかったら
-                if ( preTime > 0 )//経過時間が0以上なら再生されたと判断
+                if ( currentTime > 0 )//経過時間が0以上なら再生されたと判断
                 {
                     m_EventCall.Invoke();
                     m_Called = true;
 
-                    m_PreTime = preTime;
+                    m_PreTime = currentTime;
                 }
             }
             else
             {
                 //既に呼ばれたことがあったら
-                if( preTime < m_PreTime )
+                if( currentTime < m_PreTime )
                 {
                     //経過時間が減っていたら逆再生されていると判断
                     m_Called = false;
                 }
-                m_PreTime = preTime;
+                m_PreTime = currentTime;
             }
         }
     }

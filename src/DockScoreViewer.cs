@@ -25,16 +25,16 @@ public class DockScoreViewer : MonoBehaviour
         get { return m_Alpha; }
         set {
             m_Alpha                     = value;
-            Color version               = new Vector4(1, 1, 1, m_Alpha);
-            m_SurvivalScoreText.color   = version;
-            m_VoyageScoreText.color     = version;
-            m_SurvivalPlanetScoreText.color   = version;
-            m_RescueText.color          = version;
-            m_BossText.color            = version;
-            m_TerraScoreText.color      = version;
+            Color color                 = new Vector4(1, 1, 1, m_Alpha);
+            m_SurvivalScoreText.color   = color;
+            m_VoyageScoreText.color     = color;
+            m_SurvivalPlanetScoreText.color   = color;
+            m_RescueText.color          = color;
+            m_BossText.color            = color;
+            m_TerraScoreText.color      = color;
 
             for (int i = 0; i < m_OtherText.Length; i++) {
-                m_OtherText[i].color    = version;
+                m_OtherText[i].color    = color;
             }
         }
     }
@@ -43,7 +43,7 @@ public class DockScoreViewer : MonoBehaviour
     private void Start()
     {
         string survivalScore    = string.Format("{0:#,0}", LocalDataMgr.I.m_RankingData.NewHighscore);
-        string voyaegScore      = string.Format("{0:#,0}", LocalDataMgr.I.m_RankingData.NewHighYoyageScore);
+        string voyageScore      = string.Format("{0:#,0}", LocalDataMgr.I.m_RankingData.NewHighYoyageScore);
         string survivalPlanet   = string.Format("{0:#,0}", LocalDataMgr.I.m_RankingData.NewSurvivePlanet);
         string rescue           = string.Format("{0:#,0}", LocalDataMgr.I.m_GameData.m_RescueNum);
         string boss             = string.Format("{0:#,0}", LocalDataMgr.I.m_GameData.m_KillBossNum);
@@ -52,7 +52,7 @@ public class DockScoreViewer : MonoBehaviour
         string long_terraScore  = LocalDataMgr.I.m_RankingData.NewTerraLongHighScoreTime.ToString();
 
         m_SurvivalScoreText.text    = survivalScore;
-        m_VoyageScoreText.text      = voyaegScore;
+        m_VoyageScoreText.text      = voyageScore;
         m_SurvivalPlanetScoreText.text = survivalPlanet;
         m_RescueText.text           = rescue;
         m_BossText.text             = boss;

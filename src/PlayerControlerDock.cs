@@ -55,10 +55,10 @@ public class PlayerControlerDock : MonoBehaviour
         m_PlayerRotateTransf.rotation = Quaternion.Euler(0, 0, m_RoteZ);
 
         // プレイヤーが移動できるエリア制限
-        Vector2 clapPos = m_PlayerMoveTransf.position;
-        clapPos.x = Mathf.Clamp(m_PlayerMoveTransf.position.x, m_MinPos.position.x, m_MaxPos.position.x);
-        clapPos.y = Mathf.Clamp(m_PlayerMoveTransf.position.y, m_MinPos.position.y, m_MaxPos.position.y);
-        m_PlayerMoveTransf.position = clapPos;
+        Vector2 clampPos = m_PlayerMoveTransf.position;
+        clampPos.x = Mathf.Clamp(m_PlayerMoveTransf.position.x, m_MinPos.position.x, m_MaxPos.position.x);
+        clampPos.y = Mathf.Clamp(m_PlayerMoveTransf.position.y, m_MinPos.position.y, m_MaxPos.position.y);
+        m_PlayerMoveTransf.position = clampPos;
     }
 
     /// <summary>プレイヤーのｔの取得</summary>
@@ -97,7 +97,7 @@ public class PlayerControlerDock : MonoBehaviour
     /// <param name="_y">Y方向</param>
     public void RcvRotate(float _x, float _y)
     {
-        float rote = (float)Mathf.Atan2(_y, _x);
+        float rote = Mathf.Atan2(_y, _x);
 
         m_RoteZ = rote * Mathf.Rad2Deg - 90;
     }

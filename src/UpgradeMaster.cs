@@ -411,10 +411,10 @@ public class UpgradeMaster : MonoBehaviour
                         var appearRateValue = new float[ weapon.m_AppearRate.Length ];
                         float rateForOneUnit    = 100f / (Enum.GetValues(typeof(WEAPON_TYPE)).Length - 1 );
                         float appearRateMin     = CommonDefine.RateSpawnWeaponKindMin;
-                        float maxRate     = (rateForOneUnit - appearRateMin) / (weapon.m_AppearRate.Length - 2);
+                        float appearRateStep = (rateForOneUnit - appearRateMin) / (weapon.m_AppearRate.Length - 2);
                         appearRateValue[0]      = 0f;
                         for( int i = 1; i < weapon.m_AppearRate.Length - 1; i++ ) {
-                            appearRateValue[i]  = appearRateMin + maxRate * (i-1);
+                            appearRateValue[i]  = appearRateMin + appearRateStep * (i-1);
                         }
                         appearRateValue[ weapon.m_AppearRate.Length - 1 ]   = rateForOneUnit;
                         val = appearRateValue[_lv];

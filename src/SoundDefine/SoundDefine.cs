@@ -5,13 +5,11 @@ public static class SoundDefine
 {
     public static string GetBgmPath(BgmType _type)
     {
-        string audioPath = ResourcePath.GetPath(ResourcePath.RESOURCE_TYPE.BgmClip) + _type.ToString();
-        return audioPath;
+        return ResourcePath.GetPath(ResourcePath.RESOURCE_TYPE.BgmClip) + _type.ToString();
     }
     public static string GetEnvClipPath(EnvSoundType _type)
     {
-        string audioPath = ResourcePath.GetPath(ResourcePath.RESOURCE_TYPE.EnvClip)+ _type.ToString();
-        return audioPath;
+        return ResourcePath.GetPath(ResourcePath.RESOURCE_TYPE.EnvClip)+ _type.ToString();
     }
 
     public static List<int> GetSelectedBgms()

@@ -227,7 +227,7 @@ public class UiUpgrade : StateObjectBase<UiUpgrade, UiUpgrade.State>
             DockFlow.I.UpdateCashText();
             SetAllSetter();
             // 強化実績
-            float param = (float)LocalDataMgr.I.m_GameData.m_UpgradeNum / (float)100;
+            float param = (float)LocalDataMgr.I.m_GameData.m_UpgradeNum / 100f;
             RankingUtility.ReportProgress(ACHIEVEMENT.ModifyWeapon100time, param);
         }
         else

@@ -168,7 +168,7 @@ public class UpgradeWeaponSetter : MonoBehaviour
                 var copyObj = copyImg.gameObject;
                 for (int i = 6; i <= _maxLv; i++)
                 {
-                    GameObject obj = Instantiate(copyObj, m_LvObjs[_index].transform, false);
+                    Instantiate(copyObj, m_LvObjs[_index].transform, false);
                 }
             }
             imgs = m_LvObjs[_index].transform.GetComponentsInChildren<Image>();

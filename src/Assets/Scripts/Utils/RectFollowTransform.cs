@@ -34,13 +34,11 @@ public class RectFollowTransform : SelnobexMonoBehaviour
     {
         if( !m_TargeRigid )
         {
-            Vector3 movePos = ConvertTransfToCameraRect( m_TargetTransform.position, m_worldCamera, m_UiCamera, m_Canves );
-            return movePos;
+            return ConvertTransfToCameraRect( m_TargetTransform.position, m_worldCamera, m_UiCamera, m_Canves );
         }
         else
         {
-            Vector3 movePos = ConvertTransfToCameraRect( m_TargeRigid.position, m_worldCamera, m_UiCamera, m_Canves );
-            return movePos;
+            return ConvertTransfToCameraRect( m_TargeRigid.position, m_worldCamera, m_UiCamera, m_Canves );
         }
     }
 

@@ -21,8 +21,7 @@ public class RectFollowTransformOverlay : SelnobexMonoBehaviour
     /// </summary>
     public Vector3 CheckInUiPos()
     {
-        Vector3 movePos = RectTransformUtility.WorldToScreenPoint( Camera.main, m_TargetTransform.position );
-        return movePos;
+        return RectTransformUtility.WorldToScreenPoint( Camera.main, m_TargetTransform.position );
     }
 
     /// <summary>

@@ -33,8 +33,8 @@ public class AiBossCircle : MonoBehaviour
             tt.localScale = Vector3.zero;
         }
         m_SpawnerParent.localScale = Vector3.one;
-        int num = m_ChildTransfList.Count;
-        for(int ii = 0;ii < num;ii++)
+        int childNum = m_ChildTransfList.Count;
+        for(int ii = 0;ii < childNum;ii++)
         {
             float wariaiDeg = 360f / m_ChildTransfList.Count;
             Vector3 vec = m_ChildTransfList[ii].localPosition;

@@ -212,7 +212,7 @@ public class AiBossSquare : MonoBehaviour
         {
             return;
         }
-        int wallChildNum = m_LaserChild.Length;
+        int laserChildNum = m_LaserChild.Length;
 
         m_MySequence = DOTween.Sequence()
         .SetId(m_AnimSeq)
@@ -222,7 +222,7 @@ public class AiBossSquare : MonoBehaviour
             {
                 m_Transf.DOBlendableLocalRotateBy(new Vector3(0, 0, m_NextRotate), m_TempInterval + m_TimeLaser, RotateMode.FastBeyond360).SetEase(Ease.InQuad);
                 SoundMgr.I.PlaySe(SeType.BossLaser);
-                for(int ii=0;ii<wallChildNum;ii++)
+                for(int ii=0;ii<laserChildNum;ii++)
                 {
                     int yy = ii + m_RndChildIndex;
                     if(yy >= m_WallPos.Length)
@@ -236,14 +236,14 @@ public class AiBossSquare : MonoBehaviour
         })
         .AppendInterval(m_TimeLaser)
         .AppendCallback(()=>{
-            for(int ii=0;ii<wallChildNum;ii++)
+            for(int ii=0;ii<laserChildNum;ii++)
             {
                 m_LaserChild[ii].DOLocalMove(Vector3.zero, 2f).SetEase(Ease.InQuart);
             }
         })
         .AppendInterval(2f)
         .OnComplete(()=>{
-            for(int ii=0;ii<wallChildNum;ii++)
+            for(int ii=0;ii<laserChildNum;ii++)
             {
                 m_LaserChildFollow[ii].m_IsFollow = true;
             }

@@ -23,13 +23,13 @@ public class AiCoverKiller : MonoBehaviour
             }
         }
 
-        float yyAdd = 1f;
-        yyAdd = 1f + SoundMgr.I.VisiualizeSize * 1.5f;
-        if(yyAdd > 1.3f)
+        float size = 1f;
+        size = 1f + SoundMgr.I.VisiualizeSize * 1.5f;
+        if(size > 1.3f)
         {
-            yyAdd = 1.3f;
+            size = 1.3f;
         }
-        m_RythmTransf.localScale = Vector3.one * yyAdd * m_BaseRythmSize;
+        m_RythmTransf.localScale = Vector3.one * size * m_BaseRythmSize;
 
         Vector3 moveVec = m_MyTransf.rotation * new Vector3(0, m_MoveSpeed, 0);
 

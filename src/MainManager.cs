@@ -53,7 +53,7 @@ public class MainManager : MonoBehaviour
 	private	int				m_CurrentMusicNo;
 	private	bool			m_IsNoDamage;
 	public	bool			IsNoDamage{ get{return m_IsNoDamage; } }
-	private	bool			m_BossIsAllive;
+	private	bool			m_BossIsAlive;
 	private	int				m_MaxSlot;
 	private	int				m_RateFindWeapon;
 	public	float			StageTimer{ get{return m_StageTimer; } }
@@ -65,7 +65,7 @@ public class MainManager : MonoBehaviour
 	private	int				m_BombNum;
 	private	float			m_BombRange	= 10;
 	private	float			m_BombTime	= 1;
-	public	float			TimeBombTIme{ get{ return m_BombTime; } }
+	public	float			TimeBombTime{ get{ return m_BombTime; } }
 
 
 	private	int				m_DroneTypeNo;
@@ -110,7 +110,7 @@ public class MainManager : MonoBehaviour
 		}
 	}
 
-	private	float[]	m_AllWeaponArrearanceRate;
+	private	float[]	m_AllWeaponAppearanceRate;
 	private	float[]	m_AllWeaponValue01;
 	private	float[]	m_AllWeaponValue02;
 	private	float	m_AttackDamageRate	= 1;
@@ -242,9 +242,9 @@ public class MainManager : MonoBehaviour
 
 
 		//	武装出現率取得
-		int	arraveCount	= 0;	float arraveTotal	= 0;
-		m_AllWeaponArrearanceRate	= new float[ System.Enum.GetValues(typeof( WEAPON_TYPE ) ).Length ];
-		for( int i = 1; i < m_AllWeaponArrearanceRate.Length; i++ )
+		int	appearCount	= 0;	float appearTotal	= 0;
+		m_AllWeaponAppearanceRate	= new float[ System.Enum.GetValues(typeof( WEAPON_TYPE ) ).Length ];
+		for( int i = 1; i < m_AllWeaponAppearanceRate.Length; i++ )
 		{
 			int		lv	= GameArchive.I.GetUpgradeLv(
 				UPGRADE.Weapon, (WEAPON_TYPE)i, 0, UPGRADE_SHIP.None, UPGRADE_BOMB.None );
@@ -254,14 +254,14 @@ public class MainManager : MonoBehaviour
 				rateValue	= UpgradeMaster.I.GetValue(
 					lv,
 					UPGRADE.Weapon, (WEAPON_TYPE)i, 0, UPGRADE_SHIP.None, UPGRADE_BOMB.None );
-				arraveCount++;
-				arraveTotal	+= rateValue;
+				appearCount++;
+				appearTotal	+= rateValue;
 			}
 			else
 			{
 				rateValue	= 0;
 			}
-			m_AllWeaponArrearanceRate[i]	= rateValue;
+			m_AllWeaponAppearanceRate[i]	= rateValue;
 		}
 		m_AllWeaponValue01	= new float[ System.Enum.GetValues(typeof( WEAPON_TYPE ) ).Length ];
 		m_AllWeaponDamages	= new int[ System.Enum.GetValues(typeof( WEAPON_TYPE ) ).Length ];
@@ -292,23 +292,23 @@ public class MainManager : MonoBehaviour
 		}
 
 
-		if( arraveCount > 0 )
+		if( appearCount > 0 )
 		{
-			float	def	= (100-arraveTotal)	/arraveCount	/3;
+			float	def	= (100-appearTotal)	/appearCount	/3;
 			if( def > 1 )
 			{
-				for( int i = 1; i < m_AllWeaponArrearanceRate.Length; i++ )
+				for( int i = 1; i < m_AllWeaponAppearanceRate.Length; i++ )
 				{
-					if( m_AllWeaponArrearanceRate[i] > 0 ) {
-						m_AllWeaponArrearanceRate[i]	+= def;
+					if( m_AllWeaponAppearanceRate[i] > 0 ) {
+						m_AllWeaponAppearanceRate[i]	+= def;
 					}
 				}
 			}
 		}
 
 
-		int	cashDensity	= GameArchive.I.GetUpgradeLv( UPGRADE.Ship, WEAPON_TYPE.None, 0, UPGRADE_SHIP.Remain );
-		m_PlayerRemain	= (int)UpgradeMaster.I.GetValue( cashDensity,
+		int	remain	= GameArchive.I.GetUpgradeLv( UPGRADE.Ship, WEAPON_TYPE.None, 0, UPGRADE_SHIP.Remain );
+		m_PlayerRemain	= (int)UpgradeMaster.I.GetValue( remain,
 			UPGRADE.Ship, WEAPON_TYPE.None, 0, UPGRADE_SHIP.Remain );
 		int	size	= GameArchive.I.GetUpgradeLv( UPGRADE.Ship, WEAPON_TYPE.None, 0, UPGRADE_SHIP.Size );
 		m_MaxEquipWeapon	= (int)UpgradeMaster.I.GetValue( size,
@@ -455,10 +455,10 @@ public class MainManager : MonoBehaviour
 			m_SpawnTerraCash	= new bool[ CommonDefine.SPAWN_TERRA_BONUS_CASH_NUM ];
 			m_SpawnTerraCashDistance	= new float[ CommonDefine.SPAWN_TERRA_BONUS_CASH_NUM ];
 			float	totalDis	= CommonDefine.GOAL_DISTANCE_TERRA;
-			float	critical	= totalDis /(CommonDefine.SPAWN_TERRA_BONUS_CASH_NUM+1);
+			float	interval	= totalDis /(CommonDefine.SPAWN_TERRA_BONUS_CASH_NUM+1);
 			for( int i = 0; i < m_SpawnTerraCashDistance.Length; i++ )
 			{
-				m_SpawnTerraCashDistance[i]	= critical*(i+1);
+				m_SpawnTerraCashDistance[i]	= interval*(i+1);
 				m_SpawnTerraCash[i]	= false;
 			}
 		}
@@ -496,13 +496,13 @@ public class MainManager : MonoBehaviour
 
 	private	void	SetDroneButton( int _num )
 	{
-		System.Collections.Generic.List< int >	selectedDorone	= CommonDefine.GetDroneTypeArray( m_DroneTypeNo );
+		System.Collections.Generic.List< int >	droneTypes	= CommonDefine.GetDroneTypeArray( m_DroneTypeNo );
 		int	worldType	= 5;
 		for( int i=0; i<_num; i++ )
 		{
 			int	selected	= 0;
 			while( true ) {
-				selected	= selectedDorone[ UnityEngine.Random.Range(0, selectedDorone.Count) ];
+				selected	= droneTypes[ UnityEngine.Random.Range(0, droneTypes.Count) ];
 				if( !GameArchive.I.IsModeTowardsTerra ) {	break;	}
 				if( selected != worldType ) {	break;	}
 			}
@@ -597,19 +597,19 @@ public class MainManager : MonoBehaviour
 
 
 			List< int >	bgms	= SoundDefine.GetSelectedBgms();
-			List<int> excrusion	= new List<int>();
+			List<int> candidates	= new List<int>();
 			int iRange	= bgms.Count;
 			for( int i = 0; i < iRange; i++ )
 			{
 				if( m_CurrentMusicNo != bgms[i] )
 				{
-					excrusion.Add( bgms[i] );
+					candidates.Add( bgms[i] );
 				}
 			}
-			if( excrusion.Count == 0 ) {
-				excrusion.Add( m_CurrentMusicNo );
+			if( candidates.Count == 0 ) {
+				candidates.Add( m_CurrentMusicNo );
 			}
-			int	randomNum	= excrusion[ Random.Range(0, excrusion.Count) ];
+			int	randomNum	= candidates[ Random.Range(0, candidates.Count) ];
 			m_CurrentMusicNo	= randomNum;
 			SoundMgr.I.PlayBgm( (BgmType)randomNum );
 
@@ -720,7 +720,7 @@ public class MainManager : MonoBehaviour
 				MainBinder.I.m_TerraTranf.position, MainBinder.I.m_PlayerTransf.position) -40;
 			float	progress	= Mathf.Clamp( nowDis/totalDis, 0, 1 );
 			m_TimerBarImage.fillAmount	= progress;
-			if( nowDis <= 0 && !m_BossIsAllive )
+			if( nowDis <= 0 && !m_BossIsAlive )
 			{
 				MainFlow.I.ChangeState( MainFlow.State.Result );
 			}
@@ -735,7 +735,7 @@ public class MainManager : MonoBehaviour
 							SpawnBonusCashTerra();
 							if( i == 0 ) {
 								m_BossParams.Clear();
-								m_BossIsAllive	= true;
+								m_BossIsAlive	= true;
 								SoundMgr.I.PlayBgm( BgmType.Music09, 1, true, 2 );
 								if( GameArchive.I.RegionIsJapan() ) {
 									UiMainPlayerLog.I.SetLog( "キミダケナノカ？\nデカイノヲ ヤッテクレ！！", 3 );
@@ -775,7 +775,7 @@ public class MainManager : MonoBehaviour
 		}
 		else
 		{
-			if( m_BossIsAllive ) {
+			if( m_BossIsAlive ) {
 				StageMgr.I.CheckSpawnEnemy();
 				return;
 			}
@@ -832,7 +832,7 @@ public class MainManager : MonoBehaviour
 	public	void	SetStageTimer()
 	{
 		if( StageMgr.I.GetCurrentStageData.IsBossStage ) {
-			m_BossIsAllive	= true;
+			m_BossIsAlive	= true;
 		}
 		m_StageTimer	= StageMgr.I.GetCurrentStageData.Timer;
 		m_TimerBarImage.fillAmount	= m_StageTimer/StageMgr.I.GetCurrentStageData.Timer;
@@ -878,8 +878,8 @@ public class MainManager : MonoBehaviour
 
 
 		float	setAngle	= _data.m_Transf.localEulerAngles.z;
-		int	testVal	= ((int)(setAngle + 45))/90;
-		setAngle	= 90*testVal;
+		int	quarterTurns	= ((int)(setAngle + 45))/90;
+		setAngle	= 90*quarterTurns;
 
 		if( _data.m_WeaponType == WEAPON_TYPE.Engine )
 		{
@@ -1050,34 +1050,34 @@ public class MainManager : MonoBehaviour
 		if( CommonDefine.IsBoss( _enemyNo ) )
 		{
 			LocalDataMgr.I.m_GameData.m_KillBossNum++;
-			m_BossIsAllive	= false;
+			m_BossIsAlive	= false;
 			if( m_BossParams != null ) {
 				if( m_BossParams.Count > 0 )
 				{
 					for( int i = 0; i < m_BossParams.Count; i++ )
 					{
 						if( !m_BossParams[i] ) {
-							m_BossIsAllive	= true;
+							m_BossIsAlive	= true;
 							break;
 						}
 						else	if( m_BossParams[i].m_Hp > 0 )
 						{
-							m_BossIsAllive	= true;
+							m_BossIsAlive	= true;
 							break;
 						}
 					}
 				}
 				else
 				{
-					m_BossIsAllive	= true;
+					m_BossIsAlive	= true;
 				}
 			}
 			else
 			{
-				m_BossIsAllive	= true;
+				m_BossIsAlive	= true;
 			}
 
-			if( !m_BossIsAllive && GameArchive.I.IsModeTowardsTerra ) {
+			if( !m_BossIsAlive && GameArchive.I.IsModeTowardsTerra ) {
 				if( GameArchive.I.RegionIsJapan() ) {
 					UiMainPlayerLog.I.SetLog( "助カッタ！本当ニ アリガトウ！\nTERRAヘ帰還シテクレ", 4 );
 				} else {
@@ -1372,18 +1372,18 @@ public class MainManager : MonoBehaviour
 	/// <param name="_enemyParam">Enemy parameter.</param>
 	public	void	CheckTriggerEnter( EnemyCommonParam _enemyParam )
 	{
-		float	distamce	= Vector2.Distance(
+		float	distance	= Vector2.Distance(
 			PlayerControler.I.GetPlayerTransf.position,	_enemyParam.m_ThisTransf.position	) -_enemyParam.m_Hankei;
 
 		//---- プレイヤーに当たり判定がある場合
 		if( !m_PlayerMuteki )
 		{
-			if( distamce < 0 ) {
+			if( distance < 0 ) {
 				RcvPlayerMiss();
 			}
 		}
 
-		if( distamce > m_DistanceMaxEnemyAndWeapon ) {
+		if( distance > m_DistanceMaxEnemyAndWeapon ) {
 			return;
 		}
 		//--- ダメージMuteki設定なら
@@ -1410,9 +1410,9 @@ public class MainManager : MonoBehaviour
 			if( m_EquipedWeaponDataList[i].m_NoDamageRemain > 0 ) {
 				continue;
 			}
-			distamce	= Vector2.Distance( m_EquipedWeaponDataList[i].m_Transf.position,
+			distance	= Vector2.Distance( m_EquipedWeaponDataList[i].m_Transf.position,
 				_enemyParam.m_ThisTransf.position )-_enemyParam.m_Hankei;
-			if( distamce < 0 ) {
+			if( distance < 0 ) {
 				m_EquipedWeaponDataList[i].m_NoDamageRemain	= CommonDefine.TIME_NODAMAGE_WEAPON;
 				SoundMgr.I.PlaySe( SeType.WeaponDamage );
 				m_EquipedWeaponDataList[i].m_Hp -= 1;
@@ -1582,7 +1582,7 @@ public class MainManager : MonoBehaviour
 
 
 
-	public	void	ActivteStageItemEffect( Vector2 _pos )
+	public	void	ActivateStageItemEffect( Vector2 _pos )
 	{
 		ITEM_EFFECT	effect	= (ITEM_EFFECT)UnityEngine.Random.Range(0, System.Enum.GetValues(typeof(ITEM_EFFECT)).Length);
 
@@ -1644,14 +1644,14 @@ public class MainManager : MonoBehaviour
 	public	void	SetDrone( DRONE_TYPE _type )
 	{
 		Vector2	playerPos	= PlayerControler.I.GetPlayerTransf.position;
-		GameObject	niceDrone	= (GameObject)GameObject.Instantiate(
+		GameObject	drone	= (GameObject)GameObject.Instantiate(
 			m_DroneDataArray[ (int)_type ].Prefab, playerPos, Quaternion.identity,
 			StageMgr.I.m_WeaponParent );
-		DroneData	droneData	= niceDrone.GetComponent< DroneData >();
+		DroneData	droneData	= drone.GetComponent< DroneData >();
 		if( droneData ) {
 			droneData.StartDrone( m_DroneEffect );
 		}else {
-			Destroy( niceDrone );
+			Destroy( drone );
 		}
 	}
 
@@ -1729,7 +1729,7 @@ public class MainManager : MonoBehaviour
 	public	float	GetAppearanceRate( WEAPON_TYPE _type )
 	{
 		float	appearanceRate	= 0;
-		appearanceRate	= m_AllWeaponArrearanceRate[ (int)_type ];
+		appearanceRate	= m_AllWeaponAppearanceRate[ (int)_type ];
 		return appearanceRate;
 	}
 	public	float	GetValue01( WEAPON_TYPE _type )

@@ -9,7 +9,7 @@ public class DroneData : MonoBehaviour
     // 拡大縮小させたいので腕転送
     [SerializeField] private Transform m_Transf = default;
     // カウントするぅー
-    private bool m_Count = false;
+    private bool m_IsCounting = false;
     // スタートから数えてデストロイ😵となる時間[秒]
     [SerializeField] private float m_DroneTimer = 10f;
 
@@ -25,13 +25,13 @@ public class DroneData : MonoBehaviour
         // ドローンきたのでビット用情報登録
         MainManager.I.FuncDrone(this);
         // カウントを始める
-        m_Count = true;
+        m_IsCounting = true;
     }
 
 
     void Update()
     {
-        if (m_Count && m_DroneTimer > 0)
+        if (m_IsCounting && m_DroneTimer > 0)
         {
             m_DroneTimer -= SelnobexTime.GetWorldSpeed();
 

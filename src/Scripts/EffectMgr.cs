@@ -33,7 +33,7 @@ public struct EffectData
         EffectMgr.EffectParent _parent,
         GameObject _prefab,
         SeType _seType,
-        bool _chnageColor,
+        bool _changeColor,
         int _poolNum
         )
     {
@@ -48,7 +48,7 @@ public struct EffectData
         // プール可能数にセット
         m_CanPoolNum = _poolNum;
         // 色変えるやつに登録するかどうか
-        m_ChangeColor = _chnageColor;
+        m_ChangeColor = _changeColor;
         m_PoolObjs = new List<GameObject>();
         m_Count = 0;
     }
@@ -127,7 +127,7 @@ public class EffectMgr : MonoBehaviour
             // 親
             Transform _effectParent = m_EffectParents[(int)m_EffectDataArray[i].m_Parent];
             // 位置
-            Vector2 _fl = Vector2.zero;
+            Vector2 _pos = Vector2.zero;
             // 回転値
             Quaternion _rot = Quaternion.Euler(0, 0, 0);
 
@@ -135,7 +135,7 @@ public class EffectMgr : MonoBehaviour
             for (int k = 0; k < _num; k++)
             {
                 // プール做成
-                var _eff = Instantiate(m_EffectDataArray[i].m_EffectPrefab, _fl, _rot, _effectParent);
+                var _eff = Instantiate(m_EffectDataArray[i].m_EffectPrefab, _pos, _rot, _effectParent);
                 // プール登録
                 m_EffectDataArray[i].m_PoolObjs.Add(_eff);
                 // まだ再生されないように非表示で保存

@@ -160,7 +160,7 @@ public class MainItemsTests
 
         // the effect is drawn at random: drawn again until each of the seven has shown
         var seen = new System.Collections.Generic.HashSet<string> { first };
-        for (int i = 0; i < 500 && seen.Count < 7; i++) seen.Add(ItemEffect(weapon, () => MainManager.I.ActivteStageItemEffect(item.transform.position)));
+        for (int i = 0; i < 500 && seen.Count < 7; i++) seen.Add(ItemEffect(weapon, () => MainManager.I.ActivateStageItemEffect(item.transform.position)));
         Assert.Equal(7, seen.Count);
     }
 

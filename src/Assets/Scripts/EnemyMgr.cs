@@ -371,11 +371,11 @@ public class EnemyMgr : MonoBehaviour
 
     public void DisableAllEnemy()
     {
-        foreach (Transform chind in m_EnemyParent)
+        foreach (Transform child in m_EnemyParent)
         {
-            if (chind.gameObject.activeSelf)
+            if (child.gameObject.activeSelf)
             {
-                chind.gameObject.SetActive(false);
+                child.gameObject.SetActive(false);
             }
         }
     }

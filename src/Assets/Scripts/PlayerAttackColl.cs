@@ -32,25 +32,25 @@ public class PlayerAttackColl : MonoBehaviour
             if (m_Type == WEAPON_TYPE.Mine ||m_Type == WEAPON_TYPE.ShotGun || m_Type == WEAPON_TYPE.Spike || m_Type == WEAPON_TYPE.Missile )
             {
                 //対象の床オブジェクトの衝突判定からStageObjスクリプトを取得してみる。
-                StageObj s = _coll.GetComponent<StageObj>();
+                StageObj stage_obj = _coll.GetComponent<StageObj>();
                 
                 //nullじゃなければ orz
-                if (s != null)
+                if (stage_obj != null)
                 {
                     //耐久力を減らす
-                    s.m_Hp -= MainManager.I.GetWeaponsDamage(m_Type);
+                    stage_obj.m_Hp -= MainManager.I.GetWeaponsDamage(m_Type);
 
                     //壊れる
-                    if (s.m_Hp <= 0)
+                    if (stage_obj.m_Hp <= 0)
                     {
-                        if (s.m_IsAsteroid)
+                        if (stage_obj.m_IsAsteroid)
                         {
                             //壊れるエフェクト
                             EffectMgr.I.PlayEffect(MAIN_EFFECT.BreakAsteroid, _coll.transform.position);
                         }
                         else
                         {
-                            if (s.m_Durability == WALL_DURABILITY.MostHard)
+                            if (stage_obj.m_Durability == WALL_DURABILITY.MostHard)
                             {
                                 //壊れるエフェクト
                                 EffectMgr.I.PlayEffect(MAIN_EFFECT.BreakStageEffectBig, _coll.transform.position);
@@ -63,7 +63,7 @@ public class PlayerAttackColl : MonoBehaviour
 
                         }
 
-                        s.gameObject.SetActive(false);
+                        stage_obj.gameObject.SetActive(false);
                     }
                 }
             }

@@ -135,7 +135,7 @@ public class StageBomb : MonoBehaviour
             if (m_IsPlayerBomb)
             {
 
-                DOVirtual.DelayedCall(MainManager.I.TimeBombTIme, () =>
+                DOVirtual.DelayedCall(MainManager.I.TimeBombTime, () =>
                   {
                       //畳んでからおわり
                       m_Transf.DOScale(0f, 0.3f).OnComplete(() =>

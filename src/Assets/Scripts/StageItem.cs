@@ -47,7 +47,7 @@ public class StageItem : MonoBehaviour
         {
             MainBinder.I.m_StageItemFollowText.SetTarget( null );
 
-            MainManager.I.ActivteStageItemEffect( m_SpriteTransf.position );
+            MainManager.I.ActivateStageItemEffect( m_SpriteTransf.position );
             m_SpriteTransf.gameObject.SetActive( false );
             m_Coll.enabled = false;
 

@@ -34,7 +34,7 @@ public class StageMgr : MonoBehaviour {
 	public bool m_VoyageStageItemIsEnable;
 
 	//エンドレスステージ40*n以降や、ボイエージ、宙域モードで使われるボスオブジェクト
-	private GameObject m_BossObjCash;
+	private GameObject m_BossObjCache;
 	//エンドレスステージ敵編成リスト
 	public EnemyGroupData[] m_EndlessEnemyGroupArray;
 
@@ -232,12 +232,12 @@ public class StageMgr : MonoBehaviour {
 			MainManager.I.m_BossParams = new List<EnemyCommonParam>();
 			m_BossStageTimer = 0f;
 			//イレギュラーじゃないボスステージはグループが１つめがボス、２つめが取り巻き
-			bool _irregularBossStage = false;
+			bool _firstGroupIsBoss = false;
 			if (m_CurrentStageData.m_EnemyGroups != null && m_CurrentStageData.m_EnemyGroups.Length > 0 && CommonDefine.IsBoss(m_CurrentStageData.m_EnemyGroups[0].m_EnemyNo))
 			{
-				_irregularBossStage = true;
+				_firstGroupIsBoss = true;
 			}
-			if (_irregularBossStage)
+			if (_firstGroupIsBoss)
 			{
 				for (int i = 0; i < m_CurrentStageData.m_EnemyGroups.Length; i++)
 				{
@@ -410,12 +410,12 @@ public class StageMgr : MonoBehaviour {
 			m_NoMainModeEnemySpawnTime = Mathf.Clamp(m_NoMainModeEnemySpawnTime -= 0.03f, 0.1f, 10f);
 			//============
 			bool _canBossSpawn = false;
-			if(m_BossObjCash == null)
+			if(m_BossObjCache == null)
 			{
 				//生成可能
 				_canBossSpawn = true;
 			}
-			else if (!m_BossObjCash.activeSelf)
+			else if (!m_BossObjCache.activeSelf)
 			{
 				//画面内にボスが存在しない場合のみ
 				_canBossSpawn = true;
@@ -974,11 +974,11 @@ public class StageMgr : MonoBehaviour {
 	public void SpawnBossVoyage()
 	{
 		bool _canSpawn = false;
-		if (m_BossObjCash == null)
+		if (m_BossObjCache == null)
 		{
 			_canSpawn = true;
 		}
-		else if(!m_BossObjCash.activeSelf)
+		else if(!m_BossObjCache.activeSelf)
 		{
 			//画面内にボスが居なかったらスポーン許可
 			_canSpawn = true;
@@ -998,7 +998,7 @@ public class StageMgr : MonoBehaviour {
 			}
 			Vector2 pos = RandomAroundPlayerPos(Random.Range(60f, 100f));
 			EnemyNo boss = CommonDefine.GetRandomBoss();
-			m_BossObjCash = EnemyMgr.I.InstanceEnemy(boss, pos);
+			m_BossObjCache = EnemyMgr.I.InstanceEnemy(boss, pos);
 		}
 	}
 

@@ -83,11 +83,11 @@ public class UiResurrection : StateObjectBase<UiResurrection, UiResurrection.Sta
         if (!IsCurrentState(State.Wait)) { return; }
 
         if (AdMobReward.I.CheckLoadAd()) {
-            FuncRessurect();
+            FuncResurrect();
         }
     }
 
-    private void FuncRessurect()
+    private void FuncResurrect()
     {
         MainManager.I.m_ShowRewardAd = true;
         ChangeState(State.Wait);

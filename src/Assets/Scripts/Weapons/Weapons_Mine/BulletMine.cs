@@ -55,14 +55,14 @@ public class BulletMine : MonoBehaviour
         // 1秒後に消える
         DOVirtual.DelayedCall(1.0f, () =>
         {
-            EndBmob();
+            EndBomb();
         }).SetUpdate(false);
     }
 
     /// <summary>
     /// 爆撃終了
     /// </summary>
-    private void EndBmob()
+    private void EndBomb()
     {
         m_AttackColl.enabled = false;
         this.gameObject.SetActive(false);

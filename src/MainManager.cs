@@ -347,7 +347,7 @@ public class MainManager : MonoBehaviour
 			int			Length	= m_BulletDataArray[i].m_PoolNum;
 			for( int j = 0; j < Length; j++ )
 			{
-				GameObject	clone	= (GameObject)Instantiate( m_BulletDataArray[i].m_Prefab, m_BulletParent, false );
+				GameObject	clone	= Instantiate( m_BulletDataArray[i].m_Prefab, m_BulletParent, false );
 				clone.SetActive( false );
 				m_BulletDataArray[i].m_BulletPool[j]	= clone;
 				m_BulletDataArray[i].m_BulletTransform[j]	= clone.transform;
@@ -356,7 +356,7 @@ public class MainManager : MonoBehaviour
 
 		for( int i = 0; i < m_MoneyPoolTransf.Length; i++ )
 		{
-			GameObject	clone	= (GameObject)Instantiate( m_MoneyPrefab, m_MoneyParent );
+			GameObject	clone	= Instantiate( m_MoneyPrefab, m_MoneyParent );
 			m_MoneyPoolTransf[i]	= clone.transform;
 			m_MoneyPoolSpriteR[i]	= clone.GetComponent< SpriteRenderer >();
 			clone.SetActive( false );
@@ -403,8 +403,7 @@ public class MainManager : MonoBehaviour
 		}
 		MainBinder.I.m_PlayerHp.text	= m_PlayerRemain.ToString();
 		UpdateBombText();
-		string	log	= CommonDefine.GetRandomSupportLog();
-		SetSupportText( log );
+		SetSupportText( CommonDefine.GetRandomSupportLog() );
 		GameArchive.I.SetRandomSupport( (int)RANDOM_SUPPORT.None );
 
 
@@ -415,8 +414,7 @@ public class MainManager : MonoBehaviour
 
 		if( GameArchive.I.CurrentShipType != SHIP_TYPE.None )
 		{
-			int[,]	currentArray	= CommonDefine.GetWeaponArray( GameArchive.I.CurrentShipType );
-			SetShipType( currentArray );
+			SetShipType( CommonDefine.GetWeaponArray( GameArchive.I.CurrentShipType ) );
 		}
 		LocalDataMgr.I.m_GameData.m_RentalShipRemain--;
 		if( LocalDataMgr.I.m_GameData.m_RentalShipRemain <= 0 ) {
@@ -506,7 +504,7 @@ public class MainManager : MonoBehaviour
 				if( !GameArchive.I.IsModeTowardsTerra ) {	break;	}
 				if( selected != worldType ) {	break;	}
 			}
-			GameObject	clone	= (GameObject)Instantiate( m_DroneButtonPrefab, m_DroneButtonParent, false );
+			GameObject	clone	= Instantiate( m_DroneButtonPrefab, m_DroneButtonParent, false );
 			DroneButton	button	= clone.GetComponent< DroneButton >();
 			if( button ) {
 				button.SetDroneButton( (DRONE_TYPE)selected );
@@ -542,9 +540,9 @@ public class MainManager : MonoBehaviour
 			int	zura			= (m_MaxSlot/2) -((_array.GetLength(0))/2);
 			int	weaponIndexX	= j +zura;
 			int	weaponIndexY	= i +zura;
-			GameObject	weapon	= (GameObject)StageMgr.I.GetWeaponPrefab( (WEAPON_TYPE)_array[i,j] );
+			GameObject	weapon	= StageMgr.I.GetWeaponPrefab( (WEAPON_TYPE)_array[i,j] );
 			if( weapon ) {
-				GameObject	clone	= (GameObject)Instantiate( weapon, m_WeaponParent, false );
+				GameObject	clone	= Instantiate( weapon, m_WeaponParent, false );
 				WeaponData	weaponData	= clone.GetComponent< WeaponData>();
 				if( weaponData ) {
 					weaponData.SetWeapon( weaponIndexX, weaponIndexY );
@@ -670,7 +668,7 @@ public class MainManager : MonoBehaviour
 					Vector2	setPos	= Vector2.zero;
 					setPos.y	= i -m_MaxSlot/2;
 					setPos.x	= j -m_MaxSlot/2;
-					GameObject	clone	= (GameObject)Instantiate( m_WeaponSetterPrefab, m_WeaponSetterParent, false );
+					GameObject	clone	= Instantiate( m_WeaponSetterPrefab, m_WeaponSetterParent, false );
 					clone.transform.localPosition	= setPos;
 					WeaponSetter	setter	= clone.GetComponent<WeaponSetter>();
 					m_WeaponSetterArray[i,j]	= setter;
@@ -715,7 +713,6 @@ public class MainManager : MonoBehaviour
 			m_TempTowardsTimer	= Mathf.Floor( m_TowardsTimer*100 )/100;
 			m_StageTimerText.text	= m_TempTowardsTimer.ToString();
 			float	totalDis	= CommonDefine.GOAL_DISTANCE_TERRA;
-			Vector2	playerPos	= MainBinder.I.m_TerraTranf.position;
 			float	nowDis		= Vector2.Distance(
 				MainBinder.I.m_TerraTranf.position, MainBinder.I.m_PlayerTransf.position) -40;
 			float	progress	= Mathf.Clamp( nowDis/totalDis, 0, 1 );
@@ -980,7 +977,7 @@ public class MainManager : MonoBehaviour
 	public	int		EquipedWeaponNum{	get{ return m_EquipedWeaponNum; } }
 	public	int		EquipWeaponMax{		get{ return m_MaxEquipWeapon;} }
 	public	bool	CanEquip{
-		get{	bool	ret = EquipedWeaponNum < EquipWeaponMax;	return ret;	}
+		get{	return EquipedWeaponNum < EquipWeaponMax;	}
 	}
 
 
@@ -1434,10 +1431,10 @@ public class MainManager : MonoBehaviour
 				{
 					float	rate	= 1;
 					if( m_EquipedWeaponDataList[i].m_WeaponType == WEAPON_TYPE.Armor ) {
-						rate	= (float)(((float)m_EquipedWeaponDataList[i].m_Hp) /I.GetValue02( m_EquipedWeaponDataList[i].m_WeaponType ));
+						rate	= m_EquipedWeaponDataList[i].m_Hp /I.GetValue02( m_EquipedWeaponDataList[i].m_WeaponType );
 					}
 					else {
-						rate	= (float)((float)m_EquipedWeaponDataList[i].m_Hp /((float)CommonDefine.WeaponsDurability));
+						rate	= (float)m_EquipedWeaponDataList[i].m_Hp /CommonDefine.WeaponsDurability;
 					}
 					m_EquipedWeaponDataList[i].m_SpriteR.color	= new Vector4(
 						1,1,1,rate );
@@ -1644,7 +1641,7 @@ public class MainManager : MonoBehaviour
 	public	void	SetDrone( DRONE_TYPE _type )
 	{
 		Vector2	playerPos	= PlayerControler.I.GetPlayerTransf.position;
-		GameObject	drone	= (GameObject)GameObject.Instantiate(
+		GameObject	drone	= GameObject.Instantiate(
 			m_DroneDataArray[ (int)_type ].Prefab, playerPos, Quaternion.identity,
 			StageMgr.I.m_WeaponParent );
 		DroneData	droneData	= drone.GetComponent< DroneData >();
@@ -1722,33 +1719,25 @@ public class MainManager : MonoBehaviour
 		if( param == null ) {
 			return 30;
 		}
-		float	speed	= (int)MasterData.I.GetWeaponParam( _type ).MoveSpeed;
-		return speed;
+		return (int)MasterData.I.GetWeaponParam( _type ).MoveSpeed;
 	}
 	public	float	RateFindWeapon{	get{ return m_RateFindWeapon; } }
 	public	float	GetAppearanceRate( WEAPON_TYPE _type )
 	{
-		float	appearanceRate	= 0;
-		appearanceRate	= m_AllWeaponAppearanceRate[ (int)_type ];
-		return appearanceRate;
+		return m_AllWeaponAppearanceRate[ (int)_type ];
 	}
 	public	float	GetValue01( WEAPON_TYPE _type )
 	{
-		float	val	= 1;
-		val	= m_AllWeaponValue01[ (int)_type ];
-		return val;
+		return m_AllWeaponValue01[ (int)_type ];
 	}
 	public	float	GetValue02( WEAPON_TYPE _type )
 	{
-		float	val	= 1;
-		val	= m_AllWeaponValue02[ (int)_type ];
-		return val;
+		return m_AllWeaponValue02[ (int)_type ];
 	}
 	public	bool	IsPlayerDeath
 	{
 		get{
-			bool	ret	= m_PlayerRemain < 0;
-			return ret;
+			return m_PlayerRemain < 0;
 		}
 	}
 }

@@ -94,7 +94,7 @@ public class EnemyMgr : MonoBehaviour
         if (_data.m_EnemyNum >= 10)
         {
             // 難易度による処理
-            if(GameArchive.I.CurrentDifficulty == (int)DIFFICULTY.SpaceTrucker)
+            if(GameArchive.I.CurrentDifficulty == DIFFICULTY.SpaceTrucker)
             {
                 _data.m_EnemyNum = (int)(_data.m_EnemyNum * 0.8f);
             }

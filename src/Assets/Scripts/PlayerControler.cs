@@ -112,9 +112,7 @@ public class PlayerControler : MonoBehaviour
     /// </summary>
     public float DistancePlayer(Transform _target)
     {
-        float distance = Vector2.Distance(m_PlayerMoveTransf.position, _target.position);
-
-        return distance;
+        return Vector2.Distance(m_PlayerMoveTransf.position, _target.position);
     }
 
     #region call back from selnobexController

@@ -153,7 +153,7 @@ public class UiResult : StateObjectBase<UiResult, UiResult.State>
 		}
 		else if (!MainManager.I.IsPlayerDeath)
 		{
-			if (GameArchive.I.CurrentTerraDistance == 0)
+			if (GameArchive.I.CurrentTerraDistance == TERRA_DISTANCE.Short)
 			{
 				if (terraTime < LocalDataMgr.I.m_RankingData.NewTerraHighScoreTime)
 				{

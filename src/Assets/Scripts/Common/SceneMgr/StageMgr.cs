@@ -357,8 +357,7 @@ public class StageMgr : MonoBehaviour {
 			{
 				Destroy(m_StageObj);
 			}
-			GameObject stageObj = Instantiate(m_StageObjArray[Random.Range(0, m_StageObjArray.Length)], m_StageObjParent, false);
-			m_StageObj = stageObj;
+			m_StageObj = Instantiate(m_StageObjArray[Random.Range(0, m_StageObjArray.Length)], m_StageObjParent, false);
 		}
 	}
 
@@ -1059,9 +1058,8 @@ public class StageMgr : MonoBehaviour {
 				break;
 			}
 		}
-		Vector2 pos = _pos;
 		float rote = Random.Range(0, 4) * 90;
-		Instantiate(m_WeaponPrefab[kind], pos, Quaternion.Euler(0, 0, rote), m_WeaponParent); ;
+		Instantiate(m_WeaponPrefab[kind], _pos, Quaternion.Euler(0, 0, rote), m_WeaponParent); ;
 	}
 
 	/// <summary>
@@ -1171,8 +1169,7 @@ public class StageMgr : MonoBehaviour {
 
 	public GameObject GetWeaponPrefab(WEAPON_TYPE _type)
 	{
-		GameObject obj = m_WeaponPrefab[(int)_type];
-		return obj;
+		return m_WeaponPrefab[(int)_type];
 	}
 	//色系
 	public Color EnemyColor { get { return m_EnemyColor; } }

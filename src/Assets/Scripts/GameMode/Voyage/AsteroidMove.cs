@@ -15,7 +15,7 @@ public class AsteroidMove : MonoBehaviour
     {
         m_Rota = UnityEngine.Random.Range(-1.0f, 1.0f);
 
-        Vector2 vect = (Vector2)(MainBinder.I.m_PlayerTransf.position - transform.position);
+        Vector2 vect = MainBinder.I.m_PlayerTransf.position - transform.position;
         vect = vect.normalized;
 
         m_MoveSpeed = UnityEngine.Random.Range(1.0f, 4.0f);

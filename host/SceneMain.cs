@@ -190,7 +190,7 @@ public static class SceneMain
         BulletData[] bulletData = new BulletData[weaponTypes.Length];
         foreach (WEAPON_TYPE t in weaponTypes)
         {
-            bulletData[(int)t] = new BulletData { m_BulletType = (PLAYER_BULLET)(int)t };
+            bulletData[(int)t] = new BulletData { m_BulletType = (PLAYER_BULLET)t };
             if (t != WEAPON_TYPE.None) weaponPrefabs[(int)t] = Weapon(t);
         }
         // bullets share the weapon's number (PLAYER_BULLET.SingleShot == WEAPON_TYPE.SingleShot)
@@ -472,7 +472,7 @@ public static class SceneMain
                     Obj("Muzzle0", go.transform, -0.3f, 0.3f).transform,
                     Obj("Muzzle1", go.transform, 0.3f, 0.3f).transform,
                     Obj("Muzzle2", go.transform, 0f, -0.3f).transform });
-                Set(way3, "m_BulletType", (PLAYER_BULLET)(int)WEAPON_TYPE.Way3);
+                Set(way3, "m_BulletType", (PLAYER_BULLET)WEAPON_TYPE.Way3);
                 break;
             case WEAPON_TYPE.Laser:
                 GameObject laser = Attack(go.transform, "Laser", t);
@@ -515,7 +515,7 @@ public static class SceneMain
         ShotBullet shot = go.AddComponent<ShotBullet>();
         Set(shot, "m_WeaponType", t);
         Set(shot, "m_Interval", interval);
-        Set(shot, "m_BulletType", (PLAYER_BULLET)(int)t);
+        Set(shot, "m_BulletType", (PLAYER_BULLET)t);
     }
 
     /// <summary>A child that damages what it touches (PlayerAttackColl), on the player's attack layer.</summary>

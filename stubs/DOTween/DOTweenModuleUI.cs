@@ -25,7 +25,7 @@ namespace DG.Tweening
 		public static Tweener DOFillAmount(this Image target, float endValue, float duration)
 		{
 			float from = 0f;
-			float to = Mathf.Clamp(endValue, 0f, 1f);
+			float to = Mathf.Clamp01(endValue);
 			return new Tweener(target, duration, () => from = target.fillAmount, p => target.fillAmount = TweenMath.Lerp(from, to, p));
 		}
 

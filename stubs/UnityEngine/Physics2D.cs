@@ -225,7 +225,7 @@ namespace UnityEngine
 				float r = a.radius + b.radius;
 				return (a.center - b.center).sqrMagnitude < r * r;
 			}
-			if (a.box && b.box) return Separated(a, b, a.axisX) || Separated(a, b, a.axisY) || Separated(a, b, b.axisX) || Separated(a, b, b.axisY) ? false : true;
+			if (a.box && b.box) return !(Separated(a, b, a.axisX) || Separated(a, b, a.axisY) || Separated(a, b, b.axisX) || Separated(a, b, b.axisY));
 			Shape2D box = a.box ? a : b, circle = a.box ? b : a;
 			Vector2 l = box.Local(circle.center);
 			if (Math.Abs(l.x) <= box.halfX && Math.Abs(l.y) <= box.halfY) return true;

@@ -86,7 +86,7 @@ public class DockGarage : MonoBehaviour
         if (m_IsRandom) {
             m_VisibleCount = 1;
 
-            m_visibleCycle = StartCoroutine(VisibleCyCle());
+            m_visibleCycle = StartCoroutine(VisibleCycle());
         }
     }
 
@@ -97,7 +97,7 @@ public class DockGarage : MonoBehaviour
         m_Coll.enabled = false;
     }
 
-    private IEnumerator VisibleCyCle()
+    private IEnumerator VisibleCycle()
     {
         while(m_ShipsParent)
         {

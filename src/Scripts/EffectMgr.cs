@@ -263,7 +263,7 @@ public class EffectMgr : MonoBehaviour
         // 薄くランダムで発動するサークルの追加用
         Vector2 _rndPos = new Vector2
             (
-            Random.Range(-1f, 1f),Random.Range(-1f, 01f)
+            Random.Range(-1f, 1f),Random.Range(-1f, 1f)
             );
         
 

@@ -71,10 +71,10 @@ public class EnemyMgr : MonoBehaviour
     /// <summary>拍動処理</summary>
     IEnumerator RhythmCycle()
     {
-        WaitForSeconds m_RhythmDelay = new WaitForSeconds(m_TimeRhythm);
+        WaitForSeconds rhythmDelay = new WaitForSeconds(m_TimeRhythm);
         while (true)
         {
-            yield return m_RhythmDelay;
+            yield return rhythmDelay;
             if(m_CurrentRhythm == 0)
             {
                 m_CurrentRhythm = 1;

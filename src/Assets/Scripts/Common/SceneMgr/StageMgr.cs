@@ -329,10 +329,10 @@ public class StageMgr : MonoBehaviour {
 	{
 		m_VoyageEnemyCount++;
 
-		int time = m_VoyageEnemyCount / 50;
+		int step = m_VoyageEnemyCount / 50;
 
 		//敵段階的にHP強化
-		m_EnemyHpRate = 1.0f + (0.2f * time);
+		m_EnemyHpRate = 1.0f + (0.2f * step);
 	}
 
 
@@ -555,21 +555,21 @@ public class StageMgr : MonoBehaviour {
 			//グループ
 			enemyGroups = new EnemyGroupData[GroupNum];
 			//エンドレス編成リストの添字リスト
-			List<int> m_EnemyGroupList = new List<int>();
+			List<int> enemyGroupList = new List<int>();
 			for (int i = 0; i < m_EndlessEnemyGroupArray.Length; i++)
 			{
-				m_EnemyGroupList.Add(i);
+				enemyGroupList.Add(i);
 			}
 
 			for (int i = 0; i < GroupNum; i++)
 			{
 				//グループ
 				EnemyGroupData enemyGroup = new EnemyGroupData();
-				int NEXT = m_EnemyGroupList[Random.Range(0, m_EnemyGroupList.Count)];
+				int NEXT = enemyGroupList[Random.Range(0, enemyGroupList.Count)];
 				enemyGroup = m_EndlessEnemyGroupArray[NEXT];
 				if (enemyGroup.m_EnemyNo == EnemyNo.Rotater || enemyGroup.m_EnemyNo == EnemyNo.MiniRotater)
 				{
-					m_EnemyGroupList.Remove(NEXT);//１回出たら編成リストから外して同じ配置が２連続で出現しないようにする。
+					enemyGroupList.Remove(NEXT);//１回出たら編成リストから外して同じ配置が２連続で出現しないようにする。
 				}
 				enemyGroup.m_StartTime = (data.Timer / GroupNum) * i;
 				if (i == 0) { enemyGroup.m_StartTime += 3; }
@@ -674,10 +674,10 @@ public class StageMgr : MonoBehaviour {
 		}
 
 		//フィールドを分割
-		List<int> areaRanking = new List<int>();
+		List<int> areaList = new List<int>();
 		for (int i = 0; i < 6; i++)
 		{
-			areaRanking.Add(i);
+			areaList.Add(i);
 		}
 
 		//X軸3、Y軸2に区切る。
@@ -701,7 +701,7 @@ public class StageMgr : MonoBehaviour {
 			}
 		}
 		//自分がいる区画には湧かないリストにする
-		areaRanking.Remove(nowPosJudge);
+		areaList.Remove(nowPosJudge);
 
 		int maxType = System.Enum.GetValues(typeof(WEAPON_TYPE)).Length;
 		int sameKind = 0;
@@ -748,7 +748,7 @@ public class StageMgr : MonoBehaviour {
 			int mask = 1 << LayerMask.NameToLayer("StageWall");
 			while (!done)
 			{
-				int rndArea = areaRanking[Random.Range(0, areaRanking.Count)];
+				int rndArea = areaList[Random.Range(0, areaList.Count)];
 
 				//武器の位置算出
 				//武器は座標外の壁にハマるのであえて調整する
@@ -1123,8 +1123,8 @@ public class StageMgr : MonoBehaviour {
 	/// </summary>
 	public void SpawnVoyageEnemyGroup()
 	{
-		int step = UnityEngine.Random.Range(0, m_VoyageSpGroupArray.Length);
-		StartCoroutine(EnemyMgr.I.SpawnCycle(m_VoyageSpGroupArray[step]));
+		int groupNo = UnityEngine.Random.Range(0, m_VoyageSpGroupArray.Length);
+		StartCoroutine(EnemyMgr.I.SpawnCycle(m_VoyageSpGroupArray[groupNo]));
 	}
 
 	//====================================

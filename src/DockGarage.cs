@@ -38,7 +38,7 @@ public class DockGarage : MonoBehaviour
 
         m_UnlockLv = LocalDataMgr.I.m_GameData.m_ShipUnlockLv;
         if (m_UnlockLv <= 0) {
-            // 0hは解放されていないため、出現させない
+            // 0は解放されていないため、出現させない
             DeleteGarage();
             return;
         } else {            

@@ -61,7 +61,7 @@ public class PlayerControlerDock : MonoBehaviour
         m_PlayerMoveTransf.position = clampPos;
     }
 
-    /// <summary>プレイヤーのｔの取得</summary>
+    /// <summary>プレイヤーのTransformの取得</summary>
     public Transform GetPlayerTransf
     {
         get

@@ -44,7 +44,7 @@ public class UiDockDebug : MonoBehaviour
     }
 
     /// <summary>
-    /// デバッグでググらないときのイラ付き防止
+    /// デバッグしないときにデバッグボタンを見えなくする（イラ付き防止）
     /// </summary>
     public void UnVisibleDebugButton()
     {

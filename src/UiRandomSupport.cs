@@ -27,7 +27,7 @@ public class UiRandomSupport : StateObjectBase<UiRandomSupport, UiRandomSupport.
     /// <summary>サポートタイトルテキスト</summary>
     [SerializeField] private Text m_SupportText = null;
 
-    /// <summary>つなげるボタンObj</summary>
+    /// <summary>動画を見るボタンObj</summary>
     [SerializeField] private GameObject m_WatchButtonObj = null;
     /// <summary>解説テキストのObj</summary>
     [SerializeField] private GameObject m_DetailTextObj = null;
@@ -133,7 +133,7 @@ public class UiRandomSupport : StateObjectBase<UiRandomSupport, UiRandomSupport.
     }
 
     /// <summary>
-    /// 概要報酬をもらえたよ！
+    /// 動画の報酬をもらえたよ！
     /// </summary>
     public void RcvGetReward()
     {

@@ -18,7 +18,7 @@ public class UpgradeMaster : MonoBehaviour
     [SerializeField] UpGradeValueAndCost[] m_BombTime;//ボム無敵時間
 
     //ドローン系統
-    [SerializeField] UpGradeValueAndCost[] m_DroneType;//ドーンン種類数
+    [SerializeField] UpGradeValueAndCost[] m_DroneType;//ドローン種類数
     [SerializeField] UpGradeValueAndCost[] m_DroneEffect;//ドローン能力倍率
     [SerializeField] UpGradeValueAndCost[] m_DroneSlot;//ドローンスロット数
 

@@ -40,7 +40,7 @@ public class MultiTouchReciever : MonoBehaviour
     static List<RaycastResult> raycastResults = new List<RaycastResult>();
 
     /// <summary>
-    /// すタッチ可能かのOn/Off
+    /// タッチ可能かのOn/Off
     /// カットシーンで使う
     /// </summary>
     /// <param name="_cant"></param>

@@ -25,7 +25,7 @@ public class EnemySensor : MonoBehaviour {
         // 当たったオブジェクトのタグが合えば
         if (_coll.gameObject.CompareTag(m_SensorTargetTag))
         {
-            // ユニティイベントを続行
+            // ユニティイベントを実行
             m_OnTriggerEvent.Invoke();
         }
     }

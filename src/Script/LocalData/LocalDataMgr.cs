@@ -102,7 +102,7 @@ public class LocalDataMgr : MonoBehaviour
         {
             Debug.Log("データがありません。初期値を使用します:" + LocalDataKeys[_type].FileName);
 
-            //初期データをセーブデータを再生成する
+            //初期データで作り直す
             ResetData(_type);
             return;
         }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// ビルボーダークラス(Unity - Sample Assets - Effects-ParticleSystems-4_LegacySystems-03_Mobile SFX-BillboardMobileScript参考)
-/// 常にカメラに向くべきオブジェクトのロックを外すクラス
+/// 常にカメラに向くべきオブジェクトの回転をロックするクラス
 /// </summary>
 public class Billboarder : MonoBehaviour
 {

@@ -143,7 +143,7 @@ public static class LocalSaveData
     /// バイト配列の復号化を行う
     /// </summary>
     /// <param name="_src"></param>暗号化された配列
-    /// <param name="_dst"></param>複合化された配列
+    /// <param name="_dst"></param>復号化された配列
     private static void DecryptLocalDataAes( byte[] _src, out byte[] _dst )
     {
         _dst = new byte[_src.Length];
@@ -157,7 +157,7 @@ public static class LocalSaveData
                     //cryptoStreamに暗号化された配列を送る
                     using ( CryptoStream cryptoStream = new CryptoStream( src, transform, CryptoStreamMode.Read ) )
                     {
-                        //複合化
+                        //復号化
                         cryptoStream.ReadAtLeast( _dst, _dst.Length, false );
                     }
                 }
@@ -176,8 +176,8 @@ public static class LocalSaveData
         rijndaelManaged.KeySize = 256;                   　//データの鍵の指定
         rijndaelManaged.BlockSize = 128;                　 //データのブロックの指定
 
-        //鍵を使って暗号化し、同一鍵を使って複合化を行うのが共通鍵暗号方式
-        //ここで複合化するために使うCBCに必要なIVの値を作成
+        //鍵を使って暗号化し、同一鍵を使って復号化を行うのが共通鍵暗号方式
+        //ここで復号化するために使うCBCに必要なIVの値を作成
         rijndaelManaged.Key = Encoding.UTF8.GetBytes( "YOUR_32_BYTE_ENCRYPTION_KEY_HERE" );
         rijndaelManaged.IV = Encoding.UTF8.GetBytes( "1234567890123456" );
 

@@ -116,7 +116,7 @@ public class RankingUtility
     {
         if ( GameArchive.I.m_IsLogin )
         {
-            //ログインができていたらランキンビュー
+            //ログインができていたらランキングビュー
             Social.ShowLeaderboardUI();
         }
         else
@@ -218,7 +218,7 @@ public class RankingUtility
     }
 
     /// <summary>
-    /// 実績を進捗を報告
+    /// 実績の進捗を報告
     /// </summary>
     /// <param name="percent"></param>0.0~1.0
     static public void ReportProgress( ACHIEVEMENT achievementType, float percent, Action<bool> callBack = null )

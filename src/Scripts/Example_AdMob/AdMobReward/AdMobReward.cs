@@ -128,7 +128,7 @@ public class AdMobReward : MonoBehaviour
         }
     }
 
-    //広告画面に逷移するとき
+    //広告画面に遷移するとき
     public void Show(System.Action handler ,System.Action _notAlreadyAct = null)
     {
         // 広告が読み込まれているかチェック

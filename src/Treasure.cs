@@ -33,7 +33,7 @@ public class Treasure : MonoBehaviour
 	
 	void OnTriggerEnter2D( Collider2D _coll )
 	{
-		if ( _coll.name == "PlayerWeak" ) return;	//	プレイヤーの赤ちゃんはスルーする 
+		if ( _coll.name == "PlayerWeak" ) return;	//	プレイヤーの弱点はスルーする 
 		
 		m_Coll.enabled = false;
 		

@@ -34,7 +34,7 @@ public class UiPause : StateObjectBase<UiPause, UiPause.State>
 		stateList.Add( new StatePauseWait( this ) );
 		stateMachine = new StateMachine<UiPause>();
 		
-		//	ドック使用困難のとき、ボタンを見たくものにする
+		//	ドックが使えないとき、ボタンを半透明にして押せなくする
 		if ( ! LocalDataMgr.I.m_TutorialData.m_TutoDock )
 		{
 			m_DockButtonCanvas.alpha = 0.5f;

@@ -132,7 +132,7 @@ public static class CommonDefine {
         }
     }
     /// <summary>
-    /// テラ:キャッシュをボーナスナスする数
+    /// テラ:ボーナスキャッシュを発生させる数
     /// </summary>
     public static int SPAWN_TERRA_BONUS_CASH_NUM {
         get {
@@ -260,7 +260,7 @@ public static class CommonDefine {
         }
     }
     /// <summary>
-    /// ステートゲームにて兵器 が出る
+    /// 兵器1種類あたりの出現率の最小値
     /// </summary>
     public static float RateSpawnWeaponKindMin
     {
@@ -304,7 +304,7 @@ public static class CommonDefine {
     }
 
     /// <summary>
-    /// ボムのデフォルの範囲
+    /// ボムのデフォルトの範囲
     /// </summary>
     public static float BOMB_DEFAULT_RANGE
     {
@@ -356,7 +356,7 @@ public static class CommonDefine {
         }
     }
     /// <summary>
-    /// 駐屯地から出撃した時の、絶対に当たらない時間
+    /// 武装が被弾した後、ダメージを受けない時間
     /// </summary>
     public static float TIME_NODAMAGE_WEAPON {
         get
@@ -424,7 +424,7 @@ public static class CommonDefine {
         }
     }
     /// <summary>
-    /// 航海　:60秒間視界に入った場合消滅する
+    /// 航海　:60秒経っても装備されなければ消滅する
     /// </summary>
     public static float TIME_DELETE_VOYAGE_WEAPON
     {
@@ -434,7 +434,7 @@ public static class CommonDefine {
         }
     }
     /// <summary>
-    /// 人類評価の価値
+    /// 救助した人間1人あたりのキャッシュ
     /// </summary>
     public static int HUMAN_VALUE
     {
@@ -471,7 +471,7 @@ public static class CommonDefine {
         }
     }
     /// <summary>
-    /// 航海：賞金クジラの報酬
+    /// 航海：賞金首（海賊）の報酬
     /// </summary>
     public static int VOYAGE_BOUNTY_REWARD
     {

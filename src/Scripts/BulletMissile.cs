@@ -18,7 +18,7 @@ public class BulletMissile : MonoBehaviour
     [SerializeField] private ParticleSystem m_BombEffect = default;
     // 攻撃判定
     [SerializeField] private Collider2D m_AttackColl = default;
-    // 追尾してくる矢印の
+    // 追尾してくる矢印の軌跡
     [SerializeField] private TrailRenderer m_Trail = default;
 
     // 追いかけるターゲット
@@ -39,7 +39,7 @@ public class BulletMissile : MonoBehaviour
 
     private void OnEnable()
     {
-        // ターゲットを就けた情報をクリア
+        // ターゲットを見つけた情報をクリア
         m_TargetTransf = null;
         // 赤矢印エフェクトを一旦消す
         m_Trail.time = 0;
@@ -47,7 +47,7 @@ public class BulletMissile : MonoBehaviour
         
         // 常にターゲットかどうかを検索する
         StartCoroutine(SerchTarget());
-        // ミサイル弾を復帰している可能性を見えるように更新
+        // 爆発で消した見た目を戻す
         m_SpriteObj.SetActive(true);
         // コリジョンは有効化
         m_TriggerColl.enabled = true;
@@ -58,7 +58,7 @@ public class BulletMissile : MonoBehaviour
         // 爆発フラグをなくす
         m_ActivatedBomb = false;
 
-        // 赤矢印エフェクトの時間を上げて状態になっているのを戻す
+        // 少し待ってから赤矢印エフェクトの時間を戻す
         DOVirtual.DelayedCall(0.1f, () =>
         {
             m_Trail.time = 1;
@@ -92,7 +92,7 @@ public class BulletMissile : MonoBehaviour
             // ターゲットを捜し求めるのぢゃ
             if (_serch)
             {
-                // 簡単にはあらためて情報をわからせのぢゃ
+                // 一度センサーのコリジョンを切ってリセットするのぢゃ
                 m_TargetSensorColl.enabled = false;
                 // Transf情報初期化
                 m_TargetSensorTransf.localScale = Vector3.zero;
@@ -162,7 +162,7 @@ public class BulletMissile : MonoBehaviour
     {
         // 現在の移動方向を調整
         m_Transf.localRotation = Quaternion.Euler(new Vector3(0, 0, Direction - 90));
-        // あちしゃままで飛んでいくぞ〜
+        // 目標まで飛んでいくぞ〜
         // 目標まで方向導きでの
         // 目標までの距離
         var pos = m_TargetTransf.position - m_Transf.position;
@@ -192,14 +192,14 @@ public class BulletMissile : MonoBehaviour
             }
         }
 
-        // 移動方法調整な
+        // 移動方向調整な
         SetVelocity(_direction, m_MoveSpeed);
     }
 
 
 
 
-    // 移動目的調整
+    // 向きと速さから移動速度を設定
     void SetVelocity(float direction, float speed)
     {
         float d_cos = Mathf.Cos(Mathf.Deg2Rad * direction) * speed;

@@ -6,7 +6,7 @@ public class DroneData : MonoBehaviour
 {
     public DRONE_TYPE m_DroneType = default;
 
-    // 拡大縮小させたいので腕転送
+    // 拡大縮小させたいのでTransform
     [SerializeField] private Transform m_Transf = default;
     // カウントするぅー
     private bool m_IsCounting = false;
@@ -14,7 +14,7 @@ public class DroneData : MonoBehaviour
     [SerializeField] private float m_DroneTimer = 10f;
 
 
-    // ビット関数まとめるノディ
+    // ビット開始の処理まとめ
     public void StartDrone(float _rate)
     {
         // リペアじゃないなら強化値反映な

@@ -18,9 +18,9 @@ public class DroneDecoy : MonoBehaviour
     // 回転開始
     void OnEnable()
     {
-        // 中心位置を権警で Z値はビットの賀茂に合わせまぁす
+        // 中心位置を今の位置にする Z値は0にしまぁす
         m_BasePos = new Vector3(m_MyTransf.position.x, m_MyTransf.position.y);
-        // 進む方向に沿うようにの
+        // 中心から上に2ずらして回り始めるの
         m_MyTransf.position = m_BasePos + new Vector3(0, 2, 0);
         //　回転方向ランダムで
         if (Random.Range(0, 2) == 0)

@@ -37,7 +37,7 @@ public struct EffectData
         int _poolNum
         )
     {
-        // 名前を紹介する
+        // 名前を格納
         m_EffectType = _type;
         // セットする親を明示する
         m_Parent = _parent;
@@ -58,7 +58,7 @@ public class EnemyEffectColor
 {
     // 色付けたい敵の名前
     public EnemyNo m_EnemyNo = default;
-    // 色名前決める
+    // 色決める
     public Color m_Color = default;
 }
 
@@ -134,7 +134,7 @@ public class EffectMgr : MonoBehaviour
             // ここでプールしてくのー
             for (int k = 0; k < _num; k++)
             {
-                // プール做成
+                // プール作成
                 var _eff = Instantiate(m_EffectDataArray[i].m_EffectPrefab, _pos, _rot, _effectParent);
                 // プール登録
                 m_EffectDataArray[i].m_PoolObjs.Add(_eff);
@@ -315,7 +315,7 @@ public class EffectMgr : MonoBehaviour
         // ここから拡大の後非表示にしちゃう〜
         // 拡大縮小期間
         float _duration = 0.4f;
-        // 拡大文の速度調整用
+        // 拡大の速度調整用
         m_DeathCircleTransfPool[_no].DOScale(_size, _duration).
             SetUpdate(true).SetEase(Ease.Linear).OnComplete(() =>
             {

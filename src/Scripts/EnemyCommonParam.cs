@@ -37,7 +37,7 @@ public class EnemyCommonParam : MonoBehaviour
         }
         else if (GameArchive.I.CurrentDifficulty == DIFFICULTY.GaracticAce)
         {
-            // 基準より体力10%増和す
+            // 基準より体力10%増やす
             m_MaxHp = (int)(m_MaxHp * 1.1f);
         }
     }
@@ -52,7 +52,7 @@ public class EnemyCommonParam : MonoBehaviour
 
     void Init()
     {
-        // 登録されていなければ権警で入れてもらう
+        // 登録されていなければ自分のtransformを入れる
         if (m_ThisTransf == null)
         {
             m_ThisTransf = transform;
@@ -65,14 +65,14 @@ public class EnemyCommonParam : MonoBehaviour
         // 体力を指定値まで回復する
         m_Hp = (int)(m_MaxHp * StageMgr.I.EnemyHpRate);
 
-        // 先に体力を入れ込んで移動を足してスピードS反映
+        // 先に体力を入れ込んでおく
         // ボスなら特別体力をもらう
         if (CommonDefine.IsBoss(MyEnmeyNo))
         {
             // テラ奪還モードか
             if (GameArchive.I.IsModeTowardsTerra)
             {
-                // 最大値で配置しあごり
+                // 最大値で配置する
                 m_Hp = m_MaxHp;
             }
             else
@@ -82,7 +82,7 @@ public class EnemyCommonParam : MonoBehaviour
             }
         }
 
-        // 最小値で所定位置に集まるモーションしばっく
+        // 大きさ0から拡大して出現するモーション
         m_ThisTransf.localScale = Vector3.zero;
         m_ThisTransf.DOScale(1f, MainManager.I.m_SpawnEnemyDirectTime).
             SetEase(Ease.InSine).
@@ -95,8 +95,8 @@ public class EnemyCommonParam : MonoBehaviour
                 SetColl(true);
 
                 // 登録されたのあれば反映する UnityEventのため null判定はなし
-                // ここでアクティブ状態な場合取得しているが Daspownの統合で登録される処理がオブジェクト状態でないので注意じゃぞ
-                // 使い方は Stageパフェブで一番最初に配置した Enemy に限りなし呼べないということじゃぞ
+                // アクティブ状態のときだけ呼ぶ
+                // 拡大の途中で非アクティブになった敵では呼ばれないので注意じゃぞ
                 if (m_StartAct != null &&
                     gameObject.activeSelf)
                 {
@@ -130,7 +130,7 @@ public class EnemyCommonParam : MonoBehaviour
 
 
     // 設定されているColliderの状態を調整
-    // _act => true でONLY
+    // _act => true でON
     void SetColl(bool _act)
     {
         // 分かりきっている配列だぞ
@@ -147,12 +147,12 @@ public class EnemyCommonParam : MonoBehaviour
         // コリジョン解除
         SetColl(false);
         // アクティブを外す
-        // 破棄ではない Prefab 消えたごろだからの (今装備しているキャラが起動してたら)
+        // 破棄ではない プールして使い回すからの
         gameObject.SetActive(false);
     }
 
 
-    // ダメージ消去を行うよ (プレイヤーが弾きつければこの関数が呼ばれ反映される仕組み)
+    // ダメージ処理を行うよ (プレイヤーが弾を当てればこの関数が呼ばれ反映される仕組み)
     public bool Damage(int _value)
     {
         // 体力を削る
@@ -161,11 +161,11 @@ public class EnemyCommonParam : MonoBehaviour
         // 死んでいるかどうか
         if (m_Hp <= 0)
         {
-            // プレイヤー登録で受信強化
+            // 倒したことをMainManagerに伝える
             MainManager.I.RcvKillEnemy(MyEnmeyNo, transform.position);
             
 
-            // キャラ流用しているContactしてくる曲芸守りへの来電処理
+            // キャラ別の死亡時処理
             // 海賊なら
             if (MyEnmeyNo == EnemyNo.Pirate)
             {

@@ -144,7 +144,7 @@ public class EnemyMgr : MonoBehaviour
 
     public void SpawnEnemy(EnemyNo _no, ENEMY_SPAWN_AREA _area, int _countIndex = 0)
     {
-        // ランダムに差し替せかえる
+        // ランダムに差し替える
         if (_no == EnemyNo.RandomEnemy)
         {
             _no = m_RandomEnemyArray[Random.Range(0, m_RandomEnemyArray.Length)];
@@ -258,7 +258,7 @@ public class EnemyMgr : MonoBehaviour
                 // プレイヤー座標使うね～
                 pos = m_LatePlayerPos;
 
-                // 中心原座標に湧く広い範囲のやつ
+                // 原点中心に湧く広い範囲のやつ
                 if (_area == ENEMY_SPAWN_AREA.CenterAroundWide)
                 {
                     dist = 30f;

@@ -21,7 +21,7 @@ public class Human : MonoBehaviour
         // スポーン元参照
         m_Parent = _parent;
 
-        // プレイヤー控えめ周辺ランダムな方向に移動開始
+        // 周辺のランダムな方向に移動開始
         // 移動先計算
         Vector2 pos = m_HumanTransf.position;
 
@@ -60,7 +60,7 @@ public class Human : MonoBehaviour
             return;
         }
 
-        // 呼ばれる時期に希望ゆえ念の為無効化
+        // 二重に呼ばれないよう念の為無効化
         m_Coll.enabled = false;
 
         // 親に専用メソッド呼ばせて

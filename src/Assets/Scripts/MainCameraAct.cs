@@ -22,7 +22,7 @@ public class MainCameraAct : MonoBehaviour
         }
         else
         {
-            // radian値でプレイヤーの座標地にアイ先が近づくようにする。
+            // radian値でプレイヤーの座標に視線の先が近づくようにする。
             // (y,x)にして逆にしないと意味不明になる。
             Vector3 rot = new Vector3(m_TargetTransf.position.y * m_Rate, -m_TargetTransf.position.x * m_Rate, 0);
             m_CameraTransf.rotation = Quaternion.Slerp(m_CameraTransf.rotation, Quaternion.Euler(rot), 10f * SelnobexTime.GetWorldSpeed());

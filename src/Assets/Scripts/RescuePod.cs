@@ -3,8 +3,8 @@ using DG.Tweening;
 /// <summary>
 /// 酔いどれエミとアピ リファクタリング
 /// 
-/// ボイジャーポット
-/// 救助して回ると出てくる資金経路
+/// ボイエージの救助ポッド
+/// 中にいると人が出てきて、4人助けるとお金が出る
 /// </summary>
 public class RescuePod : MonoBehaviour
 {

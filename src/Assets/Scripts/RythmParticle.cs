@@ -80,7 +80,7 @@ public class RythmParticle : MonoBehaviour
 
     float m_VisuTimer = 0;
 
-    #region Unity engineイベント郡
+    #region Unity engineイベント群
     // Use this for initialization
     void Start ()
     {
@@ -117,7 +117,7 @@ public class RythmParticle : MonoBehaviour
     {
         if (!m_CanEmit)
         {
-            //設定してないならありえに
+            //発生できない設定なら何もしない
             return;
         }
 
@@ -177,7 +177,7 @@ public class RythmParticle : MonoBehaviour
         //発生位置決める
         m_PoolTransfArray[count_no].position = m_ThisTransf.position;
 
-        //ジャンルによって色変える
+        //地面の色とランダムなマルチカラーを混ぜて色変える
         m_PoolSpriteArray[count_no].color = Color.Lerp(StageMgr.I.GroundColor, m_MultiColor[Random.Range(0, m_MultiColor.Length)], 0.5f);
 
         m_PoolSpriteArray[count_no].enabled = true;

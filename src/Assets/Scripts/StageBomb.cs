@@ -131,7 +131,7 @@ public class StageBomb : MonoBehaviour
         //発生して
         m_BombTransf.DOScale(1f, 0.3f).OnComplete(() =>
         {
-            //ボムプレイヤーの爆弾だったら
+            //プレイヤーの爆弾だったら
             if (m_IsPlayerBomb)
             {
 

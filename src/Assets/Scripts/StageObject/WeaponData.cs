@@ -142,8 +142,8 @@ public class WeaponData : MonoBehaviour
         }
         else {
 
-            // 値チェック時の敵弾と接触回避
-            // 悪魔の加護時にここにあたらないしUtlって使分けないため
+            // セット前の武器は敵弾と接触しない
+            // 敵弾ならリターン
             if (_coll.gameObject.CompareTag("EnemyWeapon")) {
                 return;
             }

@@ -82,7 +82,7 @@ public class StageMgr : MonoBehaviour {
 	[SerializeField] EnemyGroupData[] m_VoyageSpGroupArray;
 	//Supernovaプレハブ
 	[SerializeField] GameObject m_SupernovaPrefab;
-	//無主発ボイエージ倒した敵数
+	//メイン以外のモードで湧いた敵数
 	public int m_VoyageEnemyCount = 0;
 
 	//==================================================================
@@ -213,7 +213,7 @@ public class StageMgr : MonoBehaviour {
 			}
 			//未定義エンドレス敵ステータス増減レート
 			m_EnemyHpRate += 0.1f;
-			//エンドレスとステージデータ生成
+			//エンドレス用のステージデータ生成
 			m_CurrentStageData = GenerateEndlessStageData();
 		}
 		else
@@ -316,7 +316,7 @@ public class StageMgr : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// 氷獣ドローンに使われるボタンへの参照を保持しておく
+	/// ドローンボタンの画像への参照を保持しておく
 	/// </summary>
 	/// <param name="_image"></param>
 	public void AddDroneButtonImage(Image _image)
@@ -714,7 +714,7 @@ public class StageMgr : MonoBehaviour {
 			float newRate = 0f;
 			if (spawn > 0)
 			{
-				//アイテム湧き数が2以上かつ旋風スキルを持つならtrue,同じ種類のやつが連続して出る
+				//アイテム湧き数が2以上かつSameWeaponサポートならtrue,同じ種類のやつが連続して出る
 				if (MainManager.I.m_FindSameWeapon)
 				{
 					isFoundSame = true;
@@ -779,7 +779,7 @@ public class StageMgr : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Vボイエージ武器湧き
+	/// ボイエージ武器湧き
 	/// </summary>
 	public void SpawnWeaponVoyage()
 	{
@@ -825,7 +825,7 @@ public class StageMgr : MonoBehaviour {
 
 				float dice = Random.Range(0.0f, 100.0f);
 				float newRate = 0f;
-				for (int z = 2; z < maxType; z++)//ノードロソードから
+				for (int z = 2; z < maxType; z++)//ダブルショットから
 				{
 					float rate = MainManager.I.GetAppearanceRate((WEAPON_TYPE)z);
 					newRate += rate;
@@ -883,7 +883,7 @@ public class StageMgr : MonoBehaviour {
 		//大きさ
 		float size = Random.Range(15, 50);
 		asteroidobj.transform.localScale = Vector3.one * size;
-		//オブジェクト有能化
+		//オブジェクト有効化
 		asteroidobj.SetActive(true);
 
 		//次に使用する配列の番号を１つ上にずらす
@@ -1119,7 +1119,7 @@ public class StageMgr : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// 宙域モードなどの無主体モードで使われるので、配列内にあるランダム敵６種類から出現を開始する
+	/// 宙域モードなどのメイン以外のモードで使われるので、配列内にあるランダム敵６種類から出現を開始する
 	/// </summary>
 	public void SpawnVoyageEnemyGroup()
 	{

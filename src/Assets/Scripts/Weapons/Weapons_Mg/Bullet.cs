@@ -8,7 +8,7 @@ public class Bullet : MonoBehaviour
     private Transform m_Transf;
 
     private float m_MoveSpeed = 0;
-    private int m_RicochetCount = 2;      // 跳弾分裂の弾道
+    private int m_RicochetCount = 2;      // 跳弾できる残り回数
 
     void Start ()
     {

@@ -825,7 +825,7 @@ public class MainManager : MonoBehaviour
 
 
 
-	//	次ステージステージタイマー設定
+	//	次ステージのタイマー設定
 	public	void	SetStageTimer()
 	{
 		if( StageMgr.I.GetCurrentStageData.IsBossStage ) {

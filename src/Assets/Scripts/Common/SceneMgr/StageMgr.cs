@@ -1067,7 +1067,7 @@ public class StageMgr : MonoBehaviour {
 	/// </summary>
 	public void CheckSpawnEnemy()
 	{
-		//EnemyGroupで指定した適時時間で敵の配列を回し、起動する。
+		//EnemyGroupで指定した起動時間で敵の配列を回し、起動する。
 		//ステージのタイマーの残りが敵グループの起動時間を越えると起動する。
 
 

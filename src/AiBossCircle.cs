@@ -26,7 +26,7 @@ public class AiBossCircle : MonoBehaviour
 
     void Awake()
     {
-        m_AnimSeq = "BossCircleAnim" + gameObject.GetInstanceID(); 
+        m_AnimSeq = "BossCIrcleAnim" + gameObject.GetInstanceID(); 
         foreach(Transform tt in m_SpawnerParent)
         {
             m_ChildTransfList.Add(tt);

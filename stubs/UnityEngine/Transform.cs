@@ -31,11 +31,13 @@ namespace UnityEngine
 		public Vector3 eulerAngles
 		{
 			get { return rotation.eulerAngles; }
+			set { rotation = Quaternion.Euler(value); }
 		}
 
 		public Vector3 localEulerAngles
 		{
 			get { return m_LocalRotation.eulerAngles; }
+			set { m_LocalRotation = Quaternion.Euler(value); }
 		}
 
 		// The product of the scales up the tree (rotation skew ignored).

@@ -68,7 +68,7 @@ public class StageBomb : MonoBehaviour
     { 
         if(m_IsPlayerBomb)
         {
-            m_Id = "PlayerBombPuyo";
+            m_Id = "PLayerBombPuyo";
         }
 
         //プレイヤーボムの時は出てくる処理なし

@@ -586,8 +586,7 @@ public static class CommonDefine {
     {
         get
         {
-            int cash = Mathf.Clamp( (3000 + 50 * LocalDataMgr.I.m_GameData.m_CountGift),3000,5000);
-            return cash;
+            return Mathf.Clamp( (3000 + 50 * LocalDataMgr.I.m_GameData.m_CountGift),3000,5000);
         }
     }
     /// <summary>
@@ -920,8 +919,7 @@ public static class CommonDefine {
         int shipValue = (int) _type ;
         shipValue = shipValue * shipValue / 2;
         int defaultPrice = 200;
-        int returnPrice = defaultPrice + shipValue * 30;
-        return returnPrice;
+        return defaultPrice + shipValue * 30;
     }
 
 
@@ -929,16 +927,12 @@ public static class CommonDefine {
     {
         int types = (int)_type;
         types = Mathf.Clamp(types, 0, GameArchive.I.m_WeaponSprite.Length - 1);
-        Sprite data = GameArchive.I.m_WeaponSprite[types];
-
-        return data;
+        return GameArchive.I.m_WeaponSprite[types];
     }
     public static Sprite LoadDroneSprite(DRONE_TYPE _type)
     {
-        Sprite data;
         string droneIconPath = ResourcePath.GetPath(ResourcePath.RESOURCE_TYPE.IconDrone)+ _type.ToString();
-        data = LoadResource.LoadAt<Sprite>(droneIconPath);
-        return data;
+        return LoadResource.LoadAt<Sprite>(droneIconPath);
     }
 
     public static List<int> GetDroneTypeArray(int _listNo)
@@ -1050,8 +1044,7 @@ public static class CommonDefine {
                     };
                 break;
         }
-        ENEMY_SPAWN_AREA spawnArea = enemySpawnAreas[Random.Range(0, enemySpawnAreas.Length)];
-        return spawnArea;
+        return enemySpawnAreas[Random.Range(0, enemySpawnAreas.Length)];
     }
         
     public static float TIME_LONG_TAP_TRIGGER = 0.5f;

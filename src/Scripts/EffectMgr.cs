@@ -37,7 +37,7 @@ public struct EffectData
         int _poolNum
         )
     {
-        // 名前を格納
+        // 種類を格納
         m_EffectType = _type;
         // セットする親を明示する
         m_Parent = _parent;

@@ -110,7 +110,7 @@ public class WeaponData : MonoBehaviour
                 SoundMgr.I.PlaySe(SeType.WeaponDamage);
 
                 m_Hp--;
-                EffectMgr.I.PlayEffect(MAIN_EFFECT.HitDamageWeapon, (Vector2)transform.position);
+                EffectMgr.I.PlayEffect(MAIN_EFFECT.HitDamageWeapon, transform.position);
 
                 // アーマーの場合コリジョン内蔵がPlayerAttackなので
                 if (m_WeaponType == WEAPON_TYPE.Armor) {
